@@ -1,0 +1,257 @@
+using System;
+using System.Data;
+using System.Configuration;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using DaltaVia.Classes;
+using System.Data.SqlClient;
+using AjaxControlToolkit;
+using System.IO;
+using System.Data.OleDb;
+using System.Net.Mail;
+
+namespace DaltaVia
+{
+    namespace contentPages.Member.MedicalSecurity
+    {
+        public partial class ContentPagesMemberMedicalSecurityChangeRequestForm : System.Web.UI.Page
+        {
+            protected void Page_Load(object sender, EventArgs e)
+            {
+                if (IsPostBack) return;
+                txtRequestID.Text = "0";
+                SubmitFind();
+            }
+            protected void Exit(object s, EventArgs e)
+            {
+                Response.Redirect("~/contentpages/Member/MedicalSecurityForms.aspx#member");
+            }
+            protected void Find(object s, EventArgs e)
+            {
+                SubmitFind();
+            }
+            private void Find()
+            {
+                SubmitFind();
+            }
+            protected void AddNew(object s, EventArgs e)
+            {
+                MemberInfo member = (MemberInfo)Session["Member"];
+                txtAccountName.Text = "";
+                txtAccountNo.Text = "";
+                txtSubmittedBy.Text = member.LastName + ", " + member.FirstName;
+                txtEmail.Text = member.EmailAddress;
+                txtDealerID.Text = member.UtilityId;
+                txtCreatedDate.Text = DateTime.Now.ToShortDateString(); ;
+                chkAddressUpdate.Checked = false;
+                chkNameChange.Checked = false;
+                chkOther.Checked = false;
+                txtNewAddress.Text = "";
+                txtNewPhone.Text = "";
+                txtNewCounty911.Text = "";
+                txtUpdatedName.Text = "";
+                txtComments.Text = "";
+                chkAddLTT.Checked = false;
+                chkDelLTT.Checked = false;
+                txtRequestID.Text = "0";
+                txtReadByRep.Text = "0";
+                MultiView.SetActiveView(AddNewView);
+            }
+
+            protected void Cancel(object s, EventArgs e)
+            {
+                SubmitFind();
+            }
+            protected void SubmitFind()
+            {
+                MemberInfo member = (MemberInfo)Session["Member"];
+
+                String sqlSelect = " exec GetChangeRequestList @DealerID = @DealerID ";
+                DataSource.SelectCommand = sqlSelect;
+                DataSource.SelectParameters.Clear();
+                DataSource.SelectParameters.Add("DealerID", member.UtilityId);
+
+
+                txtRequestID.Text = "0";
+                MultiView.SetActiveView(ViewFindResults);
+            }
+            protected void Submit(object s, EventArgs e)
+            {
+                if (this.Page.IsValid)
+                {
+                    if (txtRequestID.Text.Equals("0"))
+                    {
+                        if (InsertChangeRequestForm() > 0)
+                        {
+                            Alert("addedSuccessfully", "ChangeRequest added successfully");
+                            EmailNotification();
+
+                        }
+                        else
+                        {
+                            Alert("addedError", "ChangeRequest not added");
+                        }
+                    }
+                    else
+                    {
+                        if (UpdateChangeRequestForm() > 0)
+                        {
+                            Alert("UpdateSuccessfully", "ChangeRequest updated successfully");
+                            EmailNotification();
+                        }
+                        else
+                        {
+                            Alert("UpdateError", "ChangeRequest not Updated");
+                        }
+                    }
+                }
+
+                Response.Redirect(Request.Path);
+
+            }
+            private void Alert(String name, String message)
+            {
+                String showAlert = "<script language=JavaScript>alert('" + message + "');</script>";
+                ClientScript.RegisterClientScriptBlock(this.GetType(), name, showAlert);
+            }
+
+            /* 
+            * MODIFY
+            * Call stored procedure GetChangeRequestForm using parameter
+            * @RequestID to retrieve ChangeRequestForm info 
+            * 
+            */
+            protected void Modify(object s, EventArgs e)
+            {
+                Button button = (Button)s;
+
+                DataSet ds = new DataSet();
+                SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+                SqlCommand sqlComm = new SqlCommand("GetChangeRequestForm", conn);
+                sqlComm.CommandType = CommandType.StoredProcedure;
+                sqlComm.Parameters.AddWithValue("@RequestID", button.CommandArgument);
+
+                SqlDataAdapter adapter = new SqlDataAdapter(sqlComm);
+                adapter.Fill(ds, "ChangeRequest");
+
+                txtAccountName.Text = ds.Tables["ChangeRequest"].Rows[0]["txtAccountName"].ToString();
+                txtAccountNo.Text = ds.Tables["ChangeRequest"].Rows[0]["txtAccountNo"].ToString();
+                txtSubmittedBy.Text = ds.Tables["ChangeRequest"].Rows[0]["txtSubmittedBy"].ToString();
+                txtEmail.Text = ds.Tables["ChangeRequest"].Rows[0]["txtEmail"].ToString();
+                txtDealerID.Text = ds.Tables["ChangeRequest"].Rows[0]["txtDealerID"].ToString();
+                txtCreatedDate.Text = ds.Tables["ChangeRequest"].Rows[0]["CreatedDate"].ToString();
+                chkAddressUpdate.Checked = (bool)ds.Tables["ChangeRequest"].Rows[0]["chkAddressUpdate"];
+                chkNameChange.Checked = (bool)ds.Tables["ChangeRequest"].Rows[0]["chkNameChange"];
+                chkOther.Checked = (bool)ds.Tables["ChangeRequest"].Rows[0]["chkOther"];
+                txtNewAddress.Text = ds.Tables["ChangeRequest"].Rows[0]["txtNewAddress"].ToString();
+                txtNewPhone.Text = ds.Tables["ChangeRequest"].Rows[0]["txtNewPhone"].ToString();
+                txtNewCounty911.Text = ds.Tables["ChangeRequest"].Rows[0]["txtNewCounty911"].ToString();
+                txtUpdatedName.Text = ds.Tables["ChangeRequest"].Rows[0]["txtUpdatedName"].ToString();
+                txtComments.Text = ds.Tables["ChangeRequest"].Rows[0]["txtComments"].ToString();
+                chkAddLTT.Checked = (bool)ds.Tables["ChangeRequest"].Rows[0]["chkAddLTT"];
+                chkDelLTT.Checked = (bool)ds.Tables["ChangeRequest"].Rows[0]["chkDelLTT"];
+                txtRequestID.Text = ds.Tables["ChangeRequest"].Rows[0]["RequestID"].ToString();
+                txtReadByRep.Text = ds.Tables["ChangeRequest"].Rows[0]["ReadByRep"].ToString();
+
+                MultiView.SetActiveView(AddNewView);
+            }
+
+            protected int UpdateChangeRequestForm()
+            {
+                SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+                SqlCommand sqlComm = new SqlCommand("UpdateChangeRequestForm", conn);
+                sqlComm.CommandType = CommandType.StoredProcedure;
+                sqlComm.Parameters.AddWithValue("@RequestID", txtRequestID.Text);
+                sqlComm.Parameters.AddWithValue("@txtAccountName", txtAccountName.Text);
+                sqlComm.Parameters.AddWithValue("@txtAccountNo", txtAccountNo.Text);
+                sqlComm.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
+                sqlComm.Parameters.AddWithValue("@txtEmail", txtEmail.Text);
+                sqlComm.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
+                sqlComm.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
+                sqlComm.Parameters.AddWithValue("@CreatedDate", txtCreatedDate.Text);
+                sqlComm.Parameters.AddWithValue("@chkAddressUpdate", chkAddressUpdate.Checked);
+                sqlComm.Parameters.AddWithValue("@chkNameChange", chkNameChange.Checked);
+                sqlComm.Parameters.AddWithValue("@chkOther", chkOther.Checked);
+                sqlComm.Parameters.AddWithValue("@txtNewAddress", txtNewAddress.Text);
+                sqlComm.Parameters.AddWithValue("@txtNewPhone", txtNewPhone.Text);
+                sqlComm.Parameters.AddWithValue("@txtNewCounty911", txtNewCounty911.Text);
+                sqlComm.Parameters.AddWithValue("@txtUpdatedName", txtUpdatedName.Text);
+                sqlComm.Parameters.AddWithValue("@txtComments", txtComments.Text);
+                sqlComm.Parameters.AddWithValue("@chkAddLTT", chkAddLTT.Checked);
+                sqlComm.Parameters.AddWithValue("@chkDelLTT", chkDelLTT.Checked);
+                sqlComm.Parameters.AddWithValue("@ReadByRep", "0");
+
+                conn.Open();
+                int ret = sqlComm.ExecuteNonQuery();
+                conn.Close();
+                return ret;
+            }
+
+            protected int InsertChangeRequestForm()
+            {
+                SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+                SqlCommand sqlComm = new SqlCommand("InsertChangeRequestForm", conn);
+                sqlComm.CommandType = CommandType.StoredProcedure;
+                sqlComm.Parameters.AddWithValue("@txtAccountName", txtAccountName.Text);
+                sqlComm.Parameters.AddWithValue("@txtAccountNo", txtAccountNo.Text);
+                sqlComm.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
+                sqlComm.Parameters.AddWithValue("@txtEmail", txtEmail.Text);
+                sqlComm.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
+                sqlComm.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
+                sqlComm.Parameters.AddWithValue("@CreatedDate", txtCreatedDate.Text);
+                sqlComm.Parameters.AddWithValue("@chkAddressUpdate", chkAddressUpdate.Checked);
+                sqlComm.Parameters.AddWithValue("@chkNameChange", chkNameChange.Checked);
+                sqlComm.Parameters.AddWithValue("@chkOther", chkOther.Checked);
+                sqlComm.Parameters.AddWithValue("@txtNewAddress", txtNewAddress.Text);
+                sqlComm.Parameters.AddWithValue("@txtNewPhone", txtNewPhone.Text);
+                sqlComm.Parameters.AddWithValue("@txtNewCounty911", txtNewCounty911.Text);
+                sqlComm.Parameters.AddWithValue("@txtUpdatedName", txtUpdatedName.Text);
+                sqlComm.Parameters.AddWithValue("@txtComments", txtComments.Text);
+                sqlComm.Parameters.AddWithValue("@chkAddLTT", chkAddLTT.Checked);
+                sqlComm.Parameters.AddWithValue("@chkDelLTT", chkDelLTT.Checked);
+                sqlComm.Parameters.AddWithValue("@ReadByRep", "0");
+
+                sqlComm.Parameters.Add("@RequestID", SqlDbType.Int); ;
+                sqlComm.Parameters["@RequestID"].Direction = ParameterDirection.Output;
+
+                conn.Open();
+                int ret = sqlComm.ExecuteNonQuery();
+                conn.Close();
+
+                txtRequestID.Text = ((int)sqlComm.Parameters["@RequestID"].Value).ToString(System.Globalization.CultureInfo.InvariantCulture);
+
+                return ret;
+            }
+
+            protected void EmailNotification()
+            {
+
+                String emailToAddr = "";
+                String emailFromAddr = ""; ;
+                String emailSubject = "";
+                String emailMessage = "";
+
+                String RequestID = txtRequestID.Text;
+                emailSubject = "Change Request #" + RequestID;
+                emailMessage =
+                   "<font face='TAHOMA' size='2'>" + Environment.NewLine
+                  + Environment.NewLine
+                  + "<b>Change Request Info</b> was submitted via <b>Change Request Form</b><br/><br/>"
+                  + "To view details click here:  " + "<a href='https://webadmin.portal.example/contentpages/MedicalSecurity/ChangeRequestForm.aspx' target='_blank'>"
+                  + "Change Request Info #" + RequestID + "</a></b> " 
+                  + "<b><br/><br/><b>LANSARA IT</b><br/><br/>";
+
+                emailToAddr = "centralstation@portal.example";
+                emailFromAddr = txtEmail.Text;
+
+                Routines.SendEmail(emailToAddr, emailFromAddr, emailSubject, emailMessage);
+
+            }
+
+        }
+    }
+}

@@ -1,0 +1,384 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data.SqlClient;
+using System.Data.SqlTypes;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace DaltaVia.Classes
+{
+    public class MemberInfo
+    {
+        public MemberInfo()
+        {
+        }
+
+        public MemberInfo(string mcId)
+        {
+            if (!MemberLogin(mcId))
+            {
+                Warning = "Invalid User.";
+            }
+        }
+
+        public MemberInfo(string userName, string password)
+        {
+            Warning = string.Empty;
+            if (AuthenticateUser(userName, password))
+            {
+                if (password.EndsWith("=="))
+                {
+                    MemberLogin(userName, password);
+                }
+                else if (ValidatePassword(password))
+                {
+                    MemberLogin(userName, PasswordHash(userName, password));
+                } else
+                {
+                    MemberId = -1;
+                    _password = password;
+                    _userName = userName;
+                    Warning = "Password strength requirements not met. Please reset your password.";
+                }                
+            }
+            else
+            {
+                Warning = "Invalid Username or Password.";
+            }
+        }
+
+
+
+
+
+        private string _userName { get; set; }
+        private string _password { get; set; }
+        public int MemberContactId { get; set; }
+        public int MemberId { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string EmailAddress { get; set; }
+        public string UtilityId { get; set; }
+        public string UtilityName { get; set; }
+        public bool IsAdmin { get; set; }
+        public bool IsDealer { get; set; }
+        public string Warning { get; set; }
+
+        private const int MINIMUM_PASSWORD_LENGTH = 8;
+
+        public bool ValidatePassword(string password)
+        {
+            // Checks if the passwords is at least 8 chars, contains an uppercase, a number, and a special Character. 
+            if (password.Length < MINIMUM_PASSWORD_LENGTH)
+            {
+                return false;
+            }
+
+            if (!password.Any(char.IsUpper))
+            {
+                return false;
+            }
+
+            if (!password.Any(char.IsDigit))
+            {
+                return false;
+            }
+
+            HashSet<char> specialChar = new HashSet<char>() { '!', '@', '#', '$', '%', '^', '&', '*', '(', ')', '_' };
+            if (!password.Any(c => specialChar.Contains(c)))
+            {
+                return false;                
+            }
+
+            return true;
+        }
+
+        public bool ResetRequest(string userName, string oldHash, string newPassword)
+        {
+            try
+            {
+                SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+                SqlCommand cmd = conn.CreateCommand();
+                cmd.CommandType = System.Data.CommandType.Text;
+                cmd.CommandText = "SELECT Password, MC_ID from Members_Contacts where Email = @email";
+                cmd.Parameters.AddWithValue("@email", userName);
+                conn.Open();
+
+                bool isAuthenticated = false;
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    if (reader.Read())
+                    {
+                        string correctHash = (string)reader.GetString(reader.GetOrdinal("Password"));
+                        if (correctHash.Equals(oldHash))
+                            isAuthenticated = true;
+                        MemberContactId = (int)reader.GetInt32(reader.GetOrdinal("MC_ID"));
+                    }
+                }
+
+                if (isAuthenticated)
+                {
+                    if (ResetValidation(userName, newPassword))
+                    {
+                    return true;
+                    }
+                }
+                else
+                {
+                    Warning = "Invalid reset page. Please return to Member login and try again.";
+                }
+            }
+            catch (Exception ex)
+            {
+                Warning = "Unable to reset password." + (ex.InnerException == null ? "" : ex.InnerException.ToString());
+            }
+            return false;
+        }
+
+        public bool ResetValidation(string userName, string newPassword)
+        {
+            if (!ValidatePassword(newPassword))
+            {
+                Warning = "Your password does not match the Password Rules";
+                return false;
+            }
+            else
+            {
+                string passwordHash = PasswordHash(userName, newPassword);
+
+                ResetPassword(passwordHash);
+                return true;
+            }
+        }
+
+        public bool AuthenticateUser(string userName, string password)
+        {
+            try
+            {
+                SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+                SqlCommand cmd = conn.CreateCommand();
+                cmd.CommandType = System.Data.CommandType.Text;
+                cmd.CommandText = "SELECT Password, MC_ID from Members_Contacts where Email = @email";
+                cmd.Parameters.AddWithValue("@email", userName);
+                conn.Open();
+
+                string correctHash = string.Empty;
+                string providedHash = PasswordHash(userName, password);
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    if (reader.Read())
+                    {
+                        correctHash = (string)reader.GetString(reader.GetOrdinal("Password"));
+                        MemberContactId = (int)reader.GetInt32(reader.GetOrdinal("MC_ID"));
+                    }
+                }
+
+                
+                if (string.IsNullOrWhiteSpace(correctHash))
+                {
+                    return false;
+                }
+
+                if (correctHash == password)
+                {
+                    if(!password.EndsWith("=="))
+                    {
+                        ResetPassword(providedHash);
+                    }
+                    return true;
+                }
+                else if (correctHash == providedHash)
+                {
+                    return true;
+                }
+               
+            }
+            catch (Exception ex)
+            {
+                System.Console.Write("Database Read Error: " + ex.Message);
+            }
+
+            return false;
+        }
+
+        public bool MemberLogin(string mcId)
+        {
+            try
+            {
+                SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+                SqlCommand cmd = conn.CreateCommand();
+                cmd.CommandType = System.Data.CommandType.StoredProcedure;
+                cmd.CommandText = "GetMemberInfoByMcId";
+                cmd.Parameters.AddWithValue("@MC_ID", mcId);
+                conn.Open();
+
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    if (reader.Read())
+                    {
+                        MemberId = (int)(SqlInt32)reader.GetSqlInt32(reader.GetOrdinal("MemberID"));
+                        MemberContactId = (int)(SqlInt32)reader.GetSqlInt32(reader.GetOrdinal("MemberContactId"));
+                        FirstName = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("FirstName"));
+                        LastName = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("LastName"));
+                        EmailAddress = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("EmailAddress"));
+                        UtilityName = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("UtilityName"));
+                        UtilityId = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("UtilityId"));
+                        IsDealer = (bool)(SqlBoolean)reader.GetBoolean(reader.GetOrdinal("isDealer"));
+                        IsAdmin = false;
+                        return true;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                System.Console.Write("Database Read Error: " + ex.Message);
+            }
+
+            return false;
+        }
+
+        public bool MemberLogin(string userName, string password)
+        {
+            try
+            {
+                SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+                SqlCommand cmd = conn.CreateCommand();
+                cmd.CommandType = System.Data.CommandType.StoredProcedure;
+                cmd.CommandText = "GetMemberInfo";
+                cmd.Parameters.AddWithValue("@email", userName);
+                cmd.Parameters.AddWithValue("@password", password);
+                conn.Open();
+
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    if (reader.Read())
+                    {
+                        MemberId = (int)(SqlInt32)reader.GetSqlInt32(reader.GetOrdinal("MemberID"));
+                        MemberContactId = (int)(SqlInt32)reader.GetSqlInt32(reader.GetOrdinal("MemberContactId"));
+                        FirstName = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("FirstName"));
+                        LastName = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("LastName"));
+                        EmailAddress = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("EmailAddress"));
+                        UtilityName = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("UtilityName"));
+                        UtilityId = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("UtilityId"));
+                        IsDealer = (bool)(SqlBoolean)reader.GetBoolean(reader.GetOrdinal("isDealer"));
+                        IsAdmin = false;
+                        return true;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                System.Console.Write("Database Read Error: " + ex.Message);
+            }
+
+            return false;
+        }
+
+        public string GetPassword()
+        {
+            SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+            SqlCommand cmd = conn.CreateCommand();
+            cmd.CommandType = System.Data.CommandType.StoredProcedure;
+            cmd.CommandText = "GetMemberPassword";
+            cmd.Parameters.AddWithValue("@email", this.EmailAddress);
+            conn.Open();
+
+            string strPassword = cmd.ExecuteScalar().ToString();
+            conn.Close();
+            return strPassword;
+        }
+
+        public static string GetPassword(string emailAddress)
+        {
+            SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+            SqlCommand cmd = conn.CreateCommand();
+            cmd.CommandType = System.Data.CommandType.StoredProcedure;
+            cmd.CommandText = "GetMemberPassword";
+            cmd.Parameters.AddWithValue("@email", emailAddress);
+            conn.Open();
+
+            string strPassword = cmd.ExecuteScalar().ToString();
+            conn.Close();
+            return strPassword;
+        }
+
+        public bool ResetPassword(string password)
+        {
+            try
+            {
+                SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+                SqlCommand cmd = conn.CreateCommand();
+                cmd.CommandType = System.Data.CommandType.StoredProcedure;
+                cmd.CommandText = "SetMemberPassword";
+                cmd.Parameters.AddWithValue("@membercontactid", MemberContactId);
+                cmd.Parameters.AddWithValue("@password", password);
+                conn.Open();
+
+                int rowsAffected = cmd.ExecuteNonQuery();
+                    conn.Close();
+                return rowsAffected > 0;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+
+
+
+        public static string PasswordHash(string salt, string password)
+        {
+            SHA512Managed sha256 = new SHA512Managed();
+
+            string usernameHash = Convert.ToBase64String(sha256.ComputeHash(StrToByteArray(salt)));
+            string passwordHash = Convert.ToBase64String(sha256.ComputeHash(StrToByteArray(password + salt)));
+
+            byte[] hash = StrToByteArray(usernameHash + password + passwordHash);
+
+            int round = salt.Length + password.Length;
+            for (int i = 0; i < round; i++)
+            {
+                hash = sha256.ComputeHash(hash);
+            }
+
+            return Convert.ToBase64String(hash);
+        }
+
+        private static byte[] StrToByteArray(string str)
+        {
+            System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
+            return encoding.GetBytes(str);
+        }
+
+        public string GetUtilityIdByMemberId()
+        {
+            SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+            SqlCommand cmd = conn.CreateCommand();
+            cmd.CommandType = System.Data.CommandType.StoredProcedure;
+            cmd.CommandText = "GetUtilityIdByMemberId";
+            cmd.Parameters.AddWithValue("@memberid", MemberId);
+            conn.Open();
+
+            string utilityId = cmd.ExecuteScalar().ToString();
+            conn.Close();
+            return utilityId;
+        }
+
+        public bool GetIsDealerByMemberId()
+        {
+            SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+            SqlCommand cmd = conn.CreateCommand();
+            cmd.CommandType = System.Data.CommandType.StoredProcedure;
+            cmd.CommandText = "GetIsDealerByMemberId";
+            cmd.Parameters.AddWithValue("@memberid", MemberId);
+            conn.Open();
+
+            bool isDealer = (bool)cmd.ExecuteScalar();
+            conn.Close();
+            return isDealer;
+        }
+    }
+}

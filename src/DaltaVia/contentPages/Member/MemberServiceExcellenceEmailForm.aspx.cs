@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Linq;
+using System.Net;
+using System.Net.Mail;
+using DaltaVia.Classes;
+
+namespace DaltaVia.contentPages.Member
+{
+    public partial class MemberServiceExcellenceEmailForm : System.Web.UI.Page
+    {
+        System.Data.DataRow memberInfo;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (Session["Member"] == null)
+            {
+                Response.Redirect("~/contentpages/MemberLogin.aspx");
+            }
+
+            if (!Page.IsPostBack)
+            {
+                System.Data.DataSet dsMemberContact = MemberContactEdit.GetMemberContact(Convert.ToInt32(Session["MemberContactId"].ToString()));
+                memberInfo = dsMemberContact.Tables[0].Select()[0];
+                emaildate.Text = DateTime.Now.ToString("MM/dd/yyyy h:mm tt");
+                utility.Text = string.Format("{0} ({1})", Session["UtilityName"].ToString().Trim(), Session["UtilityId"]);
+                profileName.Text = memberInfo["LastName"].ToString() + ", " + memberInfo["FirstName"].ToString();
+                profilePhone.Text = memberInfo["Phone"].ToString();
+                profileEmail.Text = memberInfo["Email"].ToString();
+
+                string URL = Request.Url.AbsoluteUri;
+                if (!URL.StartsWith("https") && !URL.StartsWith("http://localhost"))
+                {
+                    security.InnerHtml = "Cannot upload files in HTTP. Switch to <a href=\"https://portal.support-center.example/contentPages/Member/MemberServiceExcellenceEmailForm.aspx#member\">HTTPS</a> to upload files securely.";
+                    security.Style.Value = "color: grey; text-align: left;";
+                }
+            }
+
+            List<string> Locations = (List<string>)(Session["FileLocations"] ?? new List<string>());
+            if (Locations.Count > 0)
+            {
+                filesAdded.InnerHtml = "<table class=\"table-bordered table-striped table\" style=\"width:64%\"><caption><b>Files Already Uploaded to CRC</b></caption>";
+                foreach (string folderPath in Locations)
+                {
+                    string[] paths = folderPath.Split('/');
+                    string filename = paths[paths.Length - 1];
+                    DateTime converted;
+                    if (DateTime.TryParse(filename.Substring(0, 4) + "/" + filename.Substring(4, 2) + "/" + filename.Substring(6, 2) + " " + filename.Substring(8, 2) + ":" + filename.Substring(10, 2), out converted) && converted.AddMonths(1) >= DateTime.Now)
+                        filesAdded.InnerHtml += "<tr><td>" + Server.HtmlEncode(filename.Substring(13)) + "   </td><td style=\"text-align:center;\">" + converted.ToString("MM/dd/yy hh:mm tt") + "</td></tr>";
+                }
+                filesAdded.InnerHtml += "</table>";
+            }
+        }
+
+        protected void SubmitButton(object sender, EventArgs e)
+        {
+            string[] Contents = new string[9];
+            Contents[0] = emaildate.Text;
+            Contents[1] = utility.Text;
+            if (!string.IsNullOrWhiteSpace(AltContactName.Text.Trim()))
+                Contents[2] = AltContactName.Text.Trim();
+            else
+                Contents[2] = "None Specified";
+            Contents[3] = profileName.Text.Trim();
+
+            if (!string.IsNullOrWhiteSpace(AltContactPhone.Text.Trim()))
+            {
+                if (System.Text.RegularExpressions.Regex.Replace(AltContactPhone.Text.Trim(), "[^0-9]", "").Length == 10)
+                    Contents[4] = AltContactPhone.Text.Trim();
+                else
+                {
+                    string javascript = "<script language=JavaScript>alert('Must be 10 digit phone number!');</script>";
+                    ClientScript.RegisterClientScriptBlock(this.GetType(), "Alert", javascript);
+                    AltContactPhone.BackColor = System.Drawing.Color.Red;
+                    return;
+                }
+            }
+            else
+                Contents[4] = "None Specified";
+            Contents[5] = profilePhone.Text.Trim();
+            AltContactPhone.BackColor = System.Drawing.Color.White;
+
+            if (!string.IsNullOrWhiteSpace(AltContactEmail.Text.Trim()))
+            {
+                if (!string.IsNullOrWhiteSpace(System.Text.RegularExpressions.Regex.Replace(AltContactEmail.Text.Trim(), "[^@]", "")) && !string.IsNullOrWhiteSpace(System.Text.RegularExpressions.Regex.Replace(AltContactEmail.Text.Trim(), "[^.]", "")))
+                    Contents[6] = AltContactEmail.Text.Trim();
+                else
+                {
+                    string javascript = "<script language=JavaScript>alert('Malformed E-Mail Address!');</script>";
+                    ClientScript.RegisterClientScriptBlock(this.GetType(), "Alert", javascript);
+                    AltContactEmail.BackColor = System.Drawing.Color.Red;
+                    return;
+                }
+            }
+            else
+                Contents[6] = "None Specified";
+            Contents[7] = profileEmail.Text.Trim();
+            AltContactEmail.BackColor = System.Drawing.Color.White;
+
+            if (!string.IsNullOrWhiteSpace(ProblemDescription.Text.Trim()))
+                Contents[8] = ProblemDescription.Text.Trim();
+            else
+            {
+                string javascript = "<script language=JavaScript>alert('Please enter a description!');</script>";
+                ClientScript.RegisterClientScriptBlock(this.GetType(), "Alert", javascript);
+                ProblemDescription.BackColor = System.Drawing.Color.Red;
+                return;
+            }
+            ProblemDescription.BackColor = System.Drawing.Color.White;
+
+            MailMessage Mail = new MailMessage();
+            Mail.To.Add("ServiceExcellence@support-center.example");
+            Mail.From = new MailAddress("mailbox@support-center.example");
+            Mail.Subject = string.Format("Service Excellence Inquiry from {0}", Contents[1]);
+            string[] encodedContents = Array.ConvertAll(Contents, c => WebUtility.HtmlEncode(c));
+            Mail.Body = string.Format("<h3>{1} Service Excellence Inquiry - {0}</h3><p><b>Name:</b> {3}<br /><b>Phone:</b> {5}<br /><b>E-Mail:</b> {7}</p><p><b>Contact Name:</b> {2}<br /><b>Contact Phone:</b> {4}<br /><b>Contact E-Mail:</b> {6}</p><p><b>Description:</b><br />{8}</p>", encodedContents);
+
+            List<string> Locations = (List<string>)(Session["FileLocations"] ?? new List<string>());
+            if (Locations.Count > 0)
+            {
+                Mail.Body += "<br /><br /><h4>The following files were uploaded</h4><br /><p><b>Folder:</b> " + WebUtility.HtmlEncode(Convert.ToString(Session["UtilityId"])) + " - " + WebUtility.HtmlEncode(Convert.ToString(Session["UtilityName"]));
+
+                foreach (string folderPath in Locations)
+                {
+                    string[] paths = folderPath.Split('/');
+                    string filename = paths[paths.Length - 1];
+                    Mail.Body += "<br />" + WebUtility.HtmlEncode(filename);
+                }
+                Mail.Body += "</p>";
+            }            
+
+            string status = SendMailToExchange(Mail);
+
+            if (status.Equals("Success"))
+            {
+                Session["FileLocations"] = null; //reset the list of files, so when the email gets sent again it doesnt show the files we already sent
+                string javascript = "<script language=JavaScript>alert('E-Mail Successfully Sent!');</script>";
+                ClientScript.RegisterClientScriptBlock(this.GetType(), "Information", javascript);
+            }
+            else
+                Response.Write(status);
+        }
+
+
+        private static string SendMailToExchange(MailMessage mM)
+        {
+            try
+            {
+                //Ready to Send
+                mM.IsBodyHtml = true;
+                mM.Priority = MailPriority.Normal;
+                SmtpClient SmtpMail = new SmtpClient("mail.support-center.example")
+                {
+                    Port = 25,
+                    Credentials = new NetworkCredential(ConfigurationManager.AppSettings["EmailFromUser"], ConfigurationManager.AppSettings["EmailFromPassword"])
+                };
+                SmtpMail.Send(mM);
+                return "Success";
+            }
+            catch (Exception ex)
+            {
+                return ex.ToString();
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace DaltaVia.contentPages.Member
+{
+    public partial class MemberServiceExcellenceEmailForm
+    {
+        protected global::System.Web.UI.WebControls.Label emaildate;
+        protected global::System.Web.UI.WebControls.Label utility;
+        protected global::System.Web.UI.WebControls.TextBox AltContactName;
+        protected global::System.Web.UI.WebControls.Label profileName;
+        protected global::System.Web.UI.WebControls.TextBox AltContactPhone;
+        protected global::System.Web.UI.WebControls.Label profilePhone;
+        protected global::System.Web.UI.WebControls.TextBox AltContactEmail;
+        protected global::System.Web.UI.WebControls.Label profileEmail;
+        protected global::System.Web.UI.WebControls.TextBox ProblemDescription;
+        protected global::System.Web.UI.WebControls.Button submit;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl security;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl filesAdded;
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Web.UI.WebControls;
+
+public class contentPages_Join : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Web.UI.WebControls;
+using System.Data.SqlClient;
+using System.Configuration;
+using System.Data;
+
+public class contentPages_LANSARALinkNewsletter : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        DataSet ds = new DataSet();
+        string Sqlstr =
+            "SELECT top (1) [Link] " +
+            " FROM [LanvoTix].[dbo].[Newsletters] " +
+            " where Type = 'LANSARALink' " +
+            " order by NewsDate ";
+        SqlConnection myConnection2 = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+        SqlDataAdapter myCommand2 = new SqlDataAdapter(new SqlCommand(Sqlstr, myConnection2));
+        myCommand2.Fill(ds, "LANSARALinkNewsletter");
+
+        Response.Redirect(ds.Tables["LANSARALinkNewsletter"].Rows[0]["Link"].ToString());
+    }
+}

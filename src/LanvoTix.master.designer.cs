@@ -1,0 +1,44 @@
+// ReSharper disable InconsistentNaming
+
+public partial class LanvoTix
+{
+    protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+    protected global::AjaxControlToolkit.ToolkitScriptManager ScriptManager1;
+
+    protected global::System.Web.UI.WebControls.SiteMapDataSource SiteMap2DataSource;
+
+    protected global::System.Web.UI.WebControls.ListView MenuListView;
+
+    protected global::System.Web.UI.WebControls.ContentPlaceHolder NavBarRight;
+
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl Banner;
+
+    protected global::System.Web.UI.WebControls.Repeater BannerRepeater;
+
+    protected global::System.Web.UI.WebControls.TextBox SearchTextBox;
+
+    protected global::System.Web.UI.WebControls.LinkButton SearchButton;
+
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl PageTabs;
+
+    protected global::DaltaVia.Controls.Level2Tabs Level2Menu;
+
+    protected global::System.Web.UI.WebControls.ContentPlaceHolder contBody;
+
+    protected global::System.Web.UI.HtmlControls.HtmlTableCell NewsFeed;
+
+    protected global::System.Web.UI.WebControls.ListView NewsListView;
+
+    protected global::System.Web.UI.WebControls.SqlDataSource NewsDataSource;
+
+    protected global::System.Web.UI.WebControls.Repeater foo;
+
+    protected global::System.Web.UI.WebControls.HyperLink SupportHyperLink;
+
+    protected global::System.Web.UI.WebControls.HyperLink AdminHyperLink;
+
+    protected global::System.Web.UI.WebControls.ContentPlaceHolder PageScriptsContent;
+}

@@ -1,0 +1,6 @@
+// ReSharper disable InconsistentNaming
+
+public partial class contentPages_Services
+{
+    protected global::System.Web.UI.WebControls.Image LineWorker;
+}
