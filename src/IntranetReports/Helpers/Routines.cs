@@ -13,7 +13,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 
-namespace IntranetReports.Helpers
+namespace DaltaVia.contentPages.Member.MemberReport.WebReporting
 {
 
     public class LANSARATableTemplate : ITemplate

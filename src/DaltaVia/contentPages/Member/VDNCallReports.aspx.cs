@@ -12,7 +12,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using AjaxControlToolkit;
 using LANSARAUtilityServices;
-using DaltaVia.classes;
 using DaltaVia.Classes;
 using TextPower.Client;
 using TextPower.DataTypes;

@@ -6,10 +6,10 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using WebReporting = DaltaVia.contentPages.Member.MemberReport.WebReporting;
 
 namespace DaltaVia.contentPages.Member.MemberReports.Reports
 {
+    using WebReporting = DaltaVia.contentPages.Member.MemberReport.WebReporting;
     public class TextingErrorReport : System.Web.UI.Page
     {
         protected HiddenField starttime;

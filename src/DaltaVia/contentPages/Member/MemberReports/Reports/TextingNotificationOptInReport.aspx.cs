@@ -9,10 +9,10 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using TextPower.DataTypes;
 using TextPower.Client;
-using WebReporting = DaltaVia.contentPages.Member.MemberReport.WebReporting;
 
 namespace DaltaVia.contentPages.Member.MemberReports.Reports
 {
+    using WebReporting = DaltaVia.contentPages.Member.MemberReport.WebReporting;
     public class TextingNotificationOptInReport : System.Web.UI.Page
     {
         protected HtmlHead Head1;

@@ -8,10 +8,10 @@ using System.Linq;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using TextPower.DataTypes;
-using WebReporting = DaltaVia.contentPages.Member.MemberReport.WebReporting;
 
 namespace DaltaVia.contentPages.Member.MemberReports.Reports
 {
+    using WebReporting = DaltaVia.contentPages.Member.MemberReport.WebReporting;
     public class TextingOutageSignupsReport : System.Web.UI.Page
     {
         protected Button RunRpt;
