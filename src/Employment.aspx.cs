@@ -104,6 +104,12 @@ public class contentPages_Employment : System.Web.UI.Page
  " where Location like('%All%') and isnull(StartTime, getdate()) <= getdate() and isnull(EndTime, getdate()) >= getdate() and OfferType = 'External' " +
  "order by Date ";
 
+        AustinDataList.DataBind();
+        DunlapDataList.DataBind();
+        AbileneDataList.DataBind();
+        NoLocationDataList.DataBind();
+        AllLocationsDataList.DataBind();
+
         if (DunlapDataList.Items.Count <= 0) //if no rows to display - replacing with message                                        
             DunlapPanel.Visible = false;
 

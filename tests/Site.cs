@@ -28,6 +28,17 @@ namespace LanvoTix.Tests
             _client = new HttpClient(handler) { BaseAddress = new Uri(Root), Timeout = TimeSpan.FromMinutes(5) };
         }
 
+        /// <summary>
+        /// A browser that names itself in User-Agent as real browsers do (the public masters read
+        /// it); without followRedirects a redirect comes back to the caller to read.
+        /// </summary>
+        public Browser(string userAgent, bool followRedirects = true)
+        {
+            var handler = new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = followRedirects };
+            _client = new HttpClient(handler) { BaseAddress = new Uri(Root), Timeout = TimeSpan.FromMinutes(5) };
+            _client.DefaultRequestHeaders.UserAgent.ParseAdd(userAgent);
+        }
+
         public HttpResponseMessage Send(HttpRequestMessage request)
         {
             var response = _client.SendAsync(request).Result;

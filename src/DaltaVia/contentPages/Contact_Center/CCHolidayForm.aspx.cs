@@ -88,7 +88,7 @@ namespace DaltaVia.contentPages.Contact_Center
                 mM.IsBodyHtml = true;
                 mM.Priority = MailPriority.Normal;
 
-                using (var smtpClient = new SmtpClient("exchange.contactcenter.example"))
+                using (var smtpClient = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["HolidayFormSmtpHost"] ?? "exchange.contactcenter.example"))
                 {
                     // HARD CODED
                     smtpClient.Port = 25;

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="JoinService.aspx.cs" Inherits="contentPages_JoinService" %>
