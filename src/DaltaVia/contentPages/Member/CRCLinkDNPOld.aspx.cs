@@ -15,6 +15,12 @@ namespace DaltaVia.contentPages.Member
                 PopulateList();
         }
 
+        protected void ShowView(object sender, CommandEventArgs e)
+        {
+            MultiViewContent.ActiveViewIndex = Convert.ToInt32(e.CommandArgument);
+            Page_Load(sender, e);
+        }
+
         protected void ExportButton_OnClick(object sender, EventArgs e)
         {
             Response.Redirect("./CRCLinkDNPExport.aspx");
