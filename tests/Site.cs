@@ -22,10 +22,8 @@ namespace LanvoTix.Tests
         private readonly HttpClient _client;
         public string LastUrl { get; private set; }
 
-        public Browser()
+        public Browser() : this("Mozilla/5.0 (X11; Linux x86_64)")
         {
-            var handler = new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = true };
-            _client = new HttpClient(handler) { BaseAddress = new Uri(Root), Timeout = TimeSpan.FromMinutes(5) };
         }
 
         /// <summary>
@@ -61,10 +59,11 @@ namespace LanvoTix.Tests
         public string Post(string html, IDictionary<string, string> fields)
         {
             var values = Inputs(html);
+            var names = Regex.Matches(html, "\\sname=\"([^\"]*)\"").Cast<Match>().Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
             foreach (var field in fields)
             {
-                string name = values.Keys.FirstOrDefault(k => k == field.Key)
-                              ?? values.Keys.FirstOrDefault(k => k.EndsWith(field.Key, StringComparison.Ordinal))
+                string name = names.FirstOrDefault(k => k == field.Key)
+                              ?? names.FirstOrDefault(k => k.EndsWith(field.Key, StringComparison.Ordinal))
                               ?? field.Key;
                 values[name] = field.Value;
             }

@@ -34,6 +34,7 @@ namespace DaltaVia
         public void LogoutLink_OnClick(object sender, EventArgs args)
         {
             FormsAuthentication.SignOut();
+            Session.Abandon();
             FormsAuthentication.RedirectToLoginPage();
         }
 
