@@ -18,5 +18,7 @@ public class contentPages_MemberNewsletter : System.Web.UI.Page
         SqlConnection myConnection2 = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
         SqlDataAdapter myCommand2 = new SqlDataAdapter(new SqlCommand(Sqlstr, myConnection2));
         myCommand2.Fill(ds, "MemberNewsletter");
+
+        Response.Redirect(ds.Tables["MemberNewsletter"].Rows[0]["Link"].ToString());
     }
 }

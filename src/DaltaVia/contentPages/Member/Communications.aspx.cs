@@ -10,6 +10,9 @@ namespace DaltaVia.contentPages.Member
 {
     public partial class MemberCommunications : Page
     {
+        protected Repeater MessagesRepeater;
+        protected Repeater OutagesRepeater;
+
         protected void Page_Load(object sender, EventArgs e)
         {
             if (Page.IsPostBack) return;
@@ -37,6 +40,13 @@ namespace DaltaVia.contentPages.Member
                 i1++;
             }
 
+            MessagesRepeater.DataSource = dataSet.Tables[0];
+            MessagesRepeater.HeaderTemplate = new LANSARATableTemplate(ListItemType.Header, expressionFormats1, "MessagesTable");
+            MessagesRepeater.ItemTemplate = new LANSARATableTemplate(ListItemType.Item, expressionFormats1, "MessagesTable");
+            MessagesRepeater.AlternatingItemTemplate = new LANSARATableTemplate(ListItemType.AlternatingItem, expressionFormats1, "MessagesTable");
+            MessagesRepeater.FooterTemplate = new LANSARATableTemplate(ListItemType.Footer, expressionFormats1, "MessagesTable");
+            MessagesRepeater.DataBind();
+
             var dataSet2 = new DataSet();
             DataTable dataTable2;
             using (var db = new DataAccess("LANSARALinkSQL"))
@@ -53,6 +63,13 @@ namespace DaltaVia.contentPages.Member
                 expressionFormats2[i2] = new ExpressionFormat(column.ColumnName, "<td>{0}</td>");
                 i2++;
             }
+
+            OutagesRepeater.DataSource = dataSet2.Tables[0];
+            OutagesRepeater.HeaderTemplate = new LANSARATableTemplate(ListItemType.Header, expressionFormats2, "OutagesTable");
+            OutagesRepeater.ItemTemplate = new LANSARATableTemplate(ListItemType.Item, expressionFormats2, "OutagesTable");
+            OutagesRepeater.AlternatingItemTemplate = new LANSARATableTemplate(ListItemType.AlternatingItem, expressionFormats2, "OutagesTable");
+            OutagesRepeater.FooterTemplate = new LANSARATableTemplate(ListItemType.Footer, expressionFormats2, "OutagesTable");
+            OutagesRepeater.DataBind();
         }
     }
 }

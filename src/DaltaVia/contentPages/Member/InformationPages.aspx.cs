@@ -15,7 +15,7 @@ namespace DaltaVia.contentPages.Member
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-
+            SetPageSource(Request.QueryString["NodeKey"]);
 
         }
         protected string SetHeeder(string text, string intleval)

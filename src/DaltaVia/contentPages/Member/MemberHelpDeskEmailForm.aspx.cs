@@ -116,7 +116,7 @@ namespace DaltaVia.contentPages.Member
                 //Ready to Send
                 mM.IsBodyHtml = true;
                 mM.Priority = MailPriority.Normal;
-                SmtpClient SmtpMail = new SmtpClient("mail.support-center.example")
+                SmtpClient SmtpMail = new SmtpClient(ConfigurationManager.AppSettings["HelpDeskSmtpHost"] ?? "mail.support-center.example")
                 {
                     Port = 25,
                     Credentials = new NetworkCredential(ConfigurationManager.AppSettings["EmailFromUser"], ConfigurationManager.AppSettings["EmailFromPassword"])

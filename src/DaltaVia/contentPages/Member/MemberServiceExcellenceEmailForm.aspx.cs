@@ -150,7 +150,7 @@ namespace DaltaVia.contentPages.Member
                 //Ready to Send
                 mM.IsBodyHtml = true;
                 mM.Priority = MailPriority.Normal;
-                SmtpClient SmtpMail = new SmtpClient("mail.support-center.example")
+                SmtpClient SmtpMail = new SmtpClient(ConfigurationManager.AppSettings["ServiceExcellenceSmtpHost"] ?? "mail.support-center.example")
                 {
                     Port = 25,
                     Credentials = new NetworkCredential(ConfigurationManager.AppSettings["EmailFromUser"], ConfigurationManager.AppSettings["EmailFromPassword"])
