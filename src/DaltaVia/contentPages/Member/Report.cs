@@ -274,7 +274,7 @@ namespace DaltaVia.contentPages.Member
             if (DateTime.TryParse(StartTime, out DateTime startDateTime) && DateTime.TryParse(EndTime, out DateTime endDateTime))
             {
                 TimeSpan diff = endDateTime - startDateTime;
-                if (startDateTime.Day <= (endDateTime.AddMilliseconds(-499)).Day && diff.TotalDays <= 7)
+                if (startDateTime.Date <= (endDateTime.AddMilliseconds(-499)).Date && diff.TotalDays <= 7)
                     return true;
             }
 
@@ -320,10 +320,8 @@ namespace DaltaVia.contentPages.Member
                 OptinPhoneField = temp[0].Trim();
                 OptinStatusField = temp[1].Trim();
                 UseOptinCheck = (!string.IsNullOrWhiteSpace(OptinPhoneField) && !string.IsNullOrWhiteSpace(OptinStatusField)) ? true : false;
-                if (temp.Length > 2)
-                {
-                    OptinAuditField = temp[2].Trim();
-                }
+                // Without an audit column the name is empty: a null column name cannot be looked up.
+                OptinAuditField = temp.Length > 2 ? temp[2].Trim() : string.Empty;
             }
         }
         internal void SetOptinFields(Report report)

@@ -200,6 +200,33 @@ namespace DaltaVia.contentPages.Member
         protected HiddenField ViewerUtilityID;
         protected HiddenField UserName;
         protected HiddenField CellClicked;
+        protected DropDownList UtilitySelector;
+        protected DropDownList ReportCategories;
+        protected DropDownList ReportsList;
+        protected DropDownList DealerCodeSelector;
+        protected DropDownList KeywordSelector;
+        protected DropDownList CustomerTypeSelector;
+        protected DropDownList MonitorTypeSelector;
+        protected DropDownList DispVDNSelector;
+        protected DropDownList IntervalSelector;
+        protected CheckBox IncludeWeekdays;
+        protected CheckBox IncludeWeekends;
+        protected CheckBox IncludeDays;
+        protected CheckBox IncludeNights;
+        protected TextBox SearchPhone;
+        protected Panel DateRangePanel;
+        protected Panel DealerCodePanel;
+        protected Panel KeywordPanel;
+        protected Panel CustomerTypePanel;
+        protected Panel MonitorTypePanel;
+        protected Panel DispVDNPanel;
+        protected Panel IntervalPanel;
+        protected Panel IncludePanel;
+        protected Panel PhonePanel;
+        protected Label ReportTitle;
+        protected Label ReportMessage;
+        protected GridView ReportGrid;
+        protected Button DrillUpButton;
 
         /// <summary>
         /// This routine fills in the pages selectable parameters, and readies it to accept data.
@@ -256,6 +283,23 @@ namespace DaltaVia.contentPages.Member
         /// </summary>
         protected void RunRptClick(object sender, EventArgs e)
         {
+            // The form is read into a report that leads to the selected one, so that the selected
+            // report takes only the parameters its own list names.
+            RunReport(DrillToNext(new Report(string.Empty)
+            {
+                NextReport = ReportsList.SelectedValue,
+                UtilityID = UtilitySelector.SelectedValue,
+                StartTime = starttime.Value,
+                EndTime = endtime.Value,
+                DealerCode = DealerCodeSelector.SelectedValue,
+                Keyword = KeywordSelector.SelectedValue,
+                CustomerType = CustomerTypeSelector.SelectedValue,
+                MonitorType = MonitorTypeSelector.SelectedValue,
+                DispVDN = DispVDNSelector.SelectedValue,
+                Interval = IntervalSelector.SelectedValue,
+                Include = GetInclude(IncludeWeekdays.Checked, IncludeWeekends.Checked, IncludeDays.Checked, IncludeNights.Checked),
+                SearchPhone = SearchPhone.Text.Trim()
+            }));
         }
 
         /// <summary>
@@ -263,6 +307,24 @@ namespace DaltaVia.contentPages.Member
         /// </summary>
         protected void DrillDown(object sender, EventArgs e)
         {
+            var report = DrillToNext(ParametersToReport((string)ViewState["CurrentReport"] ?? string.Empty));
+            // DrillDownFullRow holds the clicked row as "header;cell" pairs of its first four columns.
+            var row = new RowData((DrillDownFullRow.Value + ";;;;;;;").Split(';'));
+            var dateparts = new[] { "yy", "mm", "dm", "dw", "hh" };
+            var datepart = dateparts.FirstOrDefault(d => IntervalToHeader(d).ToLower() == row.Header0);
+            if (datepart != null && report.UseInclude)
+            {
+                var range = report.Include.Range.Split('-');
+                range[Array.IndexOf(dateparts, datepart)] = datepart == "mm" ? GetMonth(row.Cell0) : datepart == "dw" ? GetDay(row.Cell0) : row.Cell0;
+                report.Include = new Include(report.Include.Datepart, string.Join("-", range));
+                report.AddDatePart(datepart);
+            }
+            else if (row.Header0 == IntervalToHeader("ymdh").ToLower())
+            {
+                report.StartTime = row.Cell0;
+                report.EndTime = report.StartPlusOne();
+            }
+            RunReport(report);
         }
 
         /// <summary>
@@ -270,6 +332,9 @@ namespace DaltaVia.contentPages.Member
         /// </summary>
         protected void DrillUp(object sender, EventArgs e)
         {
+            var report = ParametersToReport((string)ViewState["CurrentReport"] ?? string.Empty);
+            report.NextReport = report.DrillFrom;
+            RunReport(DrillToNext(report));
         }
 
         /// <summary>
@@ -277,6 +342,36 @@ namespace DaltaVia.contentPages.Member
         /// </summary>
         private void RunReport(Report report)
         {
+            if (string.IsNullOrEmpty(report.ReportGenerator))
+            {
+                ReportMessage.Text = "Select a report.";
+                return;
+            }
+            if (!ValidateRequiredParameters(report))
+            {
+                ReportMessage.Text = "This report requires " + report.RequiredParameters.ToLower().Replace(",", " and ").Replace(";", " or ") + ".";
+                return;
+            }
+            // Each parameter the report uses is passed under its property's name; Include as its two parts.
+            var cm = new SqlCommand(report.ReportGenerator) { CommandType = CommandType.StoredProcedure };
+            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            foreach (var use in typeof(Report).GetProperties(flags).Where(p => p.Name.StartsWith("Use") && p.Name != "UseOptinCheck" && (bool)p.GetValue(report)))
+            {
+                var value = typeof(Report).GetProperty(use.Name.Substring(3), flags).GetValue(report);
+                if (value is Include include)
+                {
+                    cm.Parameters.AddWithValue("@IncludeDatepart", include.Datepart);
+                    cm.Parameters.AddWithValue("@IncludeRange", include.Range);
+                }
+                else cm.Parameters.AddWithValue("@" + use.Name.Substring(3), value ?? DBNull.Value);
+            }
+            var dt = report.ReportGenerator == "GetOptinList" ? GetOptinList(report) : GetDataTable(cm, report.Connection);
+            if (report.UseOptinCheck) PerformOptinCheck(dt, report);
+            LoadCommentField(dt, report);
+            SetTable(dt, report);
+            AddLogEntry(report.ReportName, UserName.Value);
+            ViewState["CurrentReport"] = ReportToParameters(report);
+            DrillUpButton.Visible = !string.IsNullOrEmpty(report.DrillFrom);
         }
 
     
@@ -488,6 +583,21 @@ namespace DaltaVia.contentPages.Member
         /// </summary>
         private void SetTable(DataTable dt, Report report = null)
         {
+            if (report != null)
+            {
+                if (dt.Columns.Contains("Interval")) dt.Columns["Interval"].ColumnName = IntervalToHeader(report.Interval ?? string.Empty);
+                ReportTitle.Text = HttpUtility.HtmlEncode(report.DisplayName + (report.UseStartTime ? ": " + report.StartTime + " to " + report.EndTime : string.Empty) +
+                                                          (report.UseInclude ? ". " + report.Include.GetDescription() : string.Empty));
+            }
+            ReportGrid.DataSource = dt;
+            ReportGrid.DataBind();
+            if (ReportGrid.HeaderRow != null)
+                foreach (TableCell cell in ReportGrid.HeaderRow.Cells)
+                    cell.ToolTip = GetColumnDefinition(HttpUtility.HtmlDecode(cell.Text));
+            // A click on a row drills down to the next report of the ladder (see the page's script).
+            if (report != null && !string.IsNullOrEmpty(report.NextReport))
+                foreach (GridViewRow row in ReportGrid.Rows)
+                    row.Attributes["onclick"] = "drill(this)";
         }
 
         /// <summary>
@@ -495,7 +605,15 @@ namespace DaltaVia.contentPages.Member
         /// </summary>
         private DataTable GetDataTable(SqlCommand cm, ReportConnection connection)
         {
-            return new DataTable();
+            var dt = new DataTable();
+            using (var cn = new SqlConnection(connection.GetConnectionString()))
+            using (var da = new SqlDataAdapter(cm))
+            {
+                cm.Connection = cn;
+                cm.CommandTimeout = connection.Timeout;
+                da.Fill(dt);
+            }
+            return dt;
         }
 
         /// <summary>
@@ -503,6 +621,23 @@ namespace DaltaVia.contentPages.Member
         /// </summary>
         private void LoadCommentField(DataTable dt, Report report)
         {
+            // Each comment column is inserted after its key column and takes the comment kept for the key's value.
+            for (var i = 0; i < report.CommentColumn.Length && i < report.CommentColumnKey.Length; i++)
+            {
+                var column = report.CommentColumn[i].Trim();
+                var key = report.CommentColumnKey[i].Trim();
+                if (column.Length == 0 || !dt.Columns.Contains(key) || dt.Columns.Contains(column)) continue;
+                dt.Columns.Add(column).SetOrdinal(dt.Columns[key].Ordinal + 1);
+                using (var da = new DataAccess("LANSARALinkData"))
+                using (var cmd = new SqlCommand("GetReportComments") { CommandType = CommandType.StoredProcedure })
+                {
+                    cmd.Parameters.AddWithValue("@ReportName", report.ReportName);
+                    cmd.Parameters.AddWithValue("@CommentColumn", column);
+                    var comments = da.runSqlCommand(cmd).AsEnumerable().ToDictionary(c => c["CommentKey"].ToString(), c => c["Comment"].ToString());
+                    foreach (DataRow dr in dt.Rows)
+                        dr[column] = comments.TryGetValue(dr[key].ToString(), out var comment) ? comment : string.Empty;
+                }
+            }
         }
 
         /// <summary>
@@ -880,31 +1015,53 @@ namespace DaltaVia.contentPages.Member
         //Put a default list of utilities into an combo box on the form
         private void SetUtilitySelector(string utilityID = "0001")
         {
+            SetSelector(UtilitySelector, UtilityIDVerb, utilityID);
         }
 
         //Put a default list of dealer codes into an combo box on the form
         private void SetDealerCodeSelector(string dealerCode = "0001")
         {
+            SetSelector(DealerCodeSelector, DealerCodeVerb, dealerCode);
         }
 
         //Put a default list of keywords into an combo box on the form
         private void SetKeywordSelector(string utilityId = "0001")
         {
+            SetSelector(KeywordSelector, KeywordVerb, utilityId);
         }
 
         //Put a default list of customer types into an combo box on the form
         private void SetCustomerTypeSelector()
         {
+            SetSelector(CustomerTypeSelector, CustomerTypeVerb);
         }
 
         //Put a default list of monitor types into an combo box on the form
         private void SetMonitorTypeSelector()
         {
+            SetSelector(MonitorTypeSelector, MonitorTypeVerb);
         }
 
         //Put a default list of VDN ranges into an combo box on the form.
         private void SetDispVDNSelector()
         {
+            SetSelector(DispVDNSelector, DispVDNVerb);
+        }
+
+        //Fill a selector with a list of LANSARALinkData as seen from a utility ("0001" sees all)
+        private void SetSelector(ListControl selector, string listName, string utilityId = "0001", string category = "")
+        {
+            using (var da = new DataAccess("LANSARALinkData"))
+            using (var cmd = new SqlCommand("GetReportSelectorList") { CommandType = CommandType.StoredProcedure })
+            {
+                cmd.Parameters.AddWithValue("@ListName", listName);
+                cmd.Parameters.AddWithValue("@UtilityID", utilityId);
+                cmd.Parameters.AddWithValue("@Category", category);
+                selector.DataSource = da.runSqlCommand(cmd);
+                selector.DataTextField = "Text";
+                selector.DataValueField = "Value";
+                selector.DataBind();
+            }
         }
 
         /// <summary>
@@ -1065,16 +1222,20 @@ namespace DaltaVia.contentPages.Member
         /// </summary>
         private void SetReportCategories(string utilityID = "0001")
         {
+            SetSelector(ReportCategories, "CATEGORY", utilityID);
         }
 
         /// <summary>
         /// Receives a client-side postback, querying the SQL database to get the reports,
         /// and setting them on the web.
         /// </summary>
-        /// <param name="category">Not used</param>
+        /// <param name="category">Report category, empty for all</param>
         /// <param name="utilityID">Currently selected utility ID</param>
         private void SetReportsData(string category = "", string utilityID = "0001")
         {
+            ReportsList.Items.Clear();
+            ReportsList.Items.Add(new ListItem("Select a report", string.Empty));
+            SetSelector(ReportsList, ReportNameVerb, utilityID, category);
         }
 
         /// <summary>
@@ -1175,6 +1336,30 @@ namespace DaltaVia.contentPages.Member
         /// </summary>
         private void SetReportParameters(string reportName = "")
         {
+            var shown = string.Empty;
+            using (var da = new DataAccess("LANSARALinkData"))
+            using (var cmd = new SqlCommand("GetReportParameterList") { CommandType = CommandType.StoredProcedure })
+            {
+                cmd.Parameters.AddWithValue("@ReportName", reportName);
+                foreach (var dr in da.runSqlCommand(cmd).AsEnumerable())
+                    shown += dr["Parameter"].ToString().Trim().ToUpper() + ";";
+            }
+            var parms = MemberOnlyShown(shown).Split(';');
+            DateRangePanel.Visible = parms.Contains(DateRangeVerb);
+            DealerCodePanel.Visible = parms.Contains(DealerCodeVerb);
+            KeywordPanel.Visible = parms.Contains(KeywordVerb);
+            CustomerTypePanel.Visible = parms.Contains(CustomerTypeVerb);
+            MonitorTypePanel.Visible = parms.Contains(MonitorTypeVerb);
+            DispVDNPanel.Visible = parms.Contains(DispVDNVerb);
+            IntervalPanel.Visible = parms.Contains(IntervalVerb);
+            IncludePanel.Visible = parms.Contains(IncludeVerb);
+            PhonePanel.Visible = parms.Contains(SearchPhoneVerb) || parms.Contains(PhoneVerb);
+            // The date range defaults to yesterday.
+            if (string.IsNullOrEmpty(starttime.Value))
+            {
+                starttime.Value = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd'T'HH:mm");
+                endtime.Value = DateTime.Today.ToString("yyyy-MM-dd'T'HH:mm");
+            }
         }
 
         /// <summary>
@@ -1269,11 +1454,13 @@ namespace DaltaVia.contentPages.Member
         /// </summary>
         protected void SetReportsData(object sender, EventArgs e)
         {
+            SetReportsData(ReportCategories.SelectedValue, UtilitySelector.SelectedValue);
             SetReportParameters();
         }
 
         protected void SetReportsParameters(object sender, EventArgs e)
         {
+            SetReportParameters(ReportsList.SelectedValue);
         }
 
         /// <summary>
