@@ -54,7 +54,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             txtAccountName.Text = "";
             txtAccountNo.Text = "";
             txtComments.Text = "";
-            txtDealerID.Text = member.MemberId.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            txtDealerID.Text = member.UtilityId;
             txtCreatedDate.Text = DateTime.Now.ToShortDateString();
             txtEmail.Text = member.EmailAddress;
             txtSubmittedBy.Text = member.LastName + ", " + member.FirstName;

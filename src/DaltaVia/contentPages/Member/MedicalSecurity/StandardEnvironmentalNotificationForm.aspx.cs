@@ -910,11 +910,11 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             /* Email notification to CSR */          
 
             string requestID = txtRequestID.Text;
-            string mailSubject = "Security Notification Request #" + requestID;
+            string mailSubject = "Standard Environmental Notification Request #" + requestID;
             string mailBody =  "<font face='TAHOMA' size='2'>" + Environment.NewLine + Environment.NewLine
 
-                            + "<b>Security Notification</b> was submitted via <b>Security Notification Form</b><br/><br/>"
-                            + "To view details click here:  <a href='https://webadmin.monitoring.example/contentpages/MedicalSecurity/StandardEnvironmentalNotificationForm.aspx' target='_blank'>Security Notification #" + requestID + "</a></b> <b><br/><br/>"                            
+                            + "<b>Standard Environmental Notification</b> was submitted via <b>Standard Environmental Notification Form</b><br/><br/>"
+                            + "To view details click here:  <a href='https://webadmin.monitoring.example/contentpages/MedicalSecurity/StandardEnvironmentalNotificationForm.aspx' target='_blank'>Standard Environmental Notification #" + requestID + "</a></b> <b><br/><br/>"                            
                             + "<b>LANSARA IT</b><br/><br/>";
 
             Routines.SendEmail("centralstation@monitoring.example", txtEmail.Text, mailSubject, mailBody);
