@@ -1,8 +1,8 @@
 // Stand-in for SQL Server for this project: reads the T-SQL text the project sends and rewrites, for
 // PostgreSQL, only the constructs that text uses (TOP, [brackets], three- and four-part names, + on
 // strings, CONVERT styles, DATENAME, DATEPART, DATEADD, GETDATE, ISNULL, ISNUMERIC, CHAR, NEWID, LEN,
-// WITH (NOLOCK), 'alias', date minus days, @variables, IF EXISTS ... BEGIN ... END ELSE, EXEC). It is
-// not a general T-SQL translator.
+// WITH (NOLOCK), 'alias', date minus days, @variables, IF EXISTS ... BEGIN ... END ELSE, EXEC, LIKE
+// without regard to case as under SQL Server's default collation). It is not a general T-SQL translator.
 using System.Globalization;
 using System.Text;
 
@@ -265,6 +265,7 @@ sealed class Rewriter
     int Word(StringBuilder o, int i, int e, ref string limit)
     {
         var k = T[i];
+        if (k.Is("like")) { o.Append(" ILIKE"); return i; }
         if (k.Is("top") && i > 0 && (T[i - 1].Is("select") || T[i - 1].Is("distinct")) && i + 1 < e)
         {
             if (T[i + 1].Kind == K.LP) { limit = Emit(i + 2, match[i + 1]).Trim(); return match[i + 1]; }

@@ -391,13 +391,13 @@ namespace DaltaVia.contentPages.Member.MemberReports
             OutageTime = (outage == DateTime.MinValue ? "" : outage.ToString(CultureInfo.InvariantCulture));
             RestoralTime = (restore == DateTime.MinValue ? "" : restore.ToString(CultureInfo.InvariantCulture));
 
-            // Copies each pair exactly as given, so keys and values match the dictionary built by
-            // the caller.
+            // Maps each output column name to this row's value of the database column the caller
+            // names.
             if (additionalColumns != null)
             {
                 foreach (var add in additionalColumns)
                 {
-                    AdditionalColumns.Add(add.Key, add.Value);
+                    AdditionalColumns.Add(add.Key, Convert.ToString(dr[add.Value]));
                 }
             }
         }
