@@ -6,7 +6,6 @@
             <asp:ListItem Value="DaltaVia/contentPages/Member/VDNCallReports.aspx" Text="Call reports" />
             <asp:ListItem Value="DaltaVia/contentPages/Member/MemberMetrics.aspx" Text="Metric reports" />
             <asp:ListItem Value="DaltaVia/contentPages/Member/MemberReports/Reports/TextingErrorReport.aspx" Text="Texting error report" />
-            <asp:ListItem Value="DaltaVia/contentPages/Member/MemberReports/Reports/TextingNotificationOptInReport.aspx" Text="Texting opt-in report" />
             <asp:ListItem Value="DaltaVia/contentPages/Member/MemberReports/Reports/textingOutageSignups.aspx" Text="Texting outage signups" />
             <asp:ListItem Value="DaltaVia/contentPages/Member/PNSManagement/MemberReports/Reports/textingOutgoingReport.aspx" Text="Texting outgoing messages" />
         </asp:DropDownList>
