@@ -43,13 +43,6 @@ namespace LanvoTix.Tests
             return status == HttpStatusCode.OK ? answer["d"] : answer["Message"];
         }
 
-        private static string Click(Browser browser, string html, string id, Dictionary<string, string> fields = null)
-        {
-            fields = fields ?? new Dictionary<string, string>();
-            fields["__EVENTTARGET"] = Regex.Match(html, "(ctl\\w*\\$[\\w$]*" + id + ")\\b").Groups[1].Value;
-            return browser.Post(html, fields);
-        }
-
         [Fact]
         public void DnpPageIsGuardedAndLoadsTheServiceClient()
         {
@@ -80,12 +73,12 @@ namespace LanvoTix.Tests
             var browser = SignIn("7303");
             Consumer("7303", "S100", "Sam Search");
             Consumer("7303", "T200", "Tom Other");
-            string html = Click(browser, browser.Get(OldPage), "AddNewDNPLink");
-            Assert.Contains("Please enter a search criteria", Click(browser, html, "SearchBtn"));
-            html = Click(browser, html, "SearchBtn", new Dictionary<string, string> { ["$AccountTextBox"] = "S1" });
+            string html = browser.Click(browser.Get(OldPage), "AddNewDNPLink");
+            Assert.Contains("Please enter a search criteria", browser.Click(html, "SearchBtn"));
+            html = browser.Click(html, "SearchBtn", new Dictionary<string, string> { ["$AccountTextBox"] = "S1" });
             Assert.Contains("Sam Search", html);
             Assert.DoesNotContain("Tom Other", html);
-            html = Click(browser, html, "SelectConsumerButton");
+            html = browser.Click(html, "SelectConsumerButton");
             Assert.Contains("12 Elm St", html);
             string add = Regex.Match(html, "name=\"([^\"]*AddDNPButton)\"").Groups[1].Value;
             html = browser.Post(html, new Dictionary<string, string> { [add] = "Add DNP", ["$DNPNoticeTextBox1"] = "Shut-off on the 5th" });
@@ -114,7 +107,7 @@ namespace LanvoTix.Tests
         {
             var browser = SignIn("7305");
             Consumer("7305", "X100", "Xena Excel", "Exported notice");
-            string xls = Click(browser, browser.Get(OldPage), "ExportBtn");
+            string xls = browser.Click(browser.Get(OldPage), "ExportBtn");
             Assert.EndsWith("/DaltaVia/contentPages/Member/CRCLinkDNPExport.aspx", browser.LastUrl);
             Assert.Contains("Disconnects for Non Pay", xls);
             Assert.Contains("Exported notice", xls);

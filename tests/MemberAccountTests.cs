@@ -11,14 +11,6 @@ namespace LanvoTix.Tests
     {
         private const string MemberHome = "contentpages/Member/Member.aspx";
 
-        /// <summary>Posts the page back as a click on the link button (or auto-postback control) whose id ends so.</summary>
-        private static string Click(Browser browser, string html, string id, Dictionary<string, string> fields = null)
-        {
-            fields = fields ?? new Dictionary<string, string>();
-            fields["__EVENTTARGET"] = Regex.Match(html, "(ctl\\w*\\$[\\w$]*" + id + ")\\b").Groups[1].Value;
-            return browser.Post(html, fields);
-        }
-
         private static string Select(string html)
         {
             return Regex.Match(html, "<option selected=\"selected\" value=\"(\\d+)\"").Groups[1].Value;
@@ -60,7 +52,7 @@ namespace LanvoTix.Tests
         public void LogoutEndsTheSession()
         {
             var browser = Members.SignIn();
-            Click(browser, browser.Get(MemberHome), "LogoutLink");
+            browser.Click(browser.Get(MemberHome), "LogoutLink");
             Assert.EndsWith("/contentpages/MemberLogin.aspx", browser.LastUrl);
             browser.Get(MemberHome);
             Assert.EndsWith("/contentpages/MemberLogin.aspx", browser.LastUrl);
@@ -144,7 +136,7 @@ namespace LanvoTix.Tests
 
             string html = browser.Get(MemberHome);
             Assert.Equal(member.MemberId.ToString(), Select(html));
-            html = Click(browser, html, "DropDown1", new Dictionary<string, string> { ["$DropDown1"] = dealer.MemberId.ToString() });
+            html = browser.Click(html, "DropDown1", new Dictionary<string, string> { ["$DropDown1"] = dealer.MemberId.ToString() });
             Assert.EndsWith("/contentpages/Member/Dealer.aspx", browser.LastUrl);
             Assert.Equal(dealer.MemberId.ToString(), Select(html));
             Assert.Contains("Request Forms", html);
@@ -160,7 +152,7 @@ namespace LanvoTix.Tests
             string html = browser.Get(MemberHome);
             Assert.EndsWith("/contentpages/Member/Dealer.aspx", browser.LastUrl);
             Assert.Contains("Request Forms", html);
-            html = Click(browser, html, "DropDown1", new Dictionary<string, string> { ["$DropDown1"] = utility.MemberId.ToString() });
+            html = browser.Click(html, "DropDown1", new Dictionary<string, string> { ["$DropDown1"] = utility.MemberId.ToString() });
             Assert.EndsWith("/" + MemberHome, browser.LastUrl);
             Assert.Equal(utility.MemberId.ToString(), Select(html));
         }
@@ -169,8 +161,8 @@ namespace LanvoTix.Tests
         public void ProfileEditsAndUpdatesTheContact()
         {
             var browser = Members.SignIn(out var member);
-            string html = Click(browser, browser.Get("DaltaVia/contentPages/Member/MemberProfile.aspx"), "EditButton");
-            html = Click(browser, html, "UpdateButton", new Dictionary<string, string> { ["$FirstNameTextBox"] = "Renamed", ["$CityTextBox"] = "Springfield" });
+            string html = browser.Click(browser.Get("DaltaVia/contentPages/Member/MemberProfile.aspx"), "EditButton");
+            html = browser.Click(html, "UpdateButton", new Dictionary<string, string> { ["$FirstNameTextBox"] = "Renamed", ["$CityTextBox"] = "Springfield" });
             Assert.Contains("Renamed", html);
             Assert.DoesNotContain("UpdateButton", html);
             var row = Db.Query("SELECT FirstName, MailingCity, Email FROM Members_Contacts WHERE MC_ID = @p0", member.ContactId).Rows[0];
@@ -181,8 +173,8 @@ namespace LanvoTix.Tests
         public void ProfileRefusesEmailsThatDiffer()
         {
             var browser = Members.SignIn(out var member);
-            string html = Click(browser, browser.Get("DaltaVia/contentPages/Member/MemberProfile.aspx"), "EditButton");
-            html = Click(browser, html, "UpdateButton", new Dictionary<string, string> { ["$Email1TextBox"] = "new" + member.Email, ["$FirstNameTextBox"] = "Renamed" });
+            string html = browser.Click(browser.Get("DaltaVia/contentPages/Member/MemberProfile.aspx"), "EditButton");
+            html = browser.Click(html, "UpdateButton", new Dictionary<string, string> { ["$Email1TextBox"] = "new" + member.Email, ["$FirstNameTextBox"] = "Renamed" });
             Assert.Contains("Email addresses must match", html);
             Assert.Equal("Test", Db.Query("SELECT FirstName FROM Members_Contacts WHERE MC_ID = @p0", member.ContactId).Rows[0][0]);
         }

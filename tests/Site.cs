@@ -75,6 +75,22 @@ namespace LanvoTix.Tests
             return Body(Send(request));
         }
 
+        /// <summary>
+        /// Posts the form back as a click on the control whose name ends with id: a submit button
+        /// goes with its value, any other control (link button, auto-postback list) as __EVENTTARGET.
+        /// </summary>
+        public string Click(string html, string id, IDictionary<string, string> fields = null)
+        {
+            var post = new Dictionary<string, string>(fields ?? new Dictionary<string, string>());
+            string button = Regex.Matches(html, "<input[^>]*>").Cast<Match>().Select(m => m.Value).FirstOrDefault(tag =>
+                tag.Contains("type=\"submit\"") && Regex.IsMatch(tag, "\\sname=\"[^\"]*" + Regex.Escape(id) + "\""));
+            if (button != null)
+                post[Attribute(button, "name")] = Attribute(button, "value") ?? "";
+            else
+                post["__EVENTTARGET"] = Regex.Match(html, "(ctl\\w*\\$[\\w$]*" + Regex.Escape(id) + ")\\b").Groups[1].Value;
+            return Post(html, post);
+        }
+
         /// <summary>Posts a JSON body (page methods, services) and returns the answer's text.</summary>
         public string PostJson(string url, string json, HttpStatusCode expected = HttpStatusCode.OK)
         {

@@ -64,14 +64,6 @@ namespace LanvoTix.Tests
             return Encoding.UTF8.GetString(Convert.FromBase64String(part.Groups[1].Value.Trim()));
         }
 
-        private static string Click(Browser browser, string html, string button, Dictionary<string, string> fields = null)
-        {
-            fields = fields ?? new Dictionary<string, string>();
-            var match = Regex.Match(html, "name=\"([^\"]*" + Regex.Escape(button) + ")\" value=\"([^\"]*)\"");
-            fields[match.Groups[1].Value] = match.Groups[2].Value;
-            return browser.Post(html, fields);
-        }
-
         [Fact]
         public void PageListsPeakAndNotifyKeywordsAndRefreshesCampaignStatus()
         {
@@ -85,7 +77,7 @@ namespace LanvoTix.Tests
             Assert.DoesNotContain("PeakOld", html);
             Assert.Contains("Peak tonight</td><td>Scheduled", html);
             Db.Execute("INSERT INTO TextingCampaign (UtilityID, Type, KeyWord, Message, SendDate) VALUES ('7501', 'List', 'Notify*', 'Crews out', '2020-01-01')");
-            html = Click(browser, html, "$RefreshStatus");
+            html = browser.Click(html, "$RefreshStatus");
             Assert.Contains("Crews out</td><td>Sent", html);
             Assert.Contains("value=\"Peak1\"", html);
         }
@@ -109,11 +101,11 @@ namespace LanvoTix.Tests
             Func<object> doNotSend = () => Db.Query("SELECT Value FROM UtilitySettings WHERE UtilityId = '7503' AND Type = 'OutageStatusNotifications' AND Setting = 'DoNotSend'").Rows[0][0];
             string html = browser.Get(Page);
             Assert.Contains("value=\"OFF\"", html);
-            html = Click(browser, html, "$OutageNotificationsToggleButton");
+            html = browser.Click(html, "$OutageNotificationsToggleButton");
             Assert.Contains("value=\"ON\"", html);
             Assert.Equal("1", doNotSend());
             Assert.Contains("value=\"ON\"", browser.Get(Page));
-            html = Click(browser, html, "$OutageNotificationsToggleButton");
+            html = browser.Click(html, "$OutageNotificationsToggleButton");
             Assert.Contains("value=\"OFF\"", html);
             Assert.Equal("0", doNotSend());
             Assert.Equal(1, Db.Query("SELECT * FROM UtilitySettings WHERE UtilityId = '7503'").Rows.Count);
@@ -213,7 +205,7 @@ namespace LanvoTix.Tests
             Db.Execute("INSERT INTO TextingCampaign (TextingCampaignID, UtilityID, Type, KeyWord, Message, SendDate) VALUES ('a7510000-0000-0000-0000-000000000001', '7510', 'All', 'Peak*', 'In range', '2031-03-05'), ('a7510000-0000-0000-0000-000000000002', '7510', 'All', 'Notify*', 'Other keyword', '2031-03-05'), ('a7510000-0000-0000-0000-000000000003', '7510', 'All', 'Peak*', 'Too late', '2031-04-05')");
             Db.Execute("INSERT INTO TextingError (TextingCampaignID, Phone, Error) VALUES ('a7510000-0000-0000-0000-000000000001', '5557510001', 'Carrier rejected'), ('a7510000-0000-0000-0000-000000000002', '5557510002', 'Carrier rejected'), ('a7510000-0000-0000-0000-000000000003', '5557510003', 'Carrier rejected')");
             string html = browser.Get(Reports + "TextingErrorReport.aspx?keyWord=Peak10");
-            html = Click(browser, html, "$RunRpt", new Dictionary<string, string> { ["$starttime"] = "2031-03-01", ["$endtime"] = "2031-03-31" });
+            html = browser.Click(html, "$RunRpt", new Dictionary<string, string> { ["$starttime"] = "2031-03-01", ["$endtime"] = "2031-03-31" });
             Assert.Contains("<td>5557510001</td><td>Carrier rejected</td>", html);
             Assert.DoesNotContain("5557510002", html);
             Assert.DoesNotContain("5557510003", html);
@@ -226,7 +218,7 @@ namespace LanvoTix.Tests
             TextPower("TextPowerOptIns.txt", "5557511001", "Outage\t5557511001\t2031-01-01 00:00:00");
             Db.Execute("DELETE FROM OutageTextingRegistration WHERE UtilityID = '7511'");
             Db.Execute("INSERT INTO OutageTextingRegistration (UtilityID, Account, Name, PhoneList, ProblemCodes) VALUES ('7511', 'R1', 'All In', '5557511001', ''), ('7511', 'R2', 'Half In', '5557511001, 5557511002', 'A'), ('7511', 'R3', 'Pending', '5557511003', 'In Progress?')");
-            string html = Click(browser, browser.Get(Reports + "textingOutageSignups.aspx"), "$RunRpt");
+            string html = browser.Click(browser.Get(Reports + "textingOutageSignups.aspx"), "$RunRpt");
             Assert.Contains("<td>R1</td><td>All In</td><td>5557511001</td><td>Y</td><td></td>", html);
             Assert.Contains("<td>R2</td><td>Half In</td><td>5557511001, 5557511002</td><td>Y/N</td><td>A, O</td>", html);
             Assert.Contains("<td>R3</td><td>Pending</td><td>5557511003</td><td></td><td>In Progress?</td>", html);
@@ -239,7 +231,7 @@ namespace LanvoTix.Tests
             Db.Execute("INSERT INTO TextingCampaign (TextingCampaignID, UtilityID, Type, KeyWord, Message, SendDate, CreatedBy) VALUES ('a7512000-0000-0000-0000-000000000001', '7512', 'List', 'Peak*', 'Listed one', '2031-05-02 08:00', 'Members Only - 7512'), ('a7512000-0000-0000-0000-000000000002', '7512', 'All', 'Peak*', 'Before range', '2031-04-02', NULL)");
             Db.Execute("INSERT INTO TextingCampaignNumber (TextingCampaignID, UtilityID, Phone) VALUES ('a7512000-0000-0000-0000-000000000001', '7512', '5557512001'), ('a7512000-0000-0000-0000-000000000001', '7512', '5557512002')");
             string html = browser.Get("DaltaVia/contentPages/Member/PNSManagement/MemberReports/Reports/textingOutgoingReport.aspx");
-            html = Click(browser, html, "$RunRpt", new Dictionary<string, string> { ["$starttime"] = "2031-05-01", ["$endtime"] = "2031-05-31" });
+            html = browser.Click(html, "$RunRpt", new Dictionary<string, string> { ["$starttime"] = "2031-05-01", ["$endtime"] = "2031-05-31" });
             Assert.Contains("<td>List</td><td>Peak*</td><td>Listed one</td><td>Members Only - 7512</td><td>2</td>", html);
             Assert.DoesNotContain("Before range", html);
         }

@@ -40,12 +40,7 @@ namespace DaltaVia.contentPages.Member
                 i1++;
             }
 
-            MessagesRepeater.DataSource = dataSet.Tables[0];
-            MessagesRepeater.HeaderTemplate = new LANSARATableTemplate(ListItemType.Header, expressionFormats1, "MessagesTable");
-            MessagesRepeater.ItemTemplate = new LANSARATableTemplate(ListItemType.Item, expressionFormats1, "MessagesTable");
-            MessagesRepeater.AlternatingItemTemplate = new LANSARATableTemplate(ListItemType.AlternatingItem, expressionFormats1, "MessagesTable");
-            MessagesRepeater.FooterTemplate = new LANSARATableTemplate(ListItemType.Footer, expressionFormats1, "MessagesTable");
-            MessagesRepeater.DataBind();
+            BindTable(MessagesRepeater, dataSet.Tables[0], expressionFormats1, "MessagesTable");
 
             var dataSet2 = new DataSet();
             DataTable dataTable2;
@@ -64,12 +59,18 @@ namespace DaltaVia.contentPages.Member
                 i2++;
             }
 
-            OutagesRepeater.DataSource = dataSet2.Tables[0];
-            OutagesRepeater.HeaderTemplate = new LANSARATableTemplate(ListItemType.Header, expressionFormats2, "OutagesTable");
-            OutagesRepeater.ItemTemplate = new LANSARATableTemplate(ListItemType.Item, expressionFormats2, "OutagesTable");
-            OutagesRepeater.AlternatingItemTemplate = new LANSARATableTemplate(ListItemType.AlternatingItem, expressionFormats2, "OutagesTable");
-            OutagesRepeater.FooterTemplate = new LANSARATableTemplate(ListItemType.Footer, expressionFormats2, "OutagesTable");
-            OutagesRepeater.DataBind();
+            BindTable(OutagesRepeater, dataSet2.Tables[0], expressionFormats2, "OutagesTable");
+        }
+
+        /// <summary>Shows the table in the repeater through the report table templates.</summary>
+        private static void BindTable(Repeater repeater, DataTable table, ExpressionFormat[] formats, string tableName)
+        {
+            repeater.DataSource = table;
+            repeater.HeaderTemplate = new LANSARATableTemplate(ListItemType.Header, formats, tableName);
+            repeater.ItemTemplate = new LANSARATableTemplate(ListItemType.Item, formats, tableName);
+            repeater.AlternatingItemTemplate = new LANSARATableTemplate(ListItemType.AlternatingItem, formats, tableName);
+            repeater.FooterTemplate = new LANSARATableTemplate(ListItemType.Footer, formats, tableName);
+            repeater.DataBind();
         }
     }
 }
