@@ -48,7 +48,7 @@ namespace LanvoTix.Tests
         {
             var visitor = new Browser();
             visitor.Get("Member_LANSARALinkDNP.aspx");
-            Assert.EndsWith("/contentpages/MemberLogin.aspx", visitor.LastUrl);
+            Assert.EndsWith("/DaltaVia/contentPages/MemberLogin.aspx", visitor.LastUrl);
             string html = SignIn("7301").Get("Member_LANSARALinkDNP.aspx");
             Assert.Contains("/DaltaVia/contentPages/Member/MemberService.svc/", html);
             Assert.Contains("dnpList()", html);
@@ -108,7 +108,7 @@ namespace LanvoTix.Tests
             var browser = SignIn("7305");
             Consumer("7305", "X100", "Xena Excel", "Exported notice");
             string xls = browser.Click(browser.Get(OldPage), "ExportBtn");
-            Assert.EndsWith("/DaltaVia/contentPages/Member/CRCLinkDNPExport.aspx", browser.LastUrl);
+            Assert.EndsWith("/Member_LANSARALinkDNPExport.aspx", browser.LastUrl);
             Assert.Contains("Disconnects for Non Pay", xls);
             Assert.Contains("Exported notice", xls);
         }

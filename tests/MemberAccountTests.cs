@@ -9,7 +9,8 @@ namespace LanvoTix.Tests
 {
     public class MemberAccountTests
     {
-        private const string MemberHome = "contentpages/Member/Member.aspx";
+        private const string MemberHome = "DaltaVia/contentPages/Member/Member.aspx";
+        private const string Login = "/DaltaVia/contentPages/MemberLogin.aspx";
 
         private static string Select(string html)
         {
@@ -37,7 +38,7 @@ namespace LanvoTix.Tests
             Assert.Contains("Invalid Login, please try again", html);
             Assert.Contains("Invalid Username or Password.", html);
             browser.Get(MemberHome);
-            Assert.EndsWith("/contentpages/MemberLogin.aspx", browser.LastUrl);
+            Assert.EndsWith(Login, browser.LastUrl);
         }
 
         [Fact]
@@ -45,17 +46,24 @@ namespace LanvoTix.Tests
         {
             var browser = new Browser();
             browser.Get("contentpages/Member/Dealer.aspx");
-            Assert.EndsWith("/contentpages/MemberLogin.aspx", browser.LastUrl);
+            Assert.EndsWith(Login, browser.LastUrl);
         }
 
         [Fact]
         public void LogoutEndsTheSession()
         {
-            var browser = Members.SignIn();
+            var browser = Members.SignIn(out var member);
             browser.Click(browser.Get(MemberHome), "LogoutLink");
-            Assert.EndsWith("/contentpages/MemberLogin.aspx", browser.LastUrl);
+            Assert.EndsWith(Login, browser.LastUrl);
             browser.Get(MemberHome);
-            Assert.EndsWith("/contentpages/MemberLogin.aspx", browser.LastUrl);
+            Assert.EndsWith(Login, browser.LastUrl);
+            // The login address with the page asked for, as the forms login redirect gives it, returns there.
+            string html = browser.Get("contentpages/MemberLogin.aspx?ReturnUrl=%2fDaltaVia%2fcontentPages%2fMember%2fMemberProfile.aspx");
+            browser.Post(html, new Dictionary<string, string>
+            {
+                ["$txtEmailAddress"] = member.Email, ["$txtPassword"] = member.Password, ["__EVENTTARGET"] = "ctl00$ContentBody$btnLogin"
+            });
+            Assert.EndsWith("/DaltaVia/contentPages/Member/MemberProfile.aspx", browser.LastUrl);
         }
 
         [Fact]
@@ -96,9 +104,8 @@ namespace LanvoTix.Tests
             Assert.Contains("Password reset emailed to: " + member.Email, html);
 
             string mail = Mail.WaitFor(member.Email, "ResetPassword.aspx");
-            // The link names the production host; its page and query are opened on this site.
-            string query = Regex.Match(mail, "https://[^/]+/contentpages/ResetPassword\\.aspx(\\?un=[^>\\s]+)").Groups[1].Value;
-            html = browser.Get("DaltaVia/contentPages/ResetPassword.aspx" + query);
+            // The link names the production host; its own path and query are opened on this site.
+            html = browser.Get(Regex.Match(mail, "https://[^/]+/(contentpages/ResetPassword\\.aspx\\?un=[^>\\s]+)").Groups[1].Value);
             browser.Post(html, new Dictionary<string, string> { ["$txtPasswordOne"] = "Better1!", ["$txtPasswordTwo"] = "Better1!", ["ctl00$ContentBody$btnSubmit"] = "Reset Password" });
             Assert.EndsWith("/" + MemberHome, browser.LastUrl);
         }
@@ -120,7 +127,7 @@ namespace LanvoTix.Tests
             var browser = new Browser();
             var member = Members.Seed();
             string hash = MemberInfo.PasswordHash(member.Email, rightHash ? member.Password : "Other1!x");
-            string html = browser.Get("DaltaVia/contentPages/Impersonate.aspx?UserName=" + member.Email + "&UserPass=" + WebUtility.UrlEncode(hash) + "&ReturnUrl=/" + MemberHome);
+            string html = browser.Get("DaltaVia/contentPages/Impersonate.aspx?UserName=" + member.Email + "&UserPass=" + WebUtility.UrlEncode(hash));
             if (rightHash)
                 Assert.EndsWith("/" + MemberHome, browser.LastUrl);
             else
@@ -137,7 +144,7 @@ namespace LanvoTix.Tests
             string html = browser.Get(MemberHome);
             Assert.Equal(member.MemberId.ToString(), Select(html));
             html = browser.Click(html, "DropDown1", new Dictionary<string, string> { ["$DropDown1"] = dealer.MemberId.ToString() });
-            Assert.EndsWith("/contentpages/Member/Dealer.aspx", browser.LastUrl);
+            Assert.EndsWith("/DaltaVia/contentPages/Member/Dealer.aspx", browser.LastUrl);
             Assert.Equal(dealer.MemberId.ToString(), Select(html));
             Assert.Contains("Request Forms", html);
         }
@@ -150,7 +157,7 @@ namespace LanvoTix.Tests
             Db.Execute("INSERT INTO Members_MembersContacts (MemberID, MC_ID) VALUES (@p0, @p1)", utility.MemberId, dealer.ContactId);
 
             string html = browser.Get(MemberHome);
-            Assert.EndsWith("/contentpages/Member/Dealer.aspx", browser.LastUrl);
+            Assert.EndsWith("/DaltaVia/contentPages/Member/Dealer.aspx", browser.LastUrl);
             Assert.Contains("Request Forms", html);
             html = browser.Click(html, "DropDown1", new Dictionary<string, string> { ["$DropDown1"] = utility.MemberId.ToString() });
             Assert.EndsWith("/" + MemberHome, browser.LastUrl);

@@ -52,6 +52,7 @@ namespace LanvoTix.Tests
             var answer = browser.Send(new HttpRequestMessage(HttpMethod.Post, Member + "PNSManagement/fileUploadInfoPages.aspx") { Content = upload });
             Assert.True(answer.IsSuccessStatusCode);
             string html = browser.Get(Member + "MemberServiceExcellenceEmailForm.aspx");
+            Assert.DoesNotContain("Cannot upload files in HTTP", html);
             Assert.Contains("Files Already Uploaded to CRC", html);
             Assert.Contains(name, html);
             string description = "Inquiry " + Guid.NewGuid();
@@ -108,8 +109,10 @@ namespace LanvoTix.Tests
             File.WriteAllText(file, "ad");
             try
             {
-                string html = Regex.Replace(Members.SignIn("7407").Get(Member + "MarketingMaterials.aspx"), "\\s+", " ");
-                Assert.Matches("Print Ads </div><div[^>]*> <a href=[^>]*Print%20Ads/" + name + ".pdf>" + name + "</a><br> </div>", html);
+                var browser = Members.SignIn("7407");
+                string html = Regex.Replace(browser.Get(Member + "MarketingMaterials.aspx"), "\\s+", " ");
+                string link = Regex.Match(html, "Print Ads </div><div[^>]*> <a href=([^>]*Print%20Ads/" + name + ".pdf)>" + name + "</a><br> </div>").Groups[1].Value;
+                Assert.Equal("ad", browser.Get(new Uri(new Uri(browser.LastUrl), link).ToString()));
             }
             finally
             {
@@ -215,7 +218,7 @@ namespace LanvoTix.Tests
         {
             var member = Members.Seed("7414");
             var browser = new Browser("Mozilla/5.0", followRedirects: false);
-            string login = browser.Get("contentpages/MemberLogin.aspx");
+            string login = browser.Get("DaltaVia/contentPages/MemberLogin.aspx");
             Send(browser, login, new Dictionary<string, string>
             {
                 ["ctl00$ContentBody$txtEmailAddress"] = member.Email, ["ctl00$ContentBody$txtPassword"] = member.Password, ["__EVENTTARGET"] = "ctl00$ContentBody$btnLogin"

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace LanvoTix.Tests
@@ -148,8 +149,15 @@ namespace LanvoTix.Tests
         public void JoinServiceAndContactUsRedirectToTheirPages()
         {
             var browser = new Browser(Agent);
-            Assert.Contains("<h1>Join LANSARA</h1>", browser.Get("JoinService.aspx"));
-            Assert.EndsWith("/contentPages/About LANSARA/Join.aspx", browser.LastUrl);
+            string html = browser.Get("JoinService.aspx");
+            Assert.Contains("<h1>Join LANSARA</h1>", html);
+            var join = new Uri(browser.LastUrl);
+            Assert.Equal("/Join.aspx", join.AbsolutePath);
+            // The master's relative links (Support, News archive, Member login) answer from the page the redirect lands on.
+            var links = Regex.Matches(html, "href=\"([^/\"][^\"]*\\.aspx)\"");
+            Assert.Equal(3, links.Count);
+            foreach (Match link in links)
+                browser.Get(new Uri(join, link.Groups[1].Value).ToString());
             Assert.Contains("<h1>Contact Us</h1>", browser.Get("DaltaVia/contentPages/ContactUs.aspx"));
             Assert.EndsWith("/contentPages/Contact.aspx", browser.LastUrl);
         }

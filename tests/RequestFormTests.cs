@@ -177,7 +177,7 @@ namespace LanvoTix.Tests
         {
             var browser = Members.SignIn("7112");
             string html = Click(browser, browser.Get("DaltaVia/DeleteRequestForm.aspx"), "buttonExit");
-            Assert.Contains("/contentpages/Member/MedicalSecurityForms.aspx", browser.LastUrl);
+            Assert.Contains("/DaltaVia/contentPages/Member/MedicalSecurityForms.aspx", browser.LastUrl);
             var links = Regex.Matches(html.Substring(html.IndexOf("id=\"member\"")), "<li><a href=\"/([^\"]+)\"");
             Assert.Equal(11, links.Count);
             foreach (Match link in links)

@@ -18,7 +18,7 @@ namespace LanvoTix.Tests
     /// </summary>
     public class Browser
     {
-        public const string Root = "http://127.0.0.1:8080/";
+        public const string Root = "http://localhost:8080/";
         private readonly HttpClient _client;
         public string LastUrl { get; private set; }
 
