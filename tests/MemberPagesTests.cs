@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -91,13 +92,18 @@ namespace LanvoTix.Tests
         [Fact]
         public void InformationPageShowsTheNodesRtfAsHtml()
         {
-            Db.Execute("DELETE FROM RtfInfo WHERE UtilityId = '7406'");
-            Db.Execute("INSERT INTO RtfInfo (UtilityId, NodeKey, TabText, RtfText, RtfPage, SubPage) VALUES ('7406', 'Billing', 'Billing Rules', @p0, 1, 0), ('7406', 'Other', 'Other Node', '', 2, 0)",
+            Db.Execute("DELETE FROM RtfInfo WHERE UtilityId IN ('7406', '7499')");
+            Db.Execute("INSERT INTO RtfInfo (UtilityId, NodeKey, TabText, RtfText, RtfPage, SubPage) VALUES ('7406', 'Billing', 'Billing Rules', @p0, 1, 0), ('7406', 'Other', 'Other Node', '', 2, 0), ('7499', 'Foreign', 'Foreign Node', '', 1, 0)",
                 @"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0 Pay by the {\b fifth} day.\par}");
-            string html = Members.SignIn("7406").Get(Member + "InformationPages.aspx?NodeKey=Billing");
+            var browser = Members.SignIn("7406");
+            string html = browser.Get(Member + "InformationPages.aspx");
+            Assert.Contains(">Other Node</a>", html);
+            Assert.DoesNotContain("Foreign", html);
+            string link = WebUtility.HtmlDecode(Regex.Match(html, "<a href='([^']*)'>Billing Rules</a>").Groups[1].Value);
+            html = browser.Get(new Uri(new Uri(browser.LastUrl), link).ToString());
             Assert.Contains("<div><b><u>Billing Rules</u></b></div>", html);
             Assert.Matches("Pay by the <(b|strong)>fifth</(b|strong)> day.", html);
-            Assert.DoesNotContain("Other Node", html);
+            Assert.DoesNotContain("<u>Other Node</u>", html);
             Assert.DoesNotContain(@"\rtf1", html);
         }
 
