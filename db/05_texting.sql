@@ -2,10 +2,13 @@
 -- campaigns and the provider's errors), the outage-texting registrations, and the procedures of the
 -- texting page, service and reports.
 
+-- Keywords compare without regard to case, as under SQL Server's default collation.
+CREATE EXTENSION IF NOT EXISTS citext;
+
 CREATE TABLE TextingKeyword (
     TextingKeywordID serial PRIMARY KEY,
     UtilityId varchar(10) NOT NULL,
-    Keyword varchar(50) NOT NULL,
+    Keyword citext NOT NULL,
     Description varchar(200),
     Active boolean NOT NULL DEFAULT true
 );

@@ -130,6 +130,8 @@ namespace LanvoTix.Tests
             string folder = Path.Combine(Mail.RepositoryRoot(), "src", "App_Data");
             Assert.StartsWith("Peak*\t5557505001\t7505\t", Assert.Single(File.ReadAllLines(Path.Combine(folder, "TextPowerTags.txt")), l => l.Contains("5557505001")));
             Assert.StartsWith("Peak*\t5557505001\t", Assert.Single(File.ReadAllLines(Path.Combine(folder, "TextPowerOptIns.txt")), l => l.Contains("5557505001")));
+            // Keywords compare without regard to case, as SQL Server's collation does.
+            Assert.Equal(" Signup Successful for peak5 ;", Call(new Browser(), "Signup", new { cellphone = "5557505002", keyWord = new[] { "peak5" }, utilityid = "7505" }));
         }
 
         [Fact]
@@ -205,6 +207,8 @@ namespace LanvoTix.Tests
             Db.Execute("INSERT INTO TextingCampaign (TextingCampaignID, UtilityID, Type, KeyWord, Message, SendDate) VALUES ('a7510000-0000-0000-0000-000000000001', '7510', 'All', 'Peak*', 'In range', '2031-03-05'), ('a7510000-0000-0000-0000-000000000002', '7510', 'All', 'Notify*', 'Other keyword', '2031-03-05'), ('a7510000-0000-0000-0000-000000000003', '7510', 'All', 'Peak*', 'Too late', '2031-04-05')");
             Db.Execute("INSERT INTO TextingError (TextingCampaignID, Phone, Error) VALUES ('a7510000-0000-0000-0000-000000000001', '5557510001', 'Carrier rejected'), ('a7510000-0000-0000-0000-000000000002', '5557510002', 'Carrier rejected'), ('a7510000-0000-0000-0000-000000000003', '5557510003', 'Carrier rejected')");
             string html = browser.Get(Reports + "TextingErrorReport.aspx?keyWord=Peak10");
+            // A run with no dates picked reads them as 1900-01-01, as SQL Server converts '', and shows no rows.
+            Assert.DoesNotContain("<td>", browser.Click(html, "$RunRpt"));
             html = browser.Click(html, "$RunRpt", new Dictionary<string, string> { ["$starttime"] = "2031-03-01", ["$endtime"] = "2031-03-31" });
             Assert.Contains("<td>5557510001</td><td>Carrier rejected</td>", html);
             Assert.DoesNotContain("5557510002", html);

@@ -193,6 +193,10 @@ sealed class Executor(NpgsqlConnection pg)
 
     // ---- stored procedures ----
 
+    /// <summary>SQL Server converts '' given for a date or time as 1900-01-01 00:00.</summary>
+    static object BlankDate(object v, string type) =>
+        v is "" && (type.StartsWith("time") || type == "date") ? "1900-01-01 00:00" : v;
+
     /// <summary>
     /// Runs the PostgreSQL function or procedure of that name. Result columns named rowcount and
     /// returnvalue of a function not returning a set (or a procedure's INOUT parameters of those
@@ -204,9 +208,10 @@ sealed class Executor(NpgsqlConnection pg)
         lastSql = "EXEC " + name;
         var toks = Lexer.Lex(name);
         name = toks.Count == 0 ? name : new Rewriter(toks, _ => null).Name(0, toks.Count, out _)[^1].Text;
-        string pname, kind, ret; bool setof; string[] names, modes;
+        string pname, kind, ret; bool setof; string[] names, modes, types;
         using (var meta = new NpgsqlCommand(
-            "SELECT p.proname, p.prokind::text, p.proretset, p.prorettype::regtype::text, p.proargnames, p.proargmodes::text[], p.pronargs " +
+            "SELECT p.proname, p.prokind::text, p.proretset, p.prorettype::regtype::text, p.proargnames, p.proargmodes::text[], p.pronargs, " +
+            "COALESCE(p.proallargtypes, p.proargtypes::oid[])::regtype[]::text[] " +
             "FROM pg_proc p WHERE lower(p.proname) = lower(@n) AND p.pronamespace::regnamespace::text = ANY (current_schemas(false)) ORDER BY p.oid LIMIT 1", pg))
         {
             meta.Parameters.AddWithValue("n", name);
@@ -215,6 +220,7 @@ sealed class Executor(NpgsqlConnection pg)
             pname = r.GetString(0); kind = r.GetString(1); setof = r.GetBoolean(2); ret = r.GetString(3);
             names = r.IsDBNull(4) ? new string[r.GetInt16(6)] : (string[])r.GetValue(4);
             modes = r.IsDBNull(5) ? names.Select(_ => "i").ToArray() : (string[])r.GetValue(5);
+            types = (string[])r.GetValue(7);
         }
         var positional = new List<string>(); var named = new List<string>(); var given = new HashSet<int>();
         foreach (var a in args)
@@ -222,7 +228,7 @@ sealed class Executor(NpgsqlConnection pg)
             if (a.IsDefault) continue;
             if (string.IsNullOrEmpty(a.Name)) { positional.Add(Rewriter.Literal(a.Value)); continue; }
             int k = Array.FindIndex(names, n => string.Equals(n, a.Name.TrimStart('@'), StringComparison.OrdinalIgnoreCase));
-            if (k >= 0 && modes[k] is "i" or "b" or "v") { named.Add($"\"{names[k]}\" => {Rewriter.Literal(a.Value)}"); given.Add(k); }
+            if (k >= 0 && modes[k] is "i" or "b" or "v") { named.Add($"\"{names[k]}\" => {Rewriter.Literal(BlankDate(a.Value, types[k]))}"); given.Add(k); }
             else if (k < 0 || !a.IsOutput) throw new SqlError($"Procedure or function {name} has no parameter named @{a.Name.TrimStart('@')}.", 8145);
         }
         if (kind == "p")
