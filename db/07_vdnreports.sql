@@ -148,7 +148,8 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 -- The items (Value, Text) of a selector list seen from a utility ('0001' sees every utility's):
--- the utilities (UTILITYID, from the members), the texting keywords (KEYWORD), the report categories
+-- the utilities (UTILITYID, from the members), the texting keywords (KEYWORD, valued as Signup stores
+-- them: digits as "*"), the report categories
 -- (CATEGORY), the reports of a category ('' for all) (REPORTNAME), or a list of ReportSelectorList.
 CREATE FUNCTION GetReportSelectorList(ListName varchar, UtilityID varchar = '0001', Category varchar = '')
 RETURNS TABLE (Value varchar, Text varchar)
@@ -159,7 +160,7 @@ LANGUAGE sql STABLE AS $$
          WHERE upper($1) = 'UTILITYID' AND NOT m.isDealer AND ($2 = '0001' OR m.UtilityId = $2)
          ORDER BY m.UtilityId, m.MemberID) i
     UNION ALL
-    SELECT DISTINCT k.Keyword, k.Keyword FROM TextingKeyword k
+    SELECT DISTINCT regexp_replace(k.Keyword, '\d+', '*', 'g')::varchar, k.Keyword::varchar FROM TextingKeyword k
      WHERE upper($1) = 'KEYWORD' AND k.Active AND ($2 = '0001' OR k.UtilityId = $2)
     UNION ALL
     SELECT DISTINCT d.Category, d.Category FROM ReportDefinition d
@@ -242,10 +243,10 @@ $$;
 
 INSERT INTO ReportDefinition (ReportName, DisplayName, Category, Description, Generator, NextLevel, CommentColumn,
                               CommentColumnKey, RequiredParms, OptinCheck) VALUES
-    ('CallsByInterval', 'Calls by Interval', 'Calls', 'Calls, answered and abandoned, counted by hour, day or month; click a row for its calls',
+    ('CallsByInterval', 'Calls by Interval', 'Calls', 'Calls, answered and abandoned, counted by hour, day or month: click a row for its calls',
      'CallCountsByInterval', 'CallList', '', '', 'SINGLE YEAR', ''),
     ('CallList', 'Call List', 'Calls', 'The calls one by one, with the texting opt-in of the caller''s phone for a keyword',
-     'CallList', '', 'Note', 'Phone', 'SINGLE WEEK;PHONE', 'Phone:Opted In'),
+     'CallList', '', 'Note', 'Phone', 'SINGLE YEAR;PHONE', 'Phone:Opted In'),
     ('OptInList', 'Texting Opt-ins', 'Texting', 'The phones opted in for texting under a keyword',
      'GetOptinList', '', '', '', 'KEYWORD', '');
 

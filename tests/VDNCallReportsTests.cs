@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -56,7 +56,11 @@ namespace LanvoTix.Tests
             Db.Execute("DELETE FROM InteractiveReportLog WHERE SubmittedBy LIKE '7201 -%'");
             string html = Open("7201", out var browser, ("720101", "2024-04-01 09:10", true), ("720102", "2024-04-01 13:00", false),
                 ("720101", "2024-03-29 10:00", true), ("720103", "2024-05-01 10:00", true));
-            Assert.Contains(";CALLSBYINTERVAL;Calls, answered and abandoned", html);
+            // The page's script gives each report the description that follows its name at an even place.
+            var tips = WebUtility.HtmlDecode(Regex.Match(html, "id=\"ReportToolTips\"[^>]* value=\"([^\"]*)\"").Groups[1].Value).Split(';');
+            Func<string, string> tip = name => Array.IndexOf(tips, name) is int k && k > 1 && k % 2 == 0 ? tips[k + 1] : null;
+            Assert.Equal("Calls, answered and abandoned, counted by hour, day or month: click a row for its calls", tip("CALLSBYINTERVAL"));
+            Assert.Equal("The phones opted in for texting under a keyword", tip("OPTINLIST"));
             Assert.Contains("Utility 7201", html);
 
             html = Run(browser, html, "CallsByInterval", new Dictionary<string, string>(Week) { ["$IntervalSelector"] = "dw" });
@@ -91,14 +95,25 @@ namespace LanvoTix.Tests
         }
 
         [Fact]
+        public void DrillFromAYearByMonthListsThatMonthsCalls()
+        {
+            string html = Open("7205", out var browser, ("720501", "2024-01-15 09:10", true), ("720502", "2024-02-03 10:00", true));
+            html = Run(browser, html, "CallsByInterval", new Dictionary<string, string> { ["$starttime"] = "2024-01-01T00:00", ["$endtime"] = "2025-01-01T00:00", ["$IntervalSelector"] = "mm" });
+            Assert.Contains("<td>January</td><td>1</td>", html);
+            html = Click(browser, html, "$DrillDownButton", "Month;January;Calls;1;Answered;1;Abandoned;0");
+            Assert.Contains("<td>720501</td>", html);
+            Assert.DoesNotContain("720502", html);
+        }
+
+        [Fact]
         public void AReportMissingItsRequiredParametersDoesNotRun()
         {
             string html = Open("7203", out var browser, ("720301", "2024-04-01 09:10", true));
-            html = Run(browser, html, "CallList", new Dictionary<string, string> { ["$starttime"] = "2024-03-20T00:00", ["$endtime"] = "2024-04-04T00:00" });
-            Assert.Contains("This report requires single week or phone.", html);
+            html = Run(browser, html, "CallList", new Dictionary<string, string> { ["$starttime"] = "2023-12-20T00:00", ["$endtime"] = "2024-04-04T00:00" });
+            Assert.Contains("This report requires single year or phone.", html);
             Assert.DoesNotContain("720301", html);
 
-            html = Run(browser, html, "CallList", new Dictionary<string, string> { ["$starttime"] = "2024-03-20T00:00", ["$endtime"] = "2024-04-04T00:00", ["$SearchPhone"] = "7203" });
+            html = Run(browser, html, "CallList", new Dictionary<string, string> { ["$starttime"] = "2023-12-20T00:00", ["$endtime"] = "2024-04-04T00:00", ["$SearchPhone"] = "7203" });
             Assert.Contains("<td>720301</td>", html);
         }
 
@@ -106,12 +121,19 @@ namespace LanvoTix.Tests
         public void CallListMarksThePhonesOptedInForTheKeyword()
         {
             Db.Execute("DELETE FROM TextingKeyword WHERE UtilityId = '7204'");
-            Db.Execute("INSERT INTO TextingKeyword (UtilityId, Keyword) VALUES ('7204', 'VDN7204')");
-            File.AppendAllText(Path.Combine(Mail.RepositoryRoot(), "src", "App_Data", "TextPowerOptIns.txt"), "VDN7204\t720401\t2024-01-01 00:00:00" + Environment.NewLine);
+            Db.Execute("INSERT INTO TextingKeyword (UtilityId, Keyword) VALUES ('7204', 'Peak7204')");
+            var answer = new Browser().PostJson("DaltaVia/TextNotification.svc/Signup", "{\"cellphone\":\"720401\",\"keyWord\":[\"Peak7204\"],\"utilityid\":\"7204\"}");
+            Assert.Contains("Signup Successful for Peak7204", answer);
             string html = Open("7204", out var browser, ("720401", "2024-04-01 09:10", true), ("720402", "2024-04-01 10:10", true));
-            html = Run(browser, html, "CallList", new Dictionary<string, string>(Week) { ["$KeywordSelector"] = "VDN7204" });
-            Assert.Matches("<td>720401</td>.*<td>90</td><td>Y</td>", html);
-            Assert.Matches("<td>720402</td>.*<td>90</td><td>N</td>", html);
+            // The keyword selector, shown for a report that takes a keyword, offers it in the form Signup stores.
+            html = browser.Post(html, new Dictionary<string, string> { ["$ReportsList"] = "CallList", ["__EVENTTARGET"] = Name(html, "$ReportsList") });
+            string keyword = Regex.Match(html, "<option value=\"([^\"]*)\">Peak7204</option>").Groups[1].Value;
+            string list = Run(browser, html, "CallList", new Dictionary<string, string>(Week) { ["$KeywordSelector"] = keyword });
+            Assert.Matches("<td>720401</td>.*<td>90</td><td>Y</td>", list);
+            Assert.Matches("<td>720402</td>.*<td>90</td><td>N</td>", list);
+            string optIns = Run(browser, html, "OptInList", new Dictionary<string, string> { ["$KeywordSelector"] = keyword });
+            Assert.Contains("<td>720401</td>", optIns);
+            Assert.DoesNotContain("720402", optIns);
         }
     }
 }
