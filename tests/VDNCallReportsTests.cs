@@ -30,10 +30,7 @@ namespace LanvoTix.Tests
         /// <summary>Picks a report (its list posts back to show the report's parameters), then runs it with the fields.</summary>
         private static string Run(Browser browser, string html, string report, Dictionary<string, string> fields)
         {
-            html = browser.Post(html, new Dictionary<string, string>
-            {
-                ["$ReportsList"] = report, ["__EVENTTARGET"] = Name(html, "$ReportsList")
-            });
+            html = browser.Click(html, "$ReportsList", new Dictionary<string, string> { ["$ReportsList"] = report });
             return browser.Post(html, new Dictionary<string, string>(fields) { [Name(html, "$RunRpt")] = "Run report" });
         }
 
@@ -126,7 +123,7 @@ namespace LanvoTix.Tests
             Assert.Contains("Signup Successful for Peak7204", answer);
             string html = Open("7204", out var browser, ("720401", "2024-04-01 09:10", true), ("720402", "2024-04-01 10:10", true));
             // The keyword selector, shown for a report that takes a keyword, offers it in the form Signup stores.
-            html = browser.Post(html, new Dictionary<string, string> { ["$ReportsList"] = "CallList", ["__EVENTTARGET"] = Name(html, "$ReportsList") });
+            html = browser.Click(html, "$ReportsList", new Dictionary<string, string> { ["$ReportsList"] = "CallList" });
             string keyword = Regex.Match(html, "<option value=\"([^\"]*)\">Peak7204</option>").Groups[1].Value;
             string list = Run(browser, html, "CallList", new Dictionary<string, string>(Week) { ["$KeywordSelector"] = keyword });
             Assert.Matches("<td>720401</td>.*<td>90</td><td>Y</td>", list);
