@@ -70,7 +70,10 @@ namespace LanvoTix.Tests
         public void WeakPasswordIsSentToResetPasswordWhichTakesOnlyAStrongOne()
         {
             var browser = new Browser();
+            // A hash that holds "//" (about one in eight) must reach ResetPassword as it is.
             var member = Members.Seed(password: "weakpass");
+            while (!MemberInfo.PasswordHash(member.Email, "weakpass").Contains("//"))
+                member = Members.Seed(password: "weakpass");
             string html = Members.LogIn(browser, member.Email, "weakpass");
             Assert.Contains("/ResetPassword.aspx?un=" + member.Email + "&pw=", browser.LastUrl);
 

@@ -210,8 +210,11 @@ namespace LanvoTix.Tests
         private static string Decode(string message)
         {
             // Bodies may come quoted-printable or base64; decode both so tests read plain text.
-            message = Regex.Replace(message, "=\r?\n", "");
-            message = Regex.Replace(message, "=([0-9A-F]{2})", m => ((char)Convert.ToInt32(m.Groups[1].Value, 16)).ToString());
+            if (message.Contains("quoted-printable"))
+            {
+                message = Regex.Replace(message, "=\r?\n", "");
+                message = Regex.Replace(message, "=([0-9A-F]{2})", m => ((char)Convert.ToInt32(m.Groups[1].Value, 16)).ToString());
+            }
             foreach (Match part in Regex.Matches(message, "base64\r?\n\r?\n([A-Za-z0-9+/=\r\n]+)"))
             {
                 try { message += Encoding.UTF8.GetString(Convert.FromBase64String(part.Groups[1].Value)); }

@@ -58,7 +58,7 @@ namespace DaltaVia.contentPages
             if (member.MemberId == -1)
             {
                 Session["Hash"] = MemberInfo.PasswordHash(txtEmailAddress.Text.Trim(), txtPassword.Text.Trim());
-                Response.Redirect("ResetPassword.aspx?un=" + txtEmailAddress.Text.Trim() + "&pw=" + Session["Hash"]);
+                Response.Redirect("ResetPassword.aspx?un=" + txtEmailAddress.Text.Trim() + "&pw=" + Server.UrlEncode((string)Session["Hash"]));
             }
 
             Alert("Login Failed", member.Warning);
