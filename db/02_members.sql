@@ -33,7 +33,10 @@ CREATE TABLE Members_Contacts (
     DateCreated timestamp(3) NOT NULL DEFAULT localtimestamp,
     Del_Flag boolean NOT NULL DEFAULT false,
     LansaraCookie varchar(100) NOT NULL DEFAULT '',
-    ENewsSubscription boolean NOT NULL DEFAULT false
+    ENewsSubscription boolean NOT NULL DEFAULT false,
+    -- A password reset link's token and until when it holds; a new password ends it.
+    ResetToken varchar(100),
+    ResetExpires timestamp(3)
 );
 
 CREATE TABLE Members_MembersContacts (
@@ -71,10 +74,16 @@ LANGUAGE sql STABLE AS $$
     SELECT c.Password FROM Members_Contacts c WHERE c.Email = $1
 $$;
 
+CREATE FUNCTION SetMemberResetToken(email varchar) RETURNS varchar
+LANGUAGE sql AS $$
+    UPDATE Members_Contacts c SET ResetToken = gen_random_uuid()::varchar, ResetExpires = localtimestamp + interval '1 hour'
+     WHERE c.Email = $1 RETURNING c.ResetToken
+$$;
+
 CREATE FUNCTION SetMemberPassword(membercontactid int, password varchar, OUT rowcount int)
 LANGUAGE plpgsql AS $$
 BEGIN
-    UPDATE Members_Contacts SET Password = $2 WHERE MC_ID = $1;
+    UPDATE Members_Contacts SET Password = $2, ResetToken = NULL, ResetExpires = NULL WHERE MC_ID = $1;
     GET DIAGNOSTICS rowcount = ROW_COUNT;
 END
 $$;

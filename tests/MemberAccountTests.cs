@@ -22,6 +22,7 @@ namespace LanvoTix.Tests
         {
             var browser = new Browser();
             var member = Members.Seed();
+            Assert.DoesNotContain("test@company.example", browser.Get("contentpages/MemberLogin.aspx"));
             string html = Members.LogIn(browser, member.Email, member.Password);
             Assert.EndsWith("/" + MemberHome, browser.LastUrl);
             Assert.Contains("Utility 1001", html);
@@ -39,6 +40,8 @@ namespace LanvoTix.Tests
             Assert.Contains("Invalid Username or Password.", html);
             browser.Get(MemberHome);
             Assert.EndsWith(Login, browser.LastUrl);
+            // The stored hash is no password.
+            Assert.Contains("Invalid Login, please try again", Members.LogIn(browser, member.Email, MemberInfo.PasswordHash(member.Email, member.Password)));
         }
 
         [Fact]
@@ -70,12 +73,10 @@ namespace LanvoTix.Tests
         public void WeakPasswordIsSentToResetPasswordWhichTakesOnlyAStrongOne()
         {
             var browser = new Browser();
-            // A hash that holds "//" (about one in eight) must reach ResetPassword as it is.
             var member = Members.Seed(password: "weakpass");
-            while (!MemberInfo.PasswordHash(member.Email, "weakpass").Contains("//"))
-                member = Members.Seed(password: "weakpass");
             string html = Members.LogIn(browser, member.Email, "weakpass");
-            Assert.Contains("/ResetPassword.aspx?un=" + member.Email + "&pw=", browser.LastUrl);
+            // The reset token stays in the session, out of the address.
+            Assert.EndsWith("/ResetPassword.aspx?un=" + WebUtility.UrlEncode(member.Email), browser.LastUrl);
 
             html = browser.Post(html, new Dictionary<string, string> { ["$txtPasswordOne"] = "Weaker1", ["$txtPasswordTwo"] = "Weaker1", ["ctl00$ContentBody$btnSubmit"] = "Reset Password" });
             Assert.Contains("Your password does not match the Password Rules", html);
@@ -88,11 +89,11 @@ namespace LanvoTix.Tests
         }
 
         [Fact]
-        public void ResetPasswordRefusesALinkWithAnotherHash()
+        public void ResetPasswordRefusesALinkWithTheStoredHash()
         {
             var browser = new Browser();
             var member = Members.Seed();
-            string html = browser.Get("DaltaVia/contentPages/ResetPassword.aspx?un=" + member.Email + "&pw=" + WebUtility.UrlEncode(MemberInfo.PasswordHash(member.Email, "Other1!x")));
+            string html = browser.Get("DaltaVia/contentPages/ResetPassword.aspx?un=" + member.Email + "&pw=" + WebUtility.UrlEncode(MemberInfo.PasswordHash(member.Email, member.Password)));
             html = browser.Post(html, new Dictionary<string, string> { ["$txtPasswordOne"] = "Better1!", ["$txtPasswordTwo"] = "Better1!", ["ctl00$ContentBody$btnSubmit"] = "Reset Password" });
             Assert.Contains("Invalid reset page", html);
         }
@@ -107,6 +108,7 @@ namespace LanvoTix.Tests
             Assert.Contains("Password reset emailed to: " + member.Email, html);
 
             string mail = Mail.WaitFor(member.Email, "ResetPassword.aspx");
+            Assert.DoesNotContain(MemberInfo.PasswordHash(member.Email, member.Password), mail);
             // The link names the production host; its own path and query are opened on this site.
             html = browser.Get(Regex.Match(mail, "https://[^/]+/(contentpages/ResetPassword\\.aspx\\?un=[^>\\s]+)").Groups[1].Value);
             browser.Post(html, new Dictionary<string, string> { ["$txtPasswordOne"] = "Better1!", ["$txtPasswordTwo"] = "Better1!", ["ctl00$ContentBody$btnSubmit"] = "Reset Password" });
@@ -130,11 +132,15 @@ namespace LanvoTix.Tests
             var browser = new Browser();
             var member = Members.Seed();
             string hash = MemberInfo.PasswordHash(member.Email, rightHash ? member.Password : "Other1!x");
-            string html = browser.Get("DaltaVia/contentPages/Impersonate.aspx?UserName=" + member.Email + "&UserPass=" + WebUtility.UrlEncode(hash));
+            string user = rightHash ? member.Email : "Tom & Jerry";
+            string html = browser.Get("DaltaVia/contentPages/Impersonate.aspx?UserName=" + WebUtility.UrlEncode(user) + "&UserPass=" + WebUtility.UrlEncode(hash));
             if (rightHash)
                 Assert.EndsWith("/" + MemberHome, browser.LastUrl);
             else
+            {
                 Assert.Contains("Invalid Login", html);
+                Assert.Contains("User: <span id=\"past\">Tom &amp; Jerry</span>", html);
+            }
         }
 
         [Fact]

@@ -28,6 +28,13 @@ namespace LanvoTix.Tests
             Assert.NotEqual(hash, MemberInfo.PasswordHash("member@example.com", "Secret2!"));
             Assert.EndsWith("==", hash);
         }
+
+        [Fact]
+        public void IsValidEmailTakesLongTopLevelDomainsAndPlusSigns()
+        {
+            Assert.True(Routines.isValidEmail("first.last+news@example.museum"));
+            Assert.False(Routines.isValidEmail("first.last@example"));
+        }
     }
 
     public class HolidayCalculatorTests

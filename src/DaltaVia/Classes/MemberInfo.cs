@@ -95,24 +95,25 @@ namespace DaltaVia.Classes
             return true;
         }
 
-        public bool ResetRequest(string userName, string oldHash, string newPassword)
+        public bool ResetRequest(string userName, string resetToken, string newPassword)
         {
             try
             {
                 SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
                 SqlCommand cmd = conn.CreateCommand();
                 cmd.CommandType = System.Data.CommandType.Text;
-                cmd.CommandText = "SELECT Password, MC_ID from Members_Contacts where Email = @email";
+                cmd.CommandText = "SELECT ResetToken, MC_ID from Members_Contacts where Email = @email and ResetExpires > GETDATE()";
                 cmd.Parameters.AddWithValue("@email", userName);
                 conn.Open();
 
                 bool isAuthenticated = false;
+                using (conn)
                 using (SqlDataReader reader = cmd.ExecuteReader())
                 {
                     if (reader.Read())
                     {
-                        string correctHash = (string)reader.GetString(reader.GetOrdinal("Password"));
-                        if (correctHash.Equals(oldHash))
+                        string correctToken = (string)reader.GetString(reader.GetOrdinal("ResetToken"));
+                        if (correctToken.Equals(resetToken))
                             isAuthenticated = true;
                         MemberContactId = (int)reader.GetInt32(reader.GetOrdinal("MC_ID"));
                     }
@@ -148,8 +149,7 @@ namespace DaltaVia.Classes
             {
                 string passwordHash = PasswordHash(userName, newPassword);
 
-                ResetPassword(passwordHash);
-                return true;
+                return ResetPassword(passwordHash);
             }
         }
 
@@ -166,6 +166,7 @@ namespace DaltaVia.Classes
 
                 string correctHash = string.Empty;
                 string providedHash = PasswordHash(userName, password);
+                using (conn)
                 using (SqlDataReader reader = cmd.ExecuteReader())
                 {
                     if (reader.Read())
@@ -181,13 +182,14 @@ namespace DaltaVia.Classes
                     return false;
                 }
 
+                // A password stored in plain text is replaced by its hash; the stored hash itself is no password.
                 if (correctHash == password)
                 {
                     if(!password.EndsWith("=="))
                     {
                         ResetPassword(providedHash);
+                        return true;
                     }
-                    return true;
                 }
                 else if (correctHash == providedHash)
                 {
@@ -214,6 +216,7 @@ namespace DaltaVia.Classes
                 cmd.Parameters.AddWithValue("@MC_ID", mcId);
                 conn.Open();
 
+                using (conn)
                 using (SqlDataReader reader = cmd.ExecuteReader())
                 {
                     if (reader.Read())
@@ -251,6 +254,7 @@ namespace DaltaVia.Classes
                 cmd.Parameters.AddWithValue("@password", password);
                 conn.Open();
 
+                using (conn)
                 using (SqlDataReader reader = cmd.ExecuteReader())
                 {
                     if (reader.Read())
@@ -283,11 +287,11 @@ namespace DaltaVia.Classes
             cmd.CommandType = System.Data.CommandType.StoredProcedure;
             cmd.CommandText = "GetMemberPassword";
             cmd.Parameters.AddWithValue("@email", this.EmailAddress);
-            conn.Open();
-
-            string strPassword = cmd.ExecuteScalar().ToString();
-            conn.Close();
-            return strPassword;
+            using (conn)
+            {
+                conn.Open();
+                return cmd.ExecuteScalar() as string;
+            }
         }
 
         public static string GetPassword(string emailAddress)
@@ -297,11 +301,26 @@ namespace DaltaVia.Classes
             cmd.CommandType = System.Data.CommandType.StoredProcedure;
             cmd.CommandText = "GetMemberPassword";
             cmd.Parameters.AddWithValue("@email", emailAddress);
-            conn.Open();
+            using (conn)
+            {
+                conn.Open();
+                return cmd.ExecuteScalar() as string;
+            }
+        }
 
-            string strPassword = cmd.ExecuteScalar().ToString();
-            conn.Close();
-            return strPassword;
+        // Gives the contact of this address a new reset token, good for an hour; null when it has no account.
+        public static string GetResetToken(string emailAddress)
+        {
+            SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+            SqlCommand cmd = conn.CreateCommand();
+            cmd.CommandType = System.Data.CommandType.StoredProcedure;
+            cmd.CommandText = "SetMemberResetToken";
+            cmd.Parameters.AddWithValue("@email", emailAddress);
+            using (conn)
+            {
+                conn.Open();
+                return cmd.ExecuteScalar() as string;
+            }
         }
 
         public bool ResetPassword(string password)

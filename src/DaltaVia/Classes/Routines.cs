@@ -40,7 +40,7 @@ namespace DaltaVia.Classes
 
         public static bool isValidEmail(string email)
         {
-            System.Configuration.RegexStringValidator rgv = new System.Configuration.RegexStringValidator(@"^([a-zA-Z0-9_\-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([a-zA-Z0-9\-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$");
+            System.Configuration.RegexStringValidator rgv = new System.Configuration.RegexStringValidator(@"^([a-zA-Z0-9_\-\.\+]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([a-zA-Z0-9\-]+\.)+))([a-zA-Z]{2,}|[0-9]{1,3})(\]?)$");
             try
             {
                 rgv.Validate(email);
@@ -269,13 +269,15 @@ namespace DaltaVia.Classes
                 mM.IsBodyHtml = true;
                 mM.Priority = MailPriority.Normal;
 
-                SmtpClient smtp = new SmtpClient(settings.Smtp.Network.Host)
+                using (mM)
+                using (SmtpClient smtp = new SmtpClient(settings.Smtp.Network.Host)
                 {
                     Port = settings.Smtp.Network.Port,
                     Credentials = new System.Net.NetworkCredential(settings.Smtp.Network.UserName, settings.Smtp.Network.Password)
-                };
-
-                smtp.Send(mM);
+                })
+                {
+                    smtp.Send(mM);
+                }
                 return "Success";
             }
             catch (Exception e)

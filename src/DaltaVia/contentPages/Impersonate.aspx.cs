@@ -12,7 +12,7 @@ namespace DaltaVia.contentPages
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            past.Text = Request["UserName"];
+            past.Text = HttpUtility.HtmlEncode(Request["UserName"]);
 
             if (IsInternalAddress(Request.ServerVariables["REMOTE_ADDR"]))
                 if (Login(Request["UserName"], Request["UserPass"]))
@@ -40,7 +40,9 @@ namespace DaltaVia.contentPages
             if (!string.IsNullOrWhiteSpace(txtPass))
                 txtPass = txtPass.Replace(" ", "+");
 
-            var member = new MemberInfo(txtUser, txtPass);
+            // Staff sign in as the member with its stored password hash.
+            var member = new MemberInfo();
+            member.MemberLogin(txtUser, txtPass);
             if (member.MemberId > 0)
             {
                 //save the variables into our cookie variable

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Web.Security;
 using System.Web.UI;
 using DaltaVia.Classes;
@@ -14,8 +15,8 @@ namespace DaltaVia.contentPages
             if (Request.ServerVariables["REMOTE_ADDR"] != "10.10.100.53" &&
                 Request.ServerVariables["REMOTE_ADDR"] != "127.0.0.1") return;
 
-            txtEmailAddress.Text = "test@company.example";
-            txtPassword.Attributes["value"] = "test";
+            txtEmailAddress.Text = ConfigurationManager.AppSettings["TestLoginEmail"];
+            txtPassword.Attributes["value"] = ConfigurationManager.AppSettings["TestLoginPassword"];
         }
 
         protected void btnLogin_Click(object sender, EventArgs e)
@@ -57,8 +58,9 @@ namespace DaltaVia.contentPages
 
             if (member.MemberId == -1)
             {
-                Session["Hash"] = MemberInfo.PasswordHash(txtEmailAddress.Text.Trim(), txtPassword.Text.Trim());
-                Response.Redirect("ResetPassword.aspx?un=" + txtEmailAddress.Text.Trim() + "&pw=" + Server.UrlEncode((string)Session["Hash"]));
+                // ResetPassword reads the reset token from the session.
+                Session["Hash"] = MemberInfo.GetResetToken(txtEmailAddress.Text.Trim());
+                Response.Redirect("ResetPassword.aspx?un=" + Server.UrlEncode(txtEmailAddress.Text.Trim()));
             }
 
             Alert("Login Failed", member.Warning);

@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Web.UI;
 using DaltaVia.Classes;
 
@@ -24,11 +25,13 @@ namespace DaltaVia.contentPages
         {
             try
             {
-                var hash = MemberInfo.GetPassword(emailAddress);
+                var token = MemberInfo.GetResetToken(emailAddress);
+                if (token == null)
+                    return false;
 
                 var mailBody = "Please click the following link to reset your password: " +
                                "<a href=https://web.company.example/contentpages/ResetPassword.aspx?un=" +
-                               emailAddress + "&pw=" + hash + ">Reset Password</a>";
+                               HttpUtility.UrlEncode(emailAddress) + "&pw=" + token + ">Reset Password</a>";
 
                 var subject = "LANSARA Member Password Reset Link";
                 var response = Routines.SendEmail(emailAddress, Routines.FromEmail, subject, mailBody);

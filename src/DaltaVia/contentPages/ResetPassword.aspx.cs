@@ -12,7 +12,7 @@ namespace DaltaVia.contentPages
         protected void Page_Load(object sender, EventArgs e)
         {
             _userName = Request.QueryString["un"];
-            _password = Request.QueryString["pw"];
+            _password = Request.QueryString["pw"] ?? (string)Session["Hash"];
             if (!string.IsNullOrWhiteSpace(_password)) _password = _password.Replace(" ", "+");
 
             if (string.IsNullOrWhiteSpace(_userName) || string.IsNullOrWhiteSpace(_password))
