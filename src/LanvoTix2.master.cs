@@ -27,7 +27,7 @@ using DaltaVia.Classes;
 
         protected override void AddedControl(Control control, int index)
         {
-            if ((Request.ServerVariables["http_user_agent"].IndexOf("Safari", StringComparison.CurrentCultureIgnoreCase) != -1))
+            if (((Request.ServerVariables["http_user_agent"] ?? string.Empty).IndexOf("Safari", StringComparison.CurrentCultureIgnoreCase) != -1))
             {
                 Page.ClientTarget = "uplevel";
             }

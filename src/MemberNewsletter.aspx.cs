@@ -14,7 +14,7 @@ public class contentPages_MemberNewsletter : System.Web.UI.Page
             "SELECT top (1) [Link] " +
             " FROM [LanvoTix].[dbo].[Newsletters] " +
             " where Type = 'Member' " +
-            " order by NewsDate ";
+            " order by NewsDate desc ";
         SqlConnection myConnection2 = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
         SqlDataAdapter myCommand2 = new SqlDataAdapter(new SqlCommand(Sqlstr, myConnection2));
         myCommand2.Fill(ds, "MemberNewsletter");

@@ -121,9 +121,12 @@ public partial class contentPages_NewsArchive : System.Web.UI.Page
         SqlCommand cmdMonthsYears = new SqlCommand("select DivisionNameFull from divisions where divisionID=" + id.ToString() + " and MemberOnly=0"
         , cnn);
 
-        cnn.Open();
+        using (cnn)
+        {
+            cnn.Open();
 
-        return cmdMonthsYears.ExecuteScalar().ToString();
+            return cmdMonthsYears.ExecuteScalar().ToString();
+        }
 
     }
 }

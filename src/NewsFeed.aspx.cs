@@ -37,29 +37,29 @@ public partial class contentPages_NewsFeed : System.Web.UI.Page
         xWriter.WriteElementString("ttl", "5");
 
 
-        SqlConnection cnn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
-        cnn.Open();
-
-        // Only the ten newest public articles go into the feed.
-        SqlCommand cmdMonthsYears = new SqlCommand(" select top(10) n.HeadLine as HeadLine, n.Story, n.NewsID, n.DateCreated   from News n,Divisions d " +
- "   where n.DivisionID=d.DivisionID    and n.MemberOnly=d.MemberOnly    and n.MemberOnly=0  order by n.DateCreated desc", cnn);
-
-        SqlDataReader rdr = cmdMonthsYears.ExecuteReader();
-        while (rdr.Read())
+        using (SqlConnection cnn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString()))
         {
+            cnn.Open();
 
-            xWriter.WriteStartElement("item");
-            xWriter.WriteElementString("title", rdr.GetString(0));
-            xWriter.WriteElementString("description", rdr.GetString(1));
-            xWriter.WriteElementString("link", "https://www.northwind.example/contentPages/newsDetails.aspx?NewsID=" + rdr.GetInt32(2).ToString());
-            // "R" writes the RFC 1123 date that RSS pubDate uses, without converting the stored
-            // time to UTC.
-            xWriter.WriteElementString("pubDate", rdr.GetDateTime(3).ToString("R"));
-            xWriter.WriteEndElement();
+            // Only the ten newest public articles go into the feed.
+            SqlCommand cmdMonthsYears = new SqlCommand(" select top(10) n.HeadLine as HeadLine, n.Story, n.NewsID, n.DateCreated   from News n,Divisions d " +
+     "   where n.DivisionID=d.DivisionID    and n.MemberOnly=d.MemberOnly    and n.MemberOnly=0  order by n.DateCreated desc", cnn);
 
+            using (SqlDataReader rdr = cmdMonthsYears.ExecuteReader())
+            while (rdr.Read())
+            {
+
+                xWriter.WriteStartElement("item");
+                xWriter.WriteElementString("title", rdr.GetString(0));
+                xWriter.WriteElementString("description", rdr.GetString(1));
+                xWriter.WriteElementString("link", "https://www.northwind.example/contentPages/newsDetails.aspx?NewsID=" + rdr.GetInt32(2).ToString());
+                // "R" writes the RFC 1123 date that RSS pubDate uses, without converting the stored
+                // time to UTC.
+                xWriter.WriteElementString("pubDate", rdr.GetDateTime(3).ToString("R"));
+                xWriter.WriteEndElement();
+
+            }
         }
-        rdr.Close();
-        cnn.Close();
 
 
         xWriter.WriteEndElement();

@@ -186,10 +186,11 @@ namespace LanvoTix.Tests
         }
 
         [Fact]
-        public void MemberNewsletterOpensTheNewslettersLink()
+        public void MemberNewsletterOpensTheLatestNewslettersLink()
         {
-            Db.Execute("DELETE FROM Newsletters WHERE Type = 'Member' AND NewsDate < '1901-01-01'");
-            Db.Execute("INSERT INTO Newsletters (Title, Link, Type, NewsDate) VALUES ('First', @p0, 'Member', '1900-01-01')", Browser.Root + "MemberNews.aspx?newsletter=7412");
+            Db.Execute("DELETE FROM Newsletters WHERE Type = 'Member' AND (NewsDate < '1901-01-01' OR NewsDate > '2990-01-01')");
+            Db.Execute("INSERT INTO Newsletters (Title, Link, Type, NewsDate) VALUES ('First', @p0, 'Member', '1900-01-01')", Browser.Root + "MemberNews.aspx?newsletter=7411");
+            Db.Execute("INSERT INTO Newsletters (Title, Link, Type, NewsDate) VALUES ('Latest', @p0, 'Member', '2990-01-02')", Browser.Root + "MemberNews.aspx?newsletter=7412");
             var browser = Members.SignIn("7412");
             browser.Get("MemberNewsletter.aspx");
             Assert.EndsWith("/MemberNews.aspx?newsletter=7412", browser.LastUrl);

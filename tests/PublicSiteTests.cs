@@ -146,6 +146,14 @@ namespace LanvoTix.Tests
         }
 
         [Fact]
+        public void BothMastersServeARequestWithoutUserAgent()
+        {
+            using (var client = new HttpClient { BaseAddress = new Uri(Browser.Root) })
+                foreach (string page in new[] { "Default.aspx", "History.aspx" })
+                    Assert.Equal(HttpStatusCode.OK, client.GetAsync(page).Result.StatusCode);
+        }
+
+        [Fact]
         public void JoinServiceAndContactUsRedirectToTheirPages()
         {
             var browser = new Browser(Agent);
@@ -356,13 +364,14 @@ namespace LanvoTix.Tests
         }
 
         [Fact]
-        public void LansaraLinkNewsletterRedirectsToTheNewslettersLink()
+        public void LansaraLinkNewsletterRedirectsToTheLatestNewslettersLink()
         {
             try
             {
                 Db.Execute("INSERT INTO Newsletters (NewsletterID, Title, Link, Type, NewsDate) VALUES (4402, 'First 4402', 'https://newsletters.example/4402.pdf', 'LANSARALink', @p0)", new DateTime(1990, 1, 1));
+                Db.Execute("INSERT INTO Newsletters (NewsletterID, Title, Link, Type, NewsDate) VALUES (4403, 'Latest 4403', 'https://newsletters.example/4403.pdf', 'LANSARALink', @p0)", new DateTime(2990, 1, 1));
                 var response = new Browser(Agent, followRedirects: false).Send(new HttpRequestMessage(HttpMethod.Get, "LANSARALinkNewsletter.aspx"));
-                Assert.Equal("https://newsletters.example/4402.pdf", response.Headers.Location.OriginalString);
+                Assert.Equal("https://newsletters.example/4403.pdf", response.Headers.Location.OriginalString);
             }
             finally { RemoveRows(); }
         }

@@ -60,8 +60,9 @@ namespace DaltaVia.contentPages
                 ? "Contact information submitted successfully"
                 : "There was a problem submitting the contact information.  Please try again");
 
-            //Reset the form
-            ClearForm();
+            //Reset the form once it is sent
+            if (response == "Success")
+                ClearForm();
         }
 
         protected void btnReset_Click(object sender, EventArgs e)
