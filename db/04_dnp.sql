@@ -88,10 +88,11 @@ BEGIN
 END;
 $$;
 
-CREATE FUNCTION DeleteWebDnpBillingNotice(ConsumerId uuid, OUT rowcount int)
+-- Deletes the notice of a consumer of the utility.
+CREATE FUNCTION DeleteWebDnpBillingNotice(ConsumerId uuid, UtilityID varchar, OUT rowcount int)
 LANGUAGE plpgsql AS $$
 BEGIN
-    DELETE FROM WebDnpBillingNotice n WHERE n.ConsumerId = $1;
+    DELETE FROM WebDnpBillingNotice n WHERE n.ConsumerId = $1 AND n.UtilityID = $2;
     GET DIAGNOSTICS rowcount = ROW_COUNT;
 END;
 $$;

@@ -92,10 +92,11 @@ namespace LanvoTix.Tests
         {
             var browser = SignIn("7304");
             Consumer("7304", "D100", "Dora Keep", "Keep me");
-            Consumer("7304", "D200", "Dan Drop", "Drop me");
+            Consumer("7304", "D200", "Dan O'Drop", "Drop me");
             string html = browser.Get(OldPage);
             Assert.Contains("Keep me", html);
-            string button = Regex.Match(html, "name=\"([^\"]*ButtonDelete)\"[^>]*Dan Drop").Groups[1].Value;
+            // The confirmation's script holds the name's apostrophe escaped.
+            string button = Regex.Match(html, "name=\"([^\"]*ButtonDelete)\"[^>]*D200 Dan O\\\\u0027Drop").Groups[1].Value;
             html = browser.Post(html, new Dictionary<string, string> { [button + ".x"] = "1", [button + ".y"] = "1" });
             Assert.Contains("Keep me", html);
             Assert.DoesNotContain("Drop me", html);
@@ -173,8 +174,12 @@ namespace LanvoTix.Tests
         {
             var browser = SignIn("7309");
             var id = Consumer("7309", "R100", "Rita Remove", "Old notice");
+            var other = Consumer("7310", "R100", "Otto Other", "Other notice");
             Assert.Equal(true, Call(browser, "DeleteDnp", "{\"consumerID\":\"" + id + "\"}"));
             Assert.Empty((ArrayList)Call(browser, "GetDNPList", "{}"));
+            // A consumer of another utility keeps its notice.
+            Call(browser, "DeleteDnp", "{\"consumerID\":\"" + other + "\"}");
+            Assert.Equal(1, Db.Query("SELECT * FROM WebDnpBillingNotice WHERE ConsumerId = @p0", other).Rows.Count);
         }
     }
 }

@@ -105,6 +105,10 @@ namespace LanvoTix.Tests
             Assert.Matches("Pay by the <(b|strong)>fifth</(b|strong)> day.", html);
             Assert.DoesNotContain("<u>Other Node</u>", html);
             Assert.DoesNotContain(@"\rtf1", html);
+            // A text that is no RTF fails its own request and leaves the site running.
+            Db.Execute("UPDATE RtfInfo SET RtfText = 'Pay by the fifth day.' WHERE UtilityId = '7406' AND NodeKey = 'Other'");
+            Assert.Equal(HttpStatusCode.InternalServerError, browser.Send(new HttpRequestMessage(HttpMethod.Get, Member + "InformationPages.aspx?NodeKey=Other")).StatusCode);
+            Assert.Contains("<div><b><u>Billing Rules</u></b></div>", browser.Get(new Uri(new Uri(browser.LastUrl), link).ToString()));
         }
 
         [Fact]

@@ -34,6 +34,7 @@ namespace LanvoTix.Tests
         {
             Assert.True(Routines.isValidEmail("first.last+news@example.museum"));
             Assert.False(Routines.isValidEmail("first.last@example"));
+            Assert.True(DaltaVia.contentPages.Member.MemberReport.WebReporting.Routines.isValidEmail("first.last+news@example.museum"));
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -131,6 +132,28 @@ namespace LanvoTix.Tests
             string optIns = Run(browser, html, "OptInList", new Dictionary<string, string> { ["$KeywordSelector"] = keyword });
             Assert.Contains("<td>720401</td>", optIns);
             Assert.DoesNotContain("720402", optIns);
+        }
+
+        [Fact]
+        public void OptInListShowsAFailedFetchEachTimeAndNoOtherKeywordsList()
+        {
+            Db.Execute("DELETE FROM TextingKeyword WHERE UtilityId = '7206'");
+            Db.Execute("INSERT INTO TextingKeyword (UtilityId, Keyword) VALUES ('7206', 'GoodOptIn'), ('7206', 'BadOptIn'), ('7206', 'BadTag7206')");
+            new Browser().PostJson("DaltaVia/TextNotification.svc/Signup", "{\"cellphone\":\"720601\",\"keyWord\":[\"GoodOptIn\"],\"utilityid\":\"7206\"}");
+            // The SMS service fails on the bad keywords' records (a keyword with digits is read through its send tags).
+            string data = Path.Combine(Mail.RepositoryRoot(), "src", "App_Data");
+            File.AppendAllText(Path.Combine(data, "TextPowerOptIns.txt"), "BadOptIn\t720602\tnot a date" + Environment.NewLine);
+            File.AppendAllText(Path.Combine(data, "TextPowerTags.txt"), "BadTag*\t720602\t7206\tnot a date" + Environment.NewLine);
+            string html = Open("7206", out var browser);
+            html = browser.Click(html, "$ReportsList", new Dictionary<string, string> { ["$ReportsList"] = "OptInList" });
+            Func<string, string> value = text => Regex.Match(html, "<option value=\"([^\"]*)\">" + Regex.Escape(text) + "</option>").Groups[1].Value;
+            Assert.Contains("<td>720601</td>", Run(browser, html, "OptInList", new Dictionary<string, string> { ["$KeywordSelector"] = value("GoodOptIn") }));
+            foreach (string bad in new[] { "BadOptIn", "BadOptIn", "BadTag7206" })
+            {
+                string list = Run(browser, html, "OptInList", new Dictionary<string, string> { ["$KeywordSelector"] = value(bad) });
+                Assert.Contains("Unable to retrieve Opt-in List from TextPower, try again later", list);
+                Assert.DoesNotContain("720601", list);
+            }
         }
     }
 }

@@ -167,6 +167,7 @@ namespace DaltaVia
                 var sr = new StreamReader(filename);
                 var phoneList = new List<PNSRecord>();
                 var returnValue = new MessageReturn();
+                using (sr)
                 while (!sr.EndOfStream)
                 {
                     var line = sr.ReadLine();
@@ -188,8 +189,6 @@ namespace DaltaVia
 
                     phoneList.Add(pnsRecord);
                 }
-
-                sr.Close();
 
                 if (type.Equals("List"))
                 {
@@ -242,11 +241,13 @@ namespace DaltaVia
             myCommand.Parameters.AddWithValue("@UtilityID", (object)utilityid ?? string.Empty);
             myCommand.CommandType = CommandType.Text;
             myCommand.CommandText = cmdText;
-            myConnection.Open();
+            int count;
+            using (myConnection)
+            {
+                myConnection.Open();
 
-            int count = (int)myCommand.ExecuteScalar();
-
-            myConnection.Close();
+                count = (int)myCommand.ExecuteScalar();
+            }
 
             if (count > 0)
             {
@@ -266,11 +267,13 @@ namespace DaltaVia
 
             myCommand.CommandType = CommandType.Text;
             myCommand.CommandText = cmdText;
-            myConnection.Open();
+            DateTime convertedTime;
+            using (myConnection)
+            {
+                myConnection.Open();
 
-            DateTime convertedTime = (DateTime)myCommand.ExecuteScalar();
-
-            myConnection.Close();
+                convertedTime = (DateTime)myCommand.ExecuteScalar();
+            }
 
             return convertedTime;
         }

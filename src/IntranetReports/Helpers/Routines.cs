@@ -156,7 +156,7 @@ namespace DaltaVia.contentPages.Member.MemberReport.WebReporting
         }
         public static bool isValidEmail(string email)
         {
-            var validEmailPattern = @"^([a-zA-Z0-9_\-\.]+)@((\[[0-9]{1,3}" + @"\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([a-zA-Z0-9\-]+\.)+))" + @"([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$";
+            var validEmailPattern = @"^([a-zA-Z0-9_\-\.\+]+)@((\[[0-9]{1,3}" + @"\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([a-zA-Z0-9\-]+\.)+))" + @"([a-zA-Z]{2,}|[0-9]{1,3})(\]?)$";
             RegexStringValidator validator = new RegexStringValidator(validEmailPattern);
 
             try
@@ -314,13 +314,14 @@ namespace DaltaVia.contentPages.Member.MemberReport.WebReporting
 
                 mM.IsBodyHtml = true;
                 mM.Priority = MailPriority.Normal;
-                SmtpClient smptClient = new SmtpClient(mailSettings.Smtp.Network.Host)
+                using (SmtpClient smptClient = new SmtpClient(mailSettings.Smtp.Network.Host)
                 {
                     Port = mailSettings.Smtp.Network.Port,
                     Credentials = new NetworkCredential(mailSettings.Smtp.Network.UserName, mailSettings.Smtp.Network.Password)
-                };
-                smptClient.Send(mM);
-                smptClient.Dispose();
+                })
+                {
+                    smptClient.Send(mM);
+                }
                 return "Success";
             }
             catch (Exception exc)

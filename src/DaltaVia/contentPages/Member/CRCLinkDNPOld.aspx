@@ -28,7 +28,9 @@
                     <asp:BoundField DataField="last_usr" HeaderText="Changed By" />
                 </Columns>
             </asp:GridView>
-            <asp:SqlDataSource ID="SqlDataSource1" runat="server" ConnectionString="<%$ ConnectionStrings:CRCLinkSQL %>" />
+            <asp:SqlDataSource ID="SqlDataSource1" runat="server" ConnectionString="<%$ ConnectionStrings:CRCLinkSQL %>">
+                <DeleteParameters><asp:SessionParameter Name="UtilityId" SessionField="UtilityId" /></DeleteParameters>
+            </asp:SqlDataSource>
         </asp:View>
         <asp:View ID="ContentView2" runat="server">
             Account <asp:TextBox ID="AccountTextBox" runat="server" />

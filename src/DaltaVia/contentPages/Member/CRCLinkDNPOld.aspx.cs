@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -29,7 +30,7 @@ namespace DaltaVia.contentPages.Member
         private void PopulateList()
         {
             SqlDataSource1.SelectCommand = "EXEC GetWebDnpBillingNoticeList @UtilityId='" + Convert.ToString(Session["UtilityId"]) + "'";
-            SqlDataSource1.DeleteCommand = "EXEC DeleteWebDnpBillingNotice @ConsumerId";
+            SqlDataSource1.DeleteCommand = "EXEC DeleteWebDnpBillingNotice @ConsumerId, @UtilityId";
         }
 
         protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
@@ -37,7 +38,7 @@ namespace DaltaVia.contentPages.Member
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
                 ImageButton lb = (ImageButton)e.Row.FindControl("ButtonDelete");            
-                lb.Attributes.Add("onclick", "javascript:return " + "confirm('Are you sure you want to delete DNP for " + DataBinder.Eval(e.Row.DataItem, "Account") + " " + DataBinder.Eval(e.Row.DataItem, "Name") + "')");
+                lb.Attributes.Add("onclick", "javascript:return " + "confirm('Are you sure you want to delete DNP for " + HttpUtility.JavaScriptStringEncode(DataBinder.Eval(e.Row.DataItem, "Account") + " " + DataBinder.Eval(e.Row.DataItem, "Name")) + "')");
             }
         }
 

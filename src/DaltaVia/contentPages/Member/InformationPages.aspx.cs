@@ -40,20 +40,31 @@ namespace DaltaVia.contentPages.Member
             rtfThread.SetApartmentState(ApartmentState.STA);
             rtfThread.Start(threadData);
             rtfThread.Join();
+            // A conversion that failed fails this request, not the worker process.
+            if (threadData.Error != null)
+                throw new InvalidOperationException("The RTF text could not be converted.", threadData.Error);
             return threadData.HtmlText;
 
         }
 
         private void ConvertRtfInSTAThread(Object rtf)
         {
-            (rtf as ConvertRtfThreadData).HtmlText = RtfToHtmlConverter.ConvertRtfToHtml(
-                (rtf as ConvertRtfThreadData).RtfText);
+            try
+            {
+                (rtf as ConvertRtfThreadData).HtmlText = RtfToHtmlConverter.ConvertRtfToHtml(
+                    (rtf as ConvertRtfThreadData).RtfText);
+            }
+            catch (Exception ex)
+            {
+                (rtf as ConvertRtfThreadData).Error = ex;
+            }
         }
 
         private class ConvertRtfThreadData
         {
             public string RtfText { get; set; }
             public string HtmlText { get; set; }
+            public Exception Error { get; set; }
         }
         protected void SetPageSource(string nodeKey)
         {

@@ -64,6 +64,7 @@ namespace DaltaVia.contentPages.Member
 
         public bool DeleteDnp(Guid consumerID)
         {
+            var utility = Convert.ToString(HttpContext.Current.Session["UtilityId"]);
             var mID = Convert.ToString(HttpContext.Current.Session["MemberContactId"]);
 
             using (DataAccess da = new DataAccess("LANSARALinkSQL"))
@@ -73,6 +74,7 @@ namespace DaltaVia.contentPages.Member
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.CommandText = "DeleteWebDnpBillingNotice";
                     cmd.Parameters.AddWithValue("@ConsumerId", consumerID);
+                    cmd.Parameters.AddWithValue("@UtilityID", utility);
 
                     da.runNonQuery(cmd);
                     return true;

@@ -139,7 +139,7 @@ namespace DaltaVia.contentPages.Member
                 ClientScript.RegisterClientScriptBlock(this.GetType(), "Information", javascript);
             }
             else
-                Response.Write(status);
+                Response.Write("E-Mail could not be sent. Please try again later.");
         }
 
 
@@ -150,12 +150,15 @@ namespace DaltaVia.contentPages.Member
                 //Ready to Send
                 mM.IsBodyHtml = true;
                 mM.Priority = MailPriority.Normal;
-                SmtpClient SmtpMail = new SmtpClient(ConfigurationManager.AppSettings["ServiceExcellenceSmtpHost"] ?? "mail.support-center.example")
+                using (mM)
+                using (SmtpClient SmtpMail = new SmtpClient(ConfigurationManager.AppSettings["ServiceExcellenceSmtpHost"] ?? "mail.support-center.example")
                 {
                     Port = 25,
                     Credentials = new NetworkCredential(ConfigurationManager.AppSettings["EmailFromUser"], ConfigurationManager.AppSettings["EmailFromPassword"])
-                };
-                SmtpMail.Send(mM);
+                })
+                {
+                    SmtpMail.Send(mM);
+                }
                 return "Success";
             }
             catch (Exception ex)

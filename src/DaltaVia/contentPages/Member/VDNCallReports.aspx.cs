@@ -646,20 +646,16 @@ namespace DaltaVia.contentPages.Member
         private string GetColumnDefinition(string columnHeader)
         {
             // ColumnToolTips holds "NAME;desc;NAME;desc" with upper-cased names, as built by
-            // SetColumnDefinitions. The search jumps to the first textual match and then walks
-            // name/description pairs from there.
+            // SetColumnDefinitions. The search walks the name/description pairs from the start.
             var ch = columnHeader.ToUpper();
             var tipList = ColumnToolTips.Value;
             var tip = string.Empty;
             if (tipList.Contains(ch))
             {
-                // If the first match falls inside a description rather than a name, the pairing
-                // shifts and the correct tip may never be found.
-                var tip2 = tipList.Substring(tipList.IndexOf(ch, StringComparison.Ordinal)).Split(';');
-                for (var j = 0; j < tip2.Length; j += 2)
+                var tip2 = tipList.Split(';');
+                for (var j = 0; j + 1 < tip2.Length; j += 2)
                 {
                     if (tip2[j] != ch) continue;
-                    // When the name is the last token, j+1 is out of range.
                     tip = tip2[j + 1];
                     break;
                 }
@@ -703,6 +699,7 @@ namespace DaltaVia.contentPages.Member
                     {
                         message += "try again later";
                     }
+                    ReportMessage.Text = message;
                 }
                 if (ololist != null)
                 {
@@ -740,6 +737,7 @@ namespace DaltaVia.contentPages.Member
                     {
                         message += "try again later";
                     }
+                    ReportMessage.Text = message;
                 }
                 List<TextingPhone> outageList = null;
                 if (clmlist != null)
@@ -834,8 +832,8 @@ namespace DaltaVia.contentPages.Member
             else
             {
                 // The keyword is set before fetching so the next call with the same keyword hits
-                // the cache. If the fetch throws, the keyword has already changed while the old
-                // cached list remains.
+                // the cache; the old list goes first, so a fetch that throws leaves none.
+                Session["LastListMembers"] = null;
                 client.Keyword = report.Keyword;
                 lastList = client.GetClientListMembers();
                 Session["LastListMembers"] = lastList;
@@ -854,6 +852,7 @@ namespace DaltaVia.contentPages.Member
             }
             else
             {
+                Session["LastTags"] = null;
                 client.Keyword = report.Keyword;
                 lastList = client.GetSendTags();
                 Session["LastTags"] = lastList;
@@ -1378,53 +1377,52 @@ namespace DaltaVia.contentPages.Member
                 if (returnString.Contains(UtilityIDVerb))
                 {
                     // Only the first occurrence of each verb is removed, along with the single
-                    // character that follows it (the separator). For example "A;UTILITYID;B"
-                    // becomes "A;B". The verb's value is not removed, and a verb at the very end
-                    // of the string makes Substring(end) run one past the length and throw.
+                    // character that follows it (the separator), if any. For example
+                    // "A;UTILITYID;B" becomes "A;B". The verb's value is not removed.
                     var index = returnString.IndexOf(UtilityIDVerb, StringComparison.Ordinal);
-                    var end = index + UtilityIDVerb.Length + 1;
+                    var end = Math.Min(index + UtilityIDVerb.Length + 1, returnString.Length);
                     returnString = returnString.Substring(0, index) + returnString.Substring(end);
                     
                 }
                 if (returnString.Contains(UtilityTimeVerb))
                 {
                     var index = returnString.IndexOf(UtilityTimeVerb, StringComparison.Ordinal);
-                    var end = index + UtilityTimeVerb.Length + 1;
+                    var end = Math.Min(index + UtilityTimeVerb.Length + 1, returnString.Length);
                     returnString = returnString.Substring(0, index) + returnString.Substring(end);
 
                 }
                 if (returnString.Contains(DealerCodeVerb))
                 {
                     var index = returnString.IndexOf(DealerCodeVerb, StringComparison.Ordinal);
-                    var end = index + DealerCodeVerb.Length + 1;
+                    var end = Math.Min(index + DealerCodeVerb.Length + 1, returnString.Length);
                     returnString = returnString.Substring(0, index) + returnString.Substring(end);
 
                 }
                 if (returnString.Contains(ProdOnlyVerb))
                 {
                     var index = returnString.IndexOf(ProdOnlyVerb, StringComparison.Ordinal);
-                    var end = index + ProdOnlyVerb.Length + 1;
+                    var end = Math.Min(index + ProdOnlyVerb.Length + 1, returnString.Length);
                     returnString = returnString.Substring(0, index) + returnString.Substring(end);
 
                 }
                 if (returnString.Contains(ActiveUtilityVerb))
                 {
                     var index = returnString.IndexOf(ActiveUtilityVerb, StringComparison.Ordinal);
-                    var end = index + ActiveUtilityVerb.Length + 1;
+                    var end = Math.Min(index + ActiveUtilityVerb.Length + 1, returnString.Length);
                     returnString = returnString.Substring(0, index) + returnString.Substring(end);
 
                 }
                 if (returnString.Contains(EnabledOnlyVerb))
                 {
                     var index = returnString.IndexOf(EnabledOnlyVerb, StringComparison.Ordinal);
-                    var end = index + EnabledOnlyVerb.Length + 1;
+                    var end = Math.Min(index + EnabledOnlyVerb.Length + 1, returnString.Length);
                     returnString = returnString.Substring(0, index) + returnString.Substring(end);
 
                 }
                 if (returnString.Contains(AllUtilitiesVerb))
                 {
                     var index = returnString.IndexOf(AllUtilitiesVerb, StringComparison.Ordinal);
-                    var end = index + AllUtilitiesVerb.Length + 1;
+                    var end = Math.Min(index + AllUtilitiesVerb.Length + 1, returnString.Length);
                     returnString = returnString.Substring(0, index) + returnString.Substring(end);
 
                 }
@@ -1433,14 +1431,14 @@ namespace DaltaVia.contentPages.Member
                 if (returnString.Contains(CallIDVerb))
                 {
                     var index = returnString.IndexOf(CallIDVerb, StringComparison.Ordinal);
-                    var end = index + CallIDVerb.Length + 1;
+                    var end = Math.Min(index + CallIDVerb.Length + 1, returnString.Length);
                     returnString = returnString.Substring(0, index) + returnString.Substring(end);
 
                 }
                 if (returnString.Contains(PeakOnlyVerb))
                 {
                     var index = returnString.IndexOf(PeakOnlyVerb, StringComparison.Ordinal);
-                    var end = index + PeakOnlyVerb.Length + 1;
+                    var end = Math.Min(index + PeakOnlyVerb.Length + 1, returnString.Length);
                     returnString = returnString.Substring(0, index) + returnString.Substring(end);
 
                 }

@@ -36,7 +36,7 @@ namespace DaltaVia.contentPages.Member.PNSManagement
                 Directory.CreateDirectory(folderpath);
             }
 
-            var filepath = folderpath + "/" + DateTime.Now.ToString("yyyyMMddHHmm") + " " + filename;
+            var filepath = folderpath + "/" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + " " + filename;
 
             if (!files.Contains(filepath))
             {
