@@ -1,7 +1,8 @@
 -- Central-station request forms: one table per request kind (the form's fields, in the order the
 -- Insert procedure takes them) and one per kind of child row (zones, responders, clients), with the
 -- procedures the forms call, and the States the address lists offer. A request belongs to the dealer
--- (utility) in txtDealerID; dates are kept as the forms show them.
+-- (utility) in txtDealerID, and an Update procedure changes only a request of the dealer it is given;
+-- dates are kept as the forms show them.
 
 -- ActiveNotification
 CREATE TABLE ActiveNotification (
@@ -29,7 +30,7 @@ CREATE FUNCTION UpdateActiveNotificationForm(RequestID int,
         txtAccountName, txtAccountNo, txtContact, txtSubmittedBy, txtEmail, txtDealerID, IP,
         CreatedDate, txtEffectiveDate, txtComments, ReadByRep)
         = ($2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12)
-        WHERE RequestID = $1 RETURNING 1)
+        WHERE RequestID = $1 AND txtDealerID = $7 RETURNING 1)
     SELECT count(*)::int FROM u $$;
 
 -- AdditionalZoneInfo
@@ -56,7 +57,7 @@ CREATE FUNCTION UpdateAdditionalZoneInfoForm(RequestID int,
         txtAccountName, txtAccountNo, txtSubmittedBy, txtEmail, txtDealerID, IP, CreatedDate,
         txtComments, ReadByRep)
         = ($2, $3, $4, $5, $6, $7, $8, $9, $10)
-        WHERE RequestID = $1 RETURNING 1)
+        WHERE RequestID = $1 AND txtDealerID = $6 RETURNING 1)
     SELECT count(*)::int FROM u $$;
 CREATE TABLE AdditionalZoneInfoZones (
     ZoneID serial PRIMARY KEY,
@@ -128,7 +129,7 @@ CREATE FUNCTION UpdateMedicalNotificationForm(RequestID int,
         txtPolCity, txtPolCounty, txtPolPhone, txtFireCity, txtFireCounty, txtFirePhone, chkLegal,
         optLTTService)
         = ($2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12, $13, $14, $15, $16, $17, $18, $19, $20, $21, $22, $23, $24, $25, $26, $27, $28, $29, $30, $31, $32, $33, $34, $35, $36, $37, $38, $39, $40, $41, $42, $43, $44, $45, $46)
-        WHERE RequestID = $1 RETURNING 1)
+        WHERE RequestID = $1 AND txtDealerID = $4 RETURNING 1)
     SELECT count(*)::int FROM u $$;
 CREATE TABLE MedicalNotificationResponder (
     RequestID int NOT NULL REFERENCES MedicalNotification ON DELETE CASCADE,
@@ -183,7 +184,7 @@ CREATE FUNCTION UpdateStandardAutoClientForm(RequestID int,
         optCallTimes, chkPower, chkGeneral, chkTemp, chkPressure, chkCustOther, chkBattery,
         chkTrouble, chkSupervisory, chkDealerOther)
         = ($2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12, $13, $14, $15, $16, $17, $18, $19, $20, $21, $22, $23, $24)
-        WHERE RequestID = $1 RETURNING 1)
+        WHERE RequestID = $1 AND txtDealerID = $6 RETURNING 1)
     SELECT count(*)::int FROM u $$;
 CREATE TABLE StandardAutoClientClient (
     ClientID serial PRIMARY KEY,
@@ -236,7 +237,7 @@ CREATE FUNCTION UpdateFutureChangeRequestForm(RequestID int,
         chkOther, txtNewAddress, txtNewPhone, txtNewCounty911, txtUpdatedName, txtComments,
         chkAddLTT, chkDelLTT, ReadByRep)
         = ($2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12, $13, $14, $15, $16, $17, $18, $19, $20, $21, $22, $23)
-        WHERE RequestID = $1 RETURNING 1)
+        WHERE RequestID = $1 AND txtDealerID = $6 RETURNING 1)
     SELECT count(*)::int FROM u $$;
 
 -- InactiveNotification
@@ -265,7 +266,7 @@ CREATE FUNCTION UpdateInactiveNotificationForm(RequestID int,
         txtAccountName, txtAccountNo, txtSubmittedBy, txtEmail, txtDealerID, IP, CreatedDate,
         txtEffectiveDate, txtContact, txtComments, ReadByRep)
         = ($2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12)
-        WHERE RequestID = $1 RETURNING 1)
+        WHERE RequestID = $1 AND txtDealerID = $6 RETURNING 1)
     SELECT count(*)::int FROM u $$;
 
 -- ResponderChange
@@ -294,7 +295,7 @@ CREATE FUNCTION UpdateResponderChangeForm(RequestID int,
         txtAccountName, txtAccountNo, txtSubmittedBy, txtEmail, txtDealerID, IP, CreatedDate,
         txtComments, ReadByRep, chkRemoveAll)
         = ($2, $3, $4, $5, $6, $7, $8, $9, $10, $11)
-        WHERE RequestID = $1 RETURNING 1)
+        WHERE RequestID = $1 AND txtDealerID = $6 RETURNING 1)
     SELECT count(*)::int FROM u $$;
 CREATE TABLE ResponderChangeAdd (
     RequestID int NOT NULL REFERENCES ResponderChange ON DELETE CASCADE,
@@ -374,7 +375,7 @@ CREATE FUNCTION UpdateSecurityNotificationForm(RequestID int,
         txtAmbAreaCode, txtPolCity, txtPolCounty, txtPolPhone, txtPolAreaCode, txtFireCity,
         txtFireCounty, txtFirePhone, txtFireAreaCode)
         = ($2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12, $13, $14, $15, $16, $17, $18, $19, $20, $21, $22, $23, $24, $25, $26, $27, $28, $29, $30, $31, $32, $33, $34, $35, $36, $37, $38, $39, $40, $41, $42, $43)
-        WHERE RequestID = $1 RETURNING 1)
+        WHERE RequestID = $1 AND txtDealerID = $4 RETURNING 1)
     SELECT count(*)::int FROM u $$;
 CREATE TABLE SecurityNotificationResponder (
     RequestID int NOT NULL REFERENCES SecurityNotification ON DELETE CASCADE,
@@ -438,7 +439,7 @@ CREATE FUNCTION UpdateStandardEnvironmentalNotificationForm(RequestID int,
         txtCity, cboState, txtZip, txtPremisePhone, txtLocType, txtPanelType, txtPanelFormat,
         txtAddnlInfo)
         = ($2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12, $13, $14, $15, $16, $17, $18, $19, $20, $21, $22, $23)
-        WHERE RequestID = $1 RETURNING 1)
+        WHERE RequestID = $1 AND txtDealerID = $4 RETURNING 1)
     SELECT count(*)::int FROM u $$;
 CREATE TABLE StandardEnvironmentalNotificationResponder (
     RequestID int NOT NULL REFERENCES StandardEnvironmentalNotification ON DELETE CASCADE,
@@ -498,7 +499,7 @@ CREATE FUNCTION UpdateChangeRequestForm(RequestID int,
         chkAddressUpdate, chkNameChange, chkOther, txtNewAddress, txtNewPhone, txtNewCounty911,
         txtUpdatedName, txtComments, chkAddLTT, chkDelLTT, ReadByRep)
         = ($2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12, $13, $14, $15, $16, $17, $18, $19)
-        WHERE RequestID = $1 RETURNING 1)
+        WHERE RequestID = $1 AND txtDealerID = $6 RETURNING 1)
     SELECT count(*)::int FROM u $$;
 
 -- DeleteRequest
@@ -527,7 +528,7 @@ CREATE FUNCTION UpdateDeleteRequestForm(RequestID int,
         txtAccountName, txtAccountNo, txtSubmittedBy, txtEmail, txtDealerID, IP, CreatedDate,
         txtEffectiveDate, txtContact, txtComments, ReadByRep)
         = ($2, $3, $4, $5, $6, $7, $8, $9, $10, $11, $12)
-        WHERE RequestID = $1 RETURNING 1)
+        WHERE RequestID = $1 AND txtDealerID = $6 RETURNING 1)
     SELECT count(*)::int FROM u $$;
 
 

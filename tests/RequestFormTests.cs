@@ -50,7 +50,8 @@ namespace LanvoTix.Tests
         /// <summary>
         /// A member of the utility adds a request with child rows, finds it in the list, modifies it
         /// under a new e-mail address and submits again: the request is stored for the utility with its
-        /// child rows, and each submit is mailed to the central station from the address on the form.
+        /// child rows, each submit is mailed to the central station from the address on the form and
+        /// shows its result; a member of another utility who posts the request's id changes nothing.
         /// </summary>
         private static void AddFindModify(string utility, string page, string table, string subject, string nameField,
             Dictionary<string, string> fields, string[] steps, string childTable = null, int children = 0)
@@ -60,6 +61,7 @@ namespace LanvoTix.Tests
             fields[nameField] = name;
             string list = Add(browser, page, fields, steps);
             Assert.Contains(name, list);
+            Assert.Contains(table + " added successfully", list);
             var row = Db.Query("SELECT RequestID, txtDealerID FROM " + table + " WHERE " + nameField + " = @p0", name).Rows[0];
             Assert.Equal(utility, row["txtDealerID"]);
             int id = (int)row["RequestID"];
@@ -71,8 +73,15 @@ namespace LanvoTix.Tests
             Assert.Contains("value=\"" + name + "\"", html);
             foreach (var step in steps.Where(s => s.StartsWith("__"))) html = Click(browser, html, step);
             string email = "u" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@test.example";
-            Assert.Contains(name + " changed", Click(browser, html, "btnSubmit", Fields(nameField, name + " changed", "txtEmail", email)));
+            html = Click(browser, html, "btnSubmit", Fields(nameField, name + " changed", "txtEmail", email));
+            Assert.Contains(name + " changed", html);
+            Assert.Contains(table + " updated successfully", html);
             Mail.WaitFor("Subject: " + subject + " #" + id, "From: " + email);
+
+            fields["txtRequestID"] = id.ToString();
+            fields[nameField] = "Intruder";
+            Assert.Contains(table + " not Updated", Add(Members.SignIn(utility + "0"), page, fields, steps));
+            Assert.Equal(name + " changed", Db.Query("SELECT " + nameField + " FROM " + table + " WHERE RequestID = @p0", id).Rows[0][0]);
             if (childTable != null)
                 Assert.Equal(children, Db.Query("SELECT * FROM " + childTable + " WHERE RequestID = @p0", id).Rows.Count);
         }
@@ -185,11 +194,13 @@ namespace LanvoTix.Tests
         }
 
         [Fact]
-        public void ARequestWithoutItsAccountNumberIsNotStored()
+        public void ARequestWithoutItsAccountNumberIsNotStoredAndStaysOnTheForm()
         {
             var browser = Members.SignIn("7113");
             string name = "Name " + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Assert.DoesNotContain(name, Add(browser, "DaltaVia/ChangeRequestForm.aspx", Fields("txtAccountName", name)));
+            string html = Add(browser, "DaltaVia/ChangeRequestForm.aspx", Fields("txtAccountName", name));
+            Assert.Contains("value=\"" + name + "\"", html);
+            Assert.Contains("Account # is required.", html);
             Assert.Equal(0, Db.Query("SELECT * FROM ChangeRequest WHERE txtAccountName = @p0", name).Rows.Count);
         }
 

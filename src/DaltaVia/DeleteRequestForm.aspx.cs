@@ -101,9 +101,8 @@ namespace DaltaVia
                             Alert("UpdateError", "DeleteRequest not Updated");
                         }
                     }
+                    SubmitFind();
                 }
-
-                Response.Redirect(Request.Path);
             }
             private void Alert(String name, String message)
             {
@@ -155,7 +154,7 @@ namespace DaltaVia
                 sqlComm.Parameters.AddWithValue("@txtAccountNo", txtAccountNo.Text);
                 sqlComm.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
                 sqlComm.Parameters.AddWithValue("@txtEmail", txtEmail.Text);
-                sqlComm.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
+                sqlComm.Parameters.AddWithValue("@txtDealerID", ((MemberInfo)Session["Member"]).UtilityId);
                 sqlComm.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
                 sqlComm.Parameters.AddWithValue("@CreatedDate", txtCreatedDate.Text);
                 sqlComm.Parameters.AddWithValue("@txtEffectiveDate", txtEffectiveDate.Text);
@@ -163,9 +162,12 @@ namespace DaltaVia
                 sqlComm.Parameters.AddWithValue("@txtComments", txtComments.Text);
                 sqlComm.Parameters.AddWithValue("@ReadByRep", "0");
 
-                conn.Open();
-                int ret = sqlComm.ExecuteNonQuery();
-                conn.Close();
+                int ret;
+                using (conn)
+                {
+                    conn.Open();
+                    ret = sqlComm.ExecuteNonQuery();
+                }
                 return ret;
             }
 
@@ -189,9 +191,12 @@ namespace DaltaVia
                 sqlComm.Parameters.Add("@RequestID", SqlDbType.Int); ;
                 sqlComm.Parameters["@RequestID"].Direction = ParameterDirection.Output;
 
-                conn.Open();
-                int ret = sqlComm.ExecuteNonQuery();
-                conn.Close();
+                int ret;
+                using (conn)
+                {
+                    conn.Open();
+                    ret = sqlComm.ExecuteNonQuery();
+                }
 
                 txtRequestID.Text = ((int)sqlComm.Parameters["@RequestID"].Value).ToString(System.Globalization.CultureInfo.InvariantCulture);
 

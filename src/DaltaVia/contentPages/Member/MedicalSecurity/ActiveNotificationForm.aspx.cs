@@ -144,9 +144,8 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                     }
 
                 }
+                SubmitFind();
             }
-
-            Response.Redirect(Request.Path);
         }
 
         private void Alert(string name, string message)
@@ -201,7 +200,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             edititemCmd.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
             edititemCmd.Parameters.AddWithValue("@txtEmail", txtEmail.Text);
 
-            edititemCmd.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
+            edititemCmd.Parameters.AddWithValue("@txtDealerID", ((Classes.MemberInfo)Session["Member"]).UtilityId);
             edititemCmd.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
             edititemCmd.Parameters.AddWithValue("@CreatedDate", txtCreatedDate.Text);
             edititemCmd.Parameters.AddWithValue("@txtEffectiveDate", txtEffectiveDate.Text);
@@ -212,10 +211,12 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             edititemCmd.Parameters.AddWithValue("@RequestID", txtRequestID.Text);
 
 
-            conn.Open();
-            int result = edititemCmd.ExecuteNonQuery();
-
-            conn.Close();
+            int result;
+            using (conn)
+            {
+                conn.Open();
+                result = edititemCmd.ExecuteNonQuery();
+            }
 
             return result;
         }
@@ -244,9 +245,12 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             inserttopCmd.Parameters.Add("@RequestID", SqlDbType.Int);
             inserttopCmd.Parameters["@RequestID"].Direction = ParameterDirection.Output;
 
-            conn.Open();
-            int result = inserttopCmd.ExecuteNonQuery();
-            conn.Close();
+            int result;
+            using (conn)
+            {
+                conn.Open();
+                result = inserttopCmd.ExecuteNonQuery();
+            }
 
             txtRequestID.Text = ((int)inserttopCmd.Parameters["@RequestID"].Value).ToString(CultureInfo.InvariantCulture);
 

@@ -101,9 +101,8 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                     else
                         Alert("UpdateError", "AdditionalZoneInfo not Updated");
                 }
+                SubmitFind();
             }
-
-            Response.Redirect(Request.Path);
 
         }
 
@@ -156,18 +155,23 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             cmd.Parameters.AddWithValue("@txtAccountNo", txtAccountNo.Text);
             cmd.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
             cmd.Parameters.AddWithValue("@txtEmail",txtEmail.Text);
-            cmd.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
+            cmd.Parameters.AddWithValue("@txtDealerID", ((MemberInfo)Session["Member"]).UtilityId);
             cmd.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
             cmd.Parameters.AddWithValue("@CreatedDate", txtCreatedDate.Text);
             cmd.Parameters.AddWithValue("@txtComments", txtComments.Text);
             cmd.Parameters.AddWithValue("@ReadByRep", txtReadByRep.Text);
             cmd.Parameters.AddWithValue("@RequestID", txtRequestID.Text);
 
-            con.Open();
-            var result = cmd.ExecuteNonQuery();
-            con.Close();
+            int result;
+            using (con)
+            {
+                con.Open();
+                result = cmd.ExecuteNonQuery();
+            }
 
-            UpdateZones();
+            // The child rows change with a request of the member's own.
+            if (result > 0)
+                UpdateZones();
             
             return result;
         }
@@ -194,9 +198,12 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             };
             cmd.Parameters.Add(outputIdParam);
 
-            con.Open();
-            int result = cmd.ExecuteNonQuery();            
-            con.Close();
+            int result;
+            using (con)
+            {
+                con.Open();
+                result = cmd.ExecuteNonQuery();
+            }
 
 
             txtRequestID.Text = ((int)cmd.Parameters["@RequestID"].Value).ToString(CultureInfo.InvariantCulture);

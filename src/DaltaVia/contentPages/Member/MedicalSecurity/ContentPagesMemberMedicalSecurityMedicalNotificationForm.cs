@@ -169,8 +169,8 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                     }
                 }
 
+                SubmitFind();
             }
-            Response.Redirect(Request.Path);
         }
 
         // Sends JavaScript alerts to client output window
@@ -295,7 +295,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             sqlarm.CommandType = CommandType.StoredProcedure;
             sqlarm.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
             sqlarm.Parameters.AddWithValue("@txtEmail", txtEmail.Text);
-            sqlarm.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
+            sqlarm.Parameters.AddWithValue("@txtDealerID", ((DaltaVia.Classes.MemberInfo)Session["Member"]).UtilityId);
             sqlarm.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
             sqlarm.Parameters.AddWithValue("@txtDate", txtDate.Text);
             sqlarm.Parameters.AddWithValue("@txtComments", txtComments.Text);
@@ -342,13 +342,18 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             sqlarm.Parameters.AddWithValue("@optLTTService", optLTTService.SelectedValue);
 
             //open connection
-            conn.Open();
+            int a;
+            using (conn)
+            {
+                conn.Open();
 
-            //execute command
-            int a = sqlarm.ExecuteNonQuery();
-            conn.Close();
+                //execute command
+                a = sqlarm.ExecuteNonQuery();
+            }
 
-            UpdateResponders();
+            // The child rows change with a request of the member's own.
+            if (a > 0)
+                UpdateResponders();
             return a;
         }
 
@@ -416,10 +421,13 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
 
 
             //open connection
-            conn.Open();
-            //execute command
-            int a = sqlarm.ExecuteNonQuery();
-            conn.Close();
+            int a;
+            using (conn)
+            {
+                conn.Open();
+                //execute command
+                a = sqlarm.ExecuteNonQuery();
+            }
 
 
             // get back the request ID
@@ -846,11 +854,13 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
             SqlCommand cmdStates = new SqlCommand("select StateShortName From States order by StateShortName", conn);
             conn.Open();
-            SqlDataReader drStates = cmdStates.ExecuteReader(CommandBehavior.CloseConnection);
-            cboState.DataSource = drStates;
-            cboState.DataTextField = "StateShortName";
-            cboState.DataValueField = "StateShortName";
-            cboState.DataBind();
+            using (SqlDataReader drStates = cmdStates.ExecuteReader(CommandBehavior.CloseConnection))
+            {
+                cboState.DataSource = drStates;
+                cboState.DataTextField = "StateShortName";
+                cboState.DataValueField = "StateShortName";
+                cboState.DataBind();
+            }
         }
 
 

@@ -131,9 +131,8 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                     }
                 }
 
+                SubmitFind();
             }
-
-            Response.Redirect(Request.Path);
         }
 
         private void Alert(string name, string message)
@@ -200,7 +199,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             myCommand.Parameters.AddWithValue("@txtAccountNo", txtAccountNo.Text);
             myCommand.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
             myCommand.Parameters.AddWithValue("@txtEmail", txtEmail.Text);
-            myCommand.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
+            myCommand.Parameters.AddWithValue("@txtDealerID", ((Classes.MemberInfo)Session["Member"]).UtilityId);
             myCommand.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
             myCommand.Parameters.AddWithValue("@CreatedDate", txtCreatedDate.Text);
             myCommand.Parameters.AddWithValue("@txtComments", txtComments.Text);
@@ -221,11 +220,16 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             myCommand.Parameters.AddWithValue("@chkSupervisory", chkSupervisory.Checked);
             myCommand.Parameters.AddWithValue("@chkDealerOther", chkDealerOther.Checked);
 
-            myConnection.Open();
-            var rowsaffected = myCommand.ExecuteNonQuery();
-            myConnection.Close();
+            int rowsaffected;
+            using (myConnection)
+            {
+                myConnection.Open();
+                rowsaffected = myCommand.ExecuteNonQuery();
+            }
 
-            UpdateClient();
+            // The child rows change with a request of the member's own.
+            if (rowsaffected > 0)
+                UpdateClient();
 
             return rowsaffected;
 
@@ -265,9 +269,12 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             myCommand.Parameters["@RequestID"].Direction = ParameterDirection.Output;
 
 
-            myConnection.Open();
-            var rowsaffected = myCommand.ExecuteNonQuery();
-            myConnection.Close();
+            int rowsaffected;
+            using (myConnection)
+            {
+                myConnection.Open();
+                rowsaffected = myCommand.ExecuteNonQuery();
+            }
 
             txtRequestID.Text = Convert.ToString(myCommand.Parameters["@RequestID"].Value, System.Globalization.CultureInfo.InvariantCulture);
 

@@ -111,8 +111,8 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                         Alert("UpdateError", "FutureChangeRequest not Updated");
                     }
                 }
+                SubmitFind();
             }
-            Response.Redirect(Request.Path);
         }
 
         private void Alert(string name, string message)
@@ -172,7 +172,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 SqlCommand1.Parameters.AddWithValue("@txtAccountNo", txtAccountNo.Text);
                 SqlCommand1.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
                 SqlCommand1.Parameters.AddWithValue("@txtEmail", txtEmail.Text);
-                SqlCommand1.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
+                SqlCommand1.Parameters.AddWithValue("@txtDealerID", ((MemberInfo)Session["Member"]).UtilityId);
                 SqlCommand1.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
                 SqlCommand1.Parameters.AddWithValue("@CreatedDate", txtCreatedDate.Text);
                 SqlCommand1.Parameters.AddWithValue("@txtEffectiveDate", txtEffectiveDate.Text);
@@ -191,9 +191,12 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 SqlCommand1.Parameters.AddWithValue("@chkDelLTT", chkDelLTT.Checked);
                 SqlCommand1.Parameters.AddWithValue("@ReadByRep", "0");
 
-                SqlConnection1.Open();
-                int result = SqlCommand1.ExecuteNonQuery();
-                SqlConnection1.Close();
+                int result;
+                using (SqlConnection1)
+                {
+                    SqlConnection1.Open();
+                    result = SqlCommand1.ExecuteNonQuery();
+                }
 
                 return result;
         }
@@ -229,9 +232,12 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             SqlCommand1.Parameters.Add("@RequestID", SqlDbType.Int);
             SqlCommand1.Parameters["@RequestID"].Direction = ParameterDirection.Output;
 
-            SqlConnection1.Open();
-            int result = SqlCommand1.ExecuteNonQuery();
-            SqlConnection1.Close();
+            int result;
+            using (SqlConnection1)
+            {
+                SqlConnection1.Open();
+                result = SqlCommand1.ExecuteNonQuery();
+            }
 
             txtRequestID.Text = ((Int32)SqlCommand1.Parameters["@RequestID"].Value).ToString(System.Globalization.CultureInfo.InvariantCulture);
 

@@ -143,9 +143,8 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                         Alert("UpdateError", "ResponderChange not Updated");
                 }
 
+                SubmitFind();
             }
-
-            Response.Redirect(Request.Path);
         }
 
         private void Alert(string name, string message)
@@ -197,7 +196,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             cmd.Parameters.AddWithValue("@txtAccountNo", txtAccountNo.Text);
             cmd.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
             cmd.Parameters.AddWithValue("@txtEmail", txtEmail.Text);
-            cmd.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
+            cmd.Parameters.AddWithValue("@txtDealerID", ((MemberInfo)Session["Member"]).UtilityId);
             cmd.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
             cmd.Parameters.AddWithValue("@CreatedDate", txtCreatedDate.Text);
             cmd.Parameters.AddWithValue("@txtComments", txtComments.Text);
@@ -205,12 +204,19 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             cmd.Parameters.AddWithValue("@RequestID", txtRequestID.Text);
             cmd.Parameters.AddWithValue("@chkRemoveAll", chkRemoveAll.Checked);
 
-            conn.Open();
-            int returnValue = cmd.ExecuteNonQuery();
-            conn.Close();
+            int returnValue;
+            using (conn)
+            {
+                conn.Open();
+                returnValue = cmd.ExecuteNonQuery();
+            }
 
-            UpdateAddResponder();
-            UpdateRemoveResponder();
+            // The child rows change with a request of the member's own.
+            if (returnValue > 0)
+            {
+                UpdateAddResponder();
+                UpdateRemoveResponder();
+            }
 
 
 
@@ -237,9 +243,12 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             cmd.Parameters["@RequestID"].Direction = ParameterDirection.Output;
 
 
-            conn.Open();
-            int returnValue = cmd.ExecuteNonQuery();
-            conn.Close();
+            int returnValue;
+            using (conn)
+            {
+                conn.Open();
+                returnValue = cmd.ExecuteNonQuery();
+            }
             txtRequestID.Text = ((int)cmd.Parameters["@RequestID"].Value).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             UpdateAddResponder();

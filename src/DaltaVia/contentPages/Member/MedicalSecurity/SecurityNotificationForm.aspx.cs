@@ -231,9 +231,8 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 {
                     Alert("UpdateError", "SecurityNotification not Updated");
                 }
+                SubmitFind();
             }
-            
-            Response.Redirect(Request.Path);
         }
 
         private void Alert(string name, string message)
@@ -333,7 +332,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             
             cmd.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
             cmd.Parameters.AddWithValue("@txtEmail", txtEmail.Text);
-            cmd.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
+            cmd.Parameters.AddWithValue("@txtDealerID", ((MemberInfo)Session["Member"]).UtilityId);
             cmd.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
             cmd.Parameters.AddWithValue("@txtDate", txtDate.Text);
             cmd.Parameters.AddWithValue("@txtComments", txtComments.Text);
@@ -380,12 +379,19 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             cmd.Parameters.AddWithValue("@txtFirePhone", txtFirePhone.Text);
             cmd.Parameters.AddWithValue("@txtFireAreaCode", txtFireAreaCode.Text);
             
-            conn.Open();
-            int rowsAffected = cmd.ExecuteNonQuery();
-            conn.Close();
+            int rowsAffected;
+            using (conn)
+            {
+                conn.Open();
+                rowsAffected = cmd.ExecuteNonQuery();
+            }
 
-            UpdateResponders();
-            UpdateZones();
+            // The child rows change with a request of the member's own.
+            if (rowsAffected > 0)
+            {
+                UpdateResponders();
+                UpdateZones();
+            }
 
             return rowsAffected;
         }
@@ -447,9 +453,12 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             cmd.Parameters.Add("@RequestID", System.Data.SqlDbType.Int);
             cmd.Parameters["@RequestID"].Direction = System.Data.ParameterDirection.Output;
 
-            conn.Open();
-            int rowsAffected = cmd.ExecuteNonQuery();
-            conn.Close();
+            int rowsAffected;
+            using (conn)
+            {
+                conn.Open();
+                rowsAffected = cmd.ExecuteNonQuery();
+            }
 
             txtRequestID.Text = ((int)cmd.Parameters["@RequestID"].Value).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
@@ -1180,11 +1189,13 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             var conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
             var cmd = new SqlCommand("select StateShortName From States order by StateShortName", conn);
             conn.Open();
-            var reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-            cboState.DataSource = reader;
-            cboState.DataTextField = "StateShortName";
-            cboState.DataValueField = "StateShortName";
-            cboState.DataBind();
+            using (var reader = cmd.ExecuteReader(CommandBehavior.CloseConnection))
+            {
+                cboState.DataSource = reader;
+                cboState.DataTextField = "StateShortName";
+                cboState.DataValueField = "StateShortName";
+                cboState.DataBind();
+            }
         }
 
     }

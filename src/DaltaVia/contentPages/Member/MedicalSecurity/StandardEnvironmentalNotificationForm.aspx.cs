@@ -183,9 +183,8 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                         Alert("UpdateError", "StandardEnvironmentalNotification not Updated");
                     }
                 }
+                SubmitFind();
             }
-
-            Response.Redirect(Request.Path);
         }
 
 
@@ -249,7 +248,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
 
             cmd.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
             cmd.Parameters.AddWithValue("@txtEmail", txtEmail.Text);                        
-            cmd.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
+            cmd.Parameters.AddWithValue("@txtDealerID", ((MemberInfo)Session["Member"]).UtilityId);
             cmd.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
             cmd.Parameters.AddWithValue("@txtDate", txtDate.Text);
             cmd.Parameters.AddWithValue("@txtComments", txtComments.Text);
@@ -272,16 +271,22 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             cmd.Parameters.AddWithValue("@txtPanelFormat", txtPanelFormat.Text);
             cmd.Parameters.AddWithValue("@txtAddnlInfo", txtAddnlInfo.Text);           
             
-            cmd.Connection.Open();
-            int noOfRows = cmd.ExecuteNonQuery();
-            cmd.Connection.Close();
+            int noOfRows;
+            using (cmd.Connection)
+            {
+                cmd.Connection.Open();
+                noOfRows = cmd.ExecuteNonQuery();
+            }
 
+            // The child rows change with a request of the member's own.
+            if (noOfRows > 0)
+            {
+                //Update responders
+                UpdateResponders();
 
-            //Update responders
-            UpdateResponders();
-
-            //Update zones
-            UpdateZones();
+                //Update zones
+                UpdateZones();
+            }
             return noOfRows;
         }
 
@@ -323,9 +328,12 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             cmd.Parameters.Add("@RequestID", SqlDbType.Int);
             cmd.Parameters["@RequestID"].Direction = ParameterDirection.Output;
 
-            cmd.Connection.Open();
-            int noOfRows = cmd.ExecuteNonQuery();
-            cmd.Connection.Close();
+            int noOfRows;
+            using (cmd.Connection)
+            {
+                cmd.Connection.Open();
+                noOfRows = cmd.ExecuteNonQuery();
+            }
             txtRequestID.Text = ((int)cmd.Parameters["@RequestID"].Value).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 
@@ -936,11 +944,13 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             var command = new SqlCommand("select StateShortName From States order by StateShortName", connection);
 
             connection.Open();
-            SqlDataReader dr = command.ExecuteReader(CommandBehavior.CloseConnection);
-            cboState.DataSource = dr;
-            cboState.DataTextField = "StateShortName";
-            cboState.DataValueField = "StateShortName";
-            cboState.DataBind();
+            using (SqlDataReader dr = command.ExecuteReader(CommandBehavior.CloseConnection))
+            {
+                cboState.DataSource = dr;
+                cboState.DataTextField = "StateShortName";
+                cboState.DataValueField = "StateShortName";
+                cboState.DataBind();
+            }
         }
 
     }
