@@ -237,8 +237,8 @@ namespace DaltaVia
                        " WHERE Active = 1 " +
                        " and Keyword = @KeyWord and UtilityId = @UtilityID";
 
-            myCommand.Parameters.AddWithValue("@KeyWord", (object)keyWord ?? string.Empty);
-            myCommand.Parameters.AddWithValue("@UtilityID", (object)utilityid ?? string.Empty);
+            myCommand.Parameters.AddWithValue("@KeyWord", keyWord ?? string.Empty);
+            myCommand.Parameters.AddWithValue("@UtilityID", utilityid ?? string.Empty);
             myCommand.CommandType = CommandType.Text;
             myCommand.CommandText = cmdText;
             int count;

@@ -79,7 +79,7 @@ namespace DaltaVia.contentPages.Member
         {
             DetailsView details = (DetailsView)((Button)sender).NamingContainer;
             String consumerId = Convert.ToString(AddDNPDetailsView1.DataKey.Value);            
-            String notice = Convert.ToString(((TextBox)details.FindControl("DNPNoticeTextBox1")).Text);
+            String notice = ((TextBox)details.FindControl("DNPNoticeTextBox1")).Text;
             String utilityId = Convert.ToString(Session["UtilityId"]);
             String memberContactId = Convert.ToString(Session["MemberContactId"]);
             AddDnp(consumerId, notice,utilityId,memberContactId);
