@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data.SqlClient;
-using System.Data.SqlTypes;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -112,10 +111,10 @@ namespace DaltaVia.Classes
                 {
                     if (reader.Read())
                     {
-                        string correctToken = (string)reader.GetString(reader.GetOrdinal("ResetToken"));
+                        string correctToken = reader.GetString(reader.GetOrdinal("ResetToken"));
                         if (correctToken.Equals(resetToken))
                             isAuthenticated = true;
-                        MemberContactId = (int)reader.GetInt32(reader.GetOrdinal("MC_ID"));
+                        MemberContactId = reader.GetInt32(reader.GetOrdinal("MC_ID"));
                     }
                 }
 
@@ -171,8 +170,8 @@ namespace DaltaVia.Classes
                 {
                     if (reader.Read())
                     {
-                        correctHash = (string)reader.GetString(reader.GetOrdinal("Password"));
-                        MemberContactId = (int)reader.GetInt32(reader.GetOrdinal("MC_ID"));
+                        correctHash = reader.GetString(reader.GetOrdinal("Password"));
+                        MemberContactId = reader.GetInt32(reader.GetOrdinal("MC_ID"));
                     }
                 }
 
@@ -221,14 +220,14 @@ namespace DaltaVia.Classes
                 {
                     if (reader.Read())
                     {
-                        MemberId = (int)(SqlInt32)reader.GetSqlInt32(reader.GetOrdinal("MemberID"));
-                        MemberContactId = (int)(SqlInt32)reader.GetSqlInt32(reader.GetOrdinal("MemberContactId"));
-                        FirstName = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("FirstName"));
-                        LastName = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("LastName"));
-                        EmailAddress = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("EmailAddress"));
-                        UtilityName = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("UtilityName"));
-                        UtilityId = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("UtilityId"));
-                        IsDealer = (bool)(SqlBoolean)reader.GetBoolean(reader.GetOrdinal("isDealer"));
+                        MemberId = (int)reader.GetSqlInt32(reader.GetOrdinal("MemberID"));
+                        MemberContactId = (int)reader.GetSqlInt32(reader.GetOrdinal("MemberContactId"));
+                        FirstName = (string)reader.GetSqlString(reader.GetOrdinal("FirstName"));
+                        LastName = (string)reader.GetSqlString(reader.GetOrdinal("LastName"));
+                        EmailAddress = (string)reader.GetSqlString(reader.GetOrdinal("EmailAddress"));
+                        UtilityName = (string)reader.GetSqlString(reader.GetOrdinal("UtilityName"));
+                        UtilityId = (string)reader.GetSqlString(reader.GetOrdinal("UtilityId"));
+                        IsDealer = reader.GetBoolean(reader.GetOrdinal("isDealer"));
                         IsAdmin = false;
                         return true;
                     }
@@ -259,14 +258,14 @@ namespace DaltaVia.Classes
                 {
                     if (reader.Read())
                     {
-                        MemberId = (int)(SqlInt32)reader.GetSqlInt32(reader.GetOrdinal("MemberID"));
-                        MemberContactId = (int)(SqlInt32)reader.GetSqlInt32(reader.GetOrdinal("MemberContactId"));
-                        FirstName = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("FirstName"));
-                        LastName = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("LastName"));
-                        EmailAddress = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("EmailAddress"));
-                        UtilityName = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("UtilityName"));
-                        UtilityId = (string)(SqlString)reader.GetSqlString(reader.GetOrdinal("UtilityId"));
-                        IsDealer = (bool)(SqlBoolean)reader.GetBoolean(reader.GetOrdinal("isDealer"));
+                        MemberId = (int)reader.GetSqlInt32(reader.GetOrdinal("MemberID"));
+                        MemberContactId = (int)reader.GetSqlInt32(reader.GetOrdinal("MemberContactId"));
+                        FirstName = (string)reader.GetSqlString(reader.GetOrdinal("FirstName"));
+                        LastName = (string)reader.GetSqlString(reader.GetOrdinal("LastName"));
+                        EmailAddress = (string)reader.GetSqlString(reader.GetOrdinal("EmailAddress"));
+                        UtilityName = (string)reader.GetSqlString(reader.GetOrdinal("UtilityName"));
+                        UtilityId = (string)reader.GetSqlString(reader.GetOrdinal("UtilityId"));
+                        IsDealer = reader.GetBoolean(reader.GetOrdinal("isDealer"));
                         IsAdmin = false;
                         return true;
                     }
