@@ -118,14 +118,14 @@ public partial class contentPages_NewsArchive : System.Web.UI.Page
     {
         SqlConnection cnn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
 
-        SqlCommand cmdMonthsYears = new SqlCommand("select DivisionNameFull from divisions where divisionID=" + id.ToString() + " and MemberOnly=0"
+        SqlCommand cmdDivisionName = new SqlCommand("select DivisionNameFull from divisions where divisionID=" + id.ToString() + " and MemberOnly=0"
         , cnn);
 
         using (cnn)
         {
             cnn.Open();
 
-            return cmdMonthsYears.ExecuteScalar().ToString();
+            return cmdDivisionName.ExecuteScalar().ToString();
         }
 
     }

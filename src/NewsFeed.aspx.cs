@@ -42,10 +42,10 @@ public partial class contentPages_NewsFeed : System.Web.UI.Page
             cnn.Open();
 
             // Only the ten newest public articles go into the feed.
-            SqlCommand cmdMonthsYears = new SqlCommand(" select top(10) n.HeadLine as HeadLine, n.Story, n.NewsID, n.DateCreated   from News n,Divisions d " +
+            SqlCommand cmdNews = new SqlCommand(" select top(10) n.HeadLine as HeadLine, n.Story, n.NewsID, n.DateCreated   from News n,Divisions d " +
      "   where n.DivisionID=d.DivisionID    and n.MemberOnly=d.MemberOnly    and n.MemberOnly=0  order by n.DateCreated desc", cnn);
 
-            using (SqlDataReader rdr = cmdMonthsYears.ExecuteReader())
+            using (SqlDataReader rdr = cmdNews.ExecuteReader())
             while (rdr.Read())
             {
 
