@@ -14,9 +14,9 @@ public class contentPages_LANSARALinkNewsletter : System.Web.UI.Page
             " FROM [LanvoTix].[dbo].[Newsletters] " +
             " where Type = 'LANSARALink' " +
             " order by NewsDate desc ";
-        SqlConnection myConnection2 = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
-        SqlDataAdapter myCommand2 = new SqlDataAdapter(new SqlCommand(Sqlstr, myConnection2));
-        myCommand2.Fill(ds, "LANSARALinkNewsletter");
+        SqlConnection myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+        SqlDataAdapter myAdapter = new SqlDataAdapter(new SqlCommand(Sqlstr, myConnection));
+        myAdapter.Fill(ds, "LANSARALinkNewsletter");
 
         Response.Redirect(ds.Tables["LANSARALinkNewsletter"].Rows[0]["Link"].ToString());
     }
