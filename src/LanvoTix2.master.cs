@@ -237,17 +237,17 @@ using DaltaVia.Classes;
                 {
                     var imageFile = "";
                     // check for image files in LandingPageDirectory
-                    IEnumerable<string> htmlFiles = Directory.EnumerateFiles(LandingPageDirectory, "*.jpg").ToList();
-                    if (!htmlFiles.Any())
-                        htmlFiles = Directory.EnumerateFiles(LandingPageDirectory, "*.png").ToList();
-                    if (!htmlFiles.Any())
-                        htmlFiles = Directory.EnumerateFiles(LandingPageDirectory, "*.pdf").ToList();
-                    if (!htmlFiles.Any())
-                        htmlFiles = Directory.EnumerateFiles(LandingPageDirectory, "*.ico");
+                    IEnumerable<string> imageFiles = Directory.EnumerateFiles(LandingPageDirectory, "*.jpg").ToList();
+                    if (!imageFiles.Any())
+                        imageFiles = Directory.EnumerateFiles(LandingPageDirectory, "*.png").ToList();
+                    if (!imageFiles.Any())
+                        imageFiles = Directory.EnumerateFiles(LandingPageDirectory, "*.pdf").ToList();
+                    if (!imageFiles.Any())
+                        imageFiles = Directory.EnumerateFiles(LandingPageDirectory, "*.ico");
 
-                    if (htmlFiles.Any())
+                    if (imageFiles.Any())
                     {
-                        imageFile = htmlFiles.First();
+                        imageFile = imageFiles.First();
                     }
 
                     return LandingPageHttpPath + Path.GetFileName(imageFile);
