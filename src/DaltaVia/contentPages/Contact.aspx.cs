@@ -15,24 +15,24 @@ namespace DaltaVia.contentPages
         protected void btnSend_Click(object sender, EventArgs e)
         {
             var options = string.Empty;
-            var flag = false;
+            var hasOptions = false;
 
             if (chkCentralStation.Checked)
             {
                 options += "Central Station";
-                flag = true;
+                hasOptions = true;
             }
 
             if (chkContactCenter.Checked)
             {
-                options += (flag ? " and " : "") + "Contact Center";
-                flag = true;
+                options += (hasOptions ? " and " : "") + "Contact Center";
+                hasOptions = true;
             }
 
             if (chkLANSARALink.Checked)
             {
-                options += (flag ? " and " : "") + "LANSARALink";
-                flag = true;
+                options += (hasOptions ? " and " : "") + "LANSARALink";
+                hasOptions = true;
             }
 
             var mailBody = string.Empty;
@@ -48,7 +48,7 @@ namespace DaltaVia.contentPages
             mailBody += "Email: <a href='mailto:" + Server.HtmlEncode(txtEmail.Text) + @"'>" +
                         Server.HtmlEncode(txtEmail.Text) + @"</a><br/><br/>";
 
-            if (flag)
+            if (hasOptions)
                 mailBody += "I would like more information on: " + Server.HtmlEncode(options) + @"<br/>";
 
             mailBody += "Comments: " + Server.HtmlEncode(txtComments.Text) + @"<br/>";

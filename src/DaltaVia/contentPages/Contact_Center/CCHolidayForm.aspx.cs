@@ -115,19 +115,19 @@ namespace DaltaVia.contentPages.Contact_Center
             // Number of blank rows a member can fill in with holidays of their own.
             int customHolidays = 5;
 
-            foreach (var holidays in hc.OrderedHolidays)
+            foreach (var holiday in hc.OrderedHolidays)
             {
                 LansaraHoliday ch = new LansaraHoliday
                 {
                     ID =  Guid.NewGuid().ToString(),
-                    Name = holidays.Name,
-                    Date = holidays.ObservedBusinessDate.ToString("MM/dd/yyyy"),
-                    Day =  holidays.ObservedBusinessDate.DayOfWeek.ToString()
+                    Name = holiday.Name,
+                    Date = holiday.ObservedBusinessDate.ToString("MM/dd/yyyy"),
+                    Day =  holiday.ObservedBusinessDate.DayOfWeek.ToString()
                 };
 
                 // The row shows the observed business date. The prefix marks rows where that
                 // differs from the calendar date.
-                if (holidays.ObservedBusinessDate != holidays.Date)
+                if (holiday.ObservedBusinessDate != holiday.Date)
                 {
                     ch.Name = "(Observed) " +  ch.Name;
                 }
