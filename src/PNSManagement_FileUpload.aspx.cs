@@ -15,11 +15,11 @@ public partial class contentPages_Member_PNSManagement_FileUpload : System.Web.U
             return;
         }
 
-        var f = Request.Files[0];
+        var file = Request.Files[0];
 
         // Only the client-reported content type is checked, case-insensitively; the file extension
         // is never looked at.
-        if (!new[] { "text/csv", "text/txt", "text/sql" }.Contains(f.ContentType.ToLower()))
+        if (!new[] { "text/csv", "text/txt", "text/sql" }.Contains(file.ContentType.ToLower()))
         {
             Context.Response.StatusCode = 500;
             Context.Response.ContentType = "text/plain";
@@ -29,7 +29,7 @@ public partial class contentPages_Member_PNSManagement_FileUpload : System.Web.U
         // One file per utility id, so a new upload overwrites the previous one; the saved path is
         // left in session under PNSFile.
         string filePath = @"//uploadhost.example/uploads/TEMP FILES/" + Session["Utilityid"]?.ToString() + "- PNS.csv";
-        f.SaveAs(filePath);                //where to save
+        file.SaveAs(filePath);                //where to save
         Session.Add("PNSFile", filePath);
 
     }

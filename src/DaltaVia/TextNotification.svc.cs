@@ -48,8 +48,8 @@ namespace DaltaVia
                     var keytoSave = Regex.Replace(key, @"\d+", "*");
                     client.Keyword = keytoSave;
                     client.OptIn(cellphone);
-                    var cs = new List<string> { utilityid };
-                    client.ManageSendTags(TextPowerManage.AddTag, cellphone, cs);
+                    var tags = new List<string> { utilityid };
+                    client.ManageSendTags(TextPowerManage.AddTag, cellphone, tags);
                     results += " Signup Successful for " + key + " ;";
                 }
 

@@ -24,8 +24,8 @@ namespace DaltaVia.contentPages.Member.PNSManagement
             }
             var files = (List<string>)Session["FileLocations"];
 
-            HttpPostedFile FileUpload1 = Request.Files[0];
-            string[] filenameSplit = FileUpload1.FileName.Split('\\', '/');
+            HttpPostedFile file = Request.Files[0];
+            string[] filenameSplit = file.FileName.Split('\\', '/');
 
             string filename = filenameSplit[filenameSplit.Length - 1];
 
@@ -41,7 +41,7 @@ namespace DaltaVia.contentPages.Member.PNSManagement
             if (!files.Contains(filepath))
             {
                 files.Add(filepath);
-                FileUpload1.SaveAs(filepath);
+                file.SaveAs(filepath);
 
 
             }

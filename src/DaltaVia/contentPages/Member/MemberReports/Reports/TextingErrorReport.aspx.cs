@@ -26,7 +26,7 @@ namespace DaltaVia.contentPages.Member.MemberReports.Reports
 
         protected void RunRptClick(object sender, EventArgs e)
         {
-            string texterOptIn = Regex.Replace(Request["keyWord"], @"\d+", "*");
+            string keyWord = Regex.Replace(Request["keyWord"], @"\d+", "*");
             string utilityID = System.Convert.ToString(Session["UtilityId"]);
 
             DataSet data = new DataSet();
@@ -39,7 +39,7 @@ namespace DaltaVia.contentPages.Member.MemberReports.Reports
                 sqlcommand.CommandType = CommandType.StoredProcedure;
                 sqlcommand.CommandText = "TextingErrorReport";
                 sqlcommand.Parameters.AddWithValue("@UtilityId", utilityID);
-                sqlcommand.Parameters.AddWithValue("@Keyword", texterOptIn);
+                sqlcommand.Parameters.AddWithValue("@Keyword", keyWord);
                 sqlcommand.Parameters.AddWithValue("@StartTime", starttime.Value);
                 sqlcommand.Parameters.AddWithValue("@EndTime", endtime.Value);
                 results = dataAcessor.runSqlCommand(sqlcommand);

@@ -21,7 +21,7 @@ namespace DaltaVia.contentPages.Member.MemberReports.Reports
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            string texterOptIn = Regex.Replace(Request["keyWord"], @"\d+", "*");
+            string keyWord = Regex.Replace(Request["keyWord"], @"\d+", "*");
             string utilityId = Convert.ToString(Session["UtilityId"]);
 
             var textpower = new TextPowerWrapper(false)
@@ -30,7 +30,7 @@ namespace DaltaVia.contentPages.Member.MemberReports.Reports
                 UID = "YOUR_TEXTPOWER_UID",
                 PWD = "YOUR_TEXTPOWER_PASSWORD",
                 Campaign = "LANSARA Connect",
-                Keyword = texterOptIn
+                Keyword = keyWord
             };
 
             var members = new List<TagObject>(textpower.GetSendTags().Where(
