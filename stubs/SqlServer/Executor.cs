@@ -20,7 +20,7 @@ sealed class Executor(NpgsqlConnection pg)
     {
         foreach (var k in toks)
         {
-            if (k.Kind is not (K.Word or K.Name or K.Str) || k.Text.Length == 0 || k.Text.Length > 128) continue;
+            if (k.Kind is not (TokKind.Word or TokKind.Name or TokKind.Str) || k.Text.Length == 0 || k.Text.Length > 128) continue;
             var key = k.Text.ToLowerInvariant();
             if (!map.TryGetValue(key, out var have) || (have == key && k.Text != key)) map[key] = k.Text;
         }
@@ -133,19 +133,19 @@ sealed class Executor(NpgsqlConnection pg)
         for (i = last + 1; i < e; i++)
         {
             var a = new Param();
-            if (t[i].Kind == K.Var && i + 1 < e && t[i + 1].IsOp("=")) { a.Name = t[i].Text.TrimStart('@'); i += 2; }
+            if (t[i].Kind == TokKind.Var && i + 1 < e && t[i + 1].IsOp("=")) { a.Name = t[i].Text.TrimStart('@'); i += 2; }
             bool neg = t[i].IsOp("-"); if (neg) i++;
             var v = t[i];
-            if (v.Kind == K.Var)
+            if (v.Kind == TokKind.Var)
             {
                 var p = vars.GetValueOrDefault(v.Text.TrimStart('@')) ?? throw new SqlError($"Must declare the scalar variable \"{v.Text}\".", 137);
                 a.Value = p.Value; a.IsString = p.IsString;
                 if (i + 1 < e && (t[i + 1].Is("output") || t[i + 1].Is("out"))) { a.IsOutput = true; targets[a] = v.Text.TrimStart('@'); i++; }
             }
-            else if (v.Kind == K.Str) { a.Value = v.Text; a.IsString = true; }
-            else if (v.Kind is K.Num or K.Word && !v.Is("null") && !v.Is("default")) a.Value = (neg ? "-" : "") + v.Text;
+            else if (v.Kind == TokKind.Str) { a.Value = v.Text; a.IsString = true; }
+            else if (v.Kind is TokKind.Num or TokKind.Word && !v.Is("null") && !v.Is("default")) a.Value = (neg ? "-" : "") + v.Text;
             if (!v.Is("default")) args.Add(a);
-            if (++i < e && t[i].Kind != K.Comma) throw new SqlError($"Incorrect syntax near '{t[i].Text}'.", 102);
+            if (++i < e && t[i].Kind != TokKind.Comma) throw new SqlError($"Incorrect syntax near '{t[i].Text}'.", 102);
         }
         var outs = new List<(Param, Col, object)>();
         Call(proc, args, null, outs);

@@ -8,12 +8,12 @@ using System.Text;
 
 namespace SqlServerStandIn;
 
-enum K { Word, Name, Str, Num, Var, Op, LP, RP, Comma, Semi, Dot }
+enum TokKind { Word, Name, Str, Num, Var, Op, LP, RP, Comma, Semi, Dot }
 
-sealed record Tok(K Kind, string Text)
+sealed record Tok(TokKind Kind, string Text)
 {
-    public bool Is(string word) => Kind == K.Word && string.Equals(Text, word, StringComparison.OrdinalIgnoreCase);
-    public bool IsOp(params string[] ops) => Kind == K.Op && ops.Contains(Text);
+    public bool Is(string word) => Kind == TokKind.Word && string.Equals(Text, word, StringComparison.OrdinalIgnoreCase);
+    public bool IsOp(params string[] ops) => Kind == TokKind.Op && ops.Contains(Text);
 }
 
 /// <summary>A value of the request: an RPC parameter, a T-SQL variable or a literal of an EXEC.</summary>
@@ -53,20 +53,20 @@ static class Lexer
                     if (i + 1 < n && s[i + 1] == close) { sb.Append(close); i++; continue; }
                     i++; break;
                 }
-                t.Add(new(c == '\'' ? K.Str : K.Name, sb.ToString()));
+                t.Add(new(c == '\'' ? TokKind.Str : TokKind.Name, sb.ToString()));
                 continue;
             }
             int st = i;
-            if (c == '@') { i++; while (i < n && (s[i] == '@' || Part(s[i]))) i++; t.Add(new(K.Var, s[st..i])); continue; }
+            if (c == '@') { i++; while (i < n && (s[i] == '@' || Part(s[i]))) i++; t.Add(new(TokKind.Var, s[st..i])); continue; }
             if (char.IsDigit(c) || (c == '.' && i + 1 < n && char.IsDigit(s[i + 1])))
             {
                 while (i < n && (char.IsDigit(s[i]) || s[i] == '.')) i++;
-                t.Add(new(K.Num, s[st..i])); continue;
+                t.Add(new(TokKind.Num, s[st..i])); continue;
             }
-            if (Start(c)) { while (i < n && Part(s[i])) i++; t.Add(new(K.Word, s[st..i])); continue; }
-            K k = c switch { '(' => K.LP, ')' => K.RP, ',' => K.Comma, ';' => K.Semi, '.' => K.Dot, _ => K.Op };
+            if (Start(c)) { while (i < n && Part(s[i])) i++; t.Add(new(TokKind.Word, s[st..i])); continue; }
+            TokKind k = c switch { '(' => TokKind.LP, ')' => TokKind.RP, ',' => TokKind.Comma, ';' => TokKind.Semi, '.' => TokKind.Dot, _ => TokKind.Op };
             string two = i + 1 < n ? s.Substring(i, 2) : "";
-            if (k == K.Op && two is "<>" or "!=" or "<=" or ">=" or "||" or "::" or "=>") { t.Add(new(K.Op, two)); i += 2; continue; }
+            if (k == TokKind.Op && two is "<>" or "!=" or "<=" or ">=" or "||" or "::" or "=>") { t.Add(new(TokKind.Op, two)); i += 2; continue; }
             t.Add(new(k, c.ToString())); i++;
         }
         return t;
@@ -103,8 +103,8 @@ sealed class Rewriter
         var stack = new Stack<int>();
         for (int i = 0; i < T.Count; i++)
         {
-            if (T[i].Kind == K.LP) stack.Push(i);
-            else if (T[i].Kind == K.RP)
+            if (T[i].Kind == TokKind.LP) stack.Push(i);
+            else if (T[i].Kind == TokKind.RP)
             {
                 if (stack.Count == 0) throw new SqlError("Incorrect syntax near ')'.", 102);
                 match[match[i] = stack.Pop()] = i;
@@ -124,7 +124,7 @@ sealed class Rewriter
         return list;
     }
 
-    bool Skip(ref int i) { while (i < T.Count && T[i].Kind == K.Semi) i++; return i < T.Count; }
+    bool Skip(ref int i) { while (i < T.Count && T[i].Kind == TokKind.Semi) i++; return i < T.Count; }
 
     Stmt One(ref int i)
     {
@@ -132,7 +132,7 @@ sealed class Rewriter
         {
             i++;
             bool not = T[i].Is("not"); if (not) i++;
-            if (!T[i].Is("exists") || T[i + 1].Kind != K.LP) throw new SqlError("Only IF [NOT] EXISTS (...) is supported.", 102);
+            if (!T[i].Is("exists") || T[i + 1].Kind != TokKind.LP) throw new SqlError("Only IF [NOT] EXISTS (...) is supported.", 102);
             int lp = i + 1; i = match[lp] + 1;
             var then = Body(ref i);
             List<Stmt> other = null;
@@ -143,11 +143,11 @@ sealed class Rewriter
         for (; i < T.Count; i++)
         {
             var k = T[i];
-            if (k.Kind == K.LP) { i = match[i]; continue; }
-            if (k.Kind == K.Semi) break;
+            if (k.Kind == TokKind.LP) { i = match[i]; continue; }
+            if (k.Kind == TokKind.Semi) break;
             if (k.Is("case")) cases++;
             else if (k.Is("end")) { if (cases == 0) break; cases--; }
-            else if (i > s && cases == 0 && k.Kind == K.Word && StatementStart.Contains(k.Text)) break;
+            else if (i > s && cases == 0 && k.Kind == TokKind.Word && StatementStart.Contains(k.Text)) break;
         }
         return new Simple(s, i);
     }
@@ -178,7 +178,7 @@ sealed class Rewriter
         _ => Quote(v.ToString()),
     };
 
-    static string Ident(Tok p) => p.Kind == K.Name
+    static string Ident(Tok p) => p.Kind == TokKind.Name
         ? "\"" + (System.Text.RegularExpressions.Regex.IsMatch(p.Text, "^[A-Za-z_][A-Za-z0-9_]*$") ? p.Text.ToLowerInvariant() : p.Text.Replace("\"", "\"\"")) + "\""
         : p.Text;
 
@@ -187,10 +187,10 @@ sealed class Rewriter
     {
         var parts = new List<Tok> { T[i] };
         last = i;
-        while (last + 1 < e && T[last + 1].Kind == K.Dot)
+        while (last + 1 < e && T[last + 1].Kind == TokKind.Dot)
         {
-            if (last + 2 < e && T[last + 2].Kind is K.Word or K.Name) { parts.Add(T[last + 2]); last += 2; }
-            else if (last + 2 < e && T[last + 2].Kind == K.Dot) { parts.Add(null); last++; }
+            if (last + 2 < e && T[last + 2].Kind is TokKind.Word or TokKind.Name) { parts.Add(T[last + 2]); last += 2; }
+            else if (last + 2 < e && T[last + 2].Kind == TokKind.Dot) { parts.Add(null); last++; }
             else break;
         }
         int cut = parts.FindLastIndex(p => p == null || p.Text.Equals("dbo", StringComparison.OrdinalIgnoreCase));
@@ -205,13 +205,13 @@ sealed class Rewriter
         int s = lp + 1;
         for (int i = s; i <= match[lp]; i++)
         {
-            if (T[i].Kind == K.LP) i = match[i];
-            else if (T[i].Kind == K.Comma || i == match[lp]) { if (i > s || list.Count > 0) list.Add((s, i)); s = i + 1; }
+            if (T[i].Kind == TokKind.LP) i = match[i];
+            else if (T[i].Kind == TokKind.Comma || i == match[lp]) { if (i > s || list.Count > 0) list.Add((s, i)); s = i + 1; }
         }
         return list;
     }
 
-    static bool BitLiteral(Tok k) => k.Kind == K.Num && k.Text is "0" or "1";
+    static bool BitLiteral(Tok k) => k.Kind == TokKind.Num && k.Text is "0" or "1";
 
     public string Emit(int s, int e)
     {
@@ -222,23 +222,23 @@ sealed class Rewriter
             var k = T[i];
             switch (k.Kind)
             {
-                case K.LP: o.Append(" (").Append(Emit(i + 1, match[i])).Append(')'); i = match[i]; break;
-                case K.Comma: o.Append(','); break;
-                case K.Str:
+                case TokKind.LP: o.Append(" (").Append(Emit(i + 1, match[i])).Append(')'); i = match[i]; break;
+                case TokKind.Comma: o.Append(','); break;
+                case TokKind.Str:
                     bool afterAs = i > s && T[i - 1].Is("as");
-                    bool alias = afterAs || (i > s && (T[i - 1].Kind is K.Name or K.RP or K.Var or K.Num || (T[i - 1].Kind == K.Word && !NotAliasBefore.Contains(T[i - 1].Text)))
-                                             && (i + 1 == e || T[i + 1].Kind == K.Comma || T[i + 1].Is("from")));
+                    bool alias = afterAs || (i > s && (T[i - 1].Kind is TokKind.Name or TokKind.RP or TokKind.Var or TokKind.Num || (T[i - 1].Kind == TokKind.Word && !NotAliasBefore.Contains(T[i - 1].Text)))
+                                             && (i + 1 == e || T[i + 1].Kind == TokKind.Comma || T[i + 1].Is("from")));
                     o.Append(alias ? (afterAs ? " \"" : " AS \"") + k.Text.Replace("\"", "\"\"") + "\"" : " " + Quote(k.Text));
                     break;
-                case K.Num:
+                case TokKind.Num:
                     Tok prev = i > s ? T[i - 1] : null, next = i + 1 < e ? T[i + 1] : null;
                     bool cmp = BitLiteral(k) && ((prev != null && prev.IsOp("=", "<>", "!=") && !(next?.IsOp("+", "-", "*", "/", "%") ?? false))
                                               || (next != null && next.IsOp("=", "<>", "!=") && !(prev?.IsOp("+", "-", "*", "/", "%") ?? false)));
                     o.Append(' ').Append(cmp ? Quote(k.Text) : k.Text);
                     break;
-                case K.Var: i = Var(o, i, e); break;
-                case K.Op when k.Text == "+": o.Append(IsConcat(i) ? " ||" : " +"); break;
-                case K.Word or K.Name: i = Word(o, i, e, ref limit); break;
+                case TokKind.Var: i = Var(o, i, e); break;
+                case TokKind.Op when k.Text == "+": o.Append(IsConcat(i) ? " ||" : " +"); break;
+                case TokKind.Word or TokKind.Name: i = Word(o, i, e, ref limit); break;
                 default: o.Append(' ').Append(k.Text); break;
             }
         }
@@ -246,7 +246,7 @@ sealed class Rewriter
         return o.ToString();
     }
 
-    bool DaysAfter(int i, int e) => i + 2 < e && T[i + 1].IsOp("-") && T[i + 2].Kind == K.Num;
+    bool DaysAfter(int i, int e) => i + 2 < e && T[i + 1].IsOp("-") && T[i + 2].Kind == TokKind.Num;
 
     int Var(StringBuilder o, int i, int e)
     {
@@ -268,19 +268,19 @@ sealed class Rewriter
         if (k.Is("like")) { o.Append(" ILIKE"); return i; }
         if (k.Is("top") && i > 0 && (T[i - 1].Is("select") || T[i - 1].Is("distinct")) && i + 1 < e)
         {
-            if (T[i + 1].Kind == K.LP) { limit = Emit(i + 2, match[i + 1]).Trim(); return match[i + 1]; }
-            limit = T[i + 1].Kind == K.Var ? Emit(i + 1, i + 2).Trim() : T[i + 1].Text;
+            if (T[i + 1].Kind == TokKind.LP) { limit = Emit(i + 2, match[i + 1]).Trim(); return match[i + 1]; }
+            limit = T[i + 1].Kind == TokKind.Var ? Emit(i + 1, i + 2).Trim() : T[i + 1].Text;
             return i + 1;
         }
-        if (k.Is("with") && i + 2 < e && T[i + 1].Kind == K.LP && T[i + 2].Is("nolock")) return match[i + 1];
+        if (k.Is("with") && i + 2 < e && T[i + 1].Kind == TokKind.LP && T[i + 2].Is("nolock")) return match[i + 1];
         var parts = Name(i, e, out int last);
-        if (parts.Count == 1 && parts[0].Kind == K.Word && last + 1 < e && T[last + 1].Kind == K.LP)
+        if (parts.Count == 1 && parts[0].Kind == TokKind.Word && last + 1 < e && T[last + 1].Kind == TokKind.LP)
         {
             var f = Function(parts[0].Text.ToUpperInvariant(), last + 1, e, out int end);
             if (f != null) { o.Append(' ').Append(f); return end; }
         }
         o.Append(' ').Append(string.Join(".", parts.Select(Ident)));
-        if (last + 2 < e && T[last + 1].Kind == K.Dot && T[last + 2].IsOp("*")) { o.Append(".*"); last += 2; }
+        if (last + 2 < e && T[last + 1].Kind == TokKind.Dot && T[last + 2].IsOp("*")) { o.Append(".*"); last += 2; }
         return last;
     }
 
@@ -357,19 +357,19 @@ sealed class Rewriter
 
     int OperandEnd(int s)
     {
-        if (T[s].Kind == K.LP) return match[s];
-        if (T[s].Kind is not (K.Word or K.Name)) return s;
+        if (T[s].Kind == TokKind.LP) return match[s];
+        if (T[s].Kind is not (TokKind.Word or TokKind.Name)) return s;
         int i = s;
-        while (i + 2 < T.Count && T[i + 1].Kind == K.Dot && T[i + 2].Kind is K.Word or K.Name) i += 2;
-        return i + 1 < T.Count && T[i + 1].Kind == K.LP ? match[i + 1] : i;
+        while (i + 2 < T.Count && T[i + 1].Kind == TokKind.Dot && T[i + 2].Kind is TokKind.Word or TokKind.Name) i += 2;
+        return i + 1 < T.Count && T[i + 1].Kind == TokKind.LP ? match[i + 1] : i;
     }
 
     int OperandStart(int e)
     {
         int i = e;
-        if (T[i].Kind == K.RP) { i = match[i]; if (i == 0 || T[i - 1].Kind is not (K.Word or K.Name)) return i; i--; }
-        else if (T[i].Kind is not (K.Word or K.Name)) return i;
-        while (i >= 2 && T[i - 1].Kind == K.Dot && T[i - 2].Kind is K.Word or K.Name) i -= 2;
+        if (T[i].Kind == TokKind.RP) { i = match[i]; if (i == 0 || T[i - 1].Kind is not (TokKind.Word or TokKind.Name)) return i; i--; }
+        else if (T[i].Kind is not (TokKind.Word or TokKind.Name)) return i;
+        while (i >= 2 && T[i - 1].Kind == TokKind.Dot && T[i - 2].Kind is TokKind.Word or TokKind.Name) i -= 2;
         return i;
     }
 
@@ -392,13 +392,13 @@ sealed class Rewriter
         {
             int end = OperandEnd(i);
             var k = T[i];
-            if (k.Kind == K.Str || (k.Kind == K.Var && vars(k.Text)?.IsString == true)) return true;
-            if (k.Kind == K.LP && Stringy(i + 1, end - 1)) return true;
-            if (k.Kind == K.Word && end > i && T[end].Kind == K.RP)
+            if (k.Kind == TokKind.Str || (k.Kind == TokKind.Var && vars(k.Text)?.IsString == true)) return true;
+            if (k.Kind == TokKind.LP && Stringy(i + 1, end - 1)) return true;
+            if (k.Kind == TokKind.Word && end > i && T[end].Kind == TokKind.RP)
             {
                 string f = k.Text.ToUpperInvariant();
                 if (f is "CHAR" or "NCHAR" or "REPLACE" or "LTRIM" or "RTRIM" or "SUBSTRING" or "DATENAME" or "UPPER" or "LOWER" or "LEFT" or "RIGHT") return true;
-                if (f == "CONVERT" && T[i + 2].Kind == K.Word && T[i + 2].Text.ToLowerInvariant() is "varchar" or "nvarchar" or "char" or "nchar") return true;
+                if (f == "CONVERT" && T[i + 2].Kind == TokKind.Word && T[i + 2].Text.ToLowerInvariant() is "varchar" or "nvarchar" or "char" or "nchar") return true;
                 if (f is "ISNULL" or "COALESCE" && Args(i + 1).Any(x => Stringy(x.s, x.e - 1))) return true;
             }
             i = end;

@@ -6,20 +6,20 @@ using System.Text;
 
 namespace SqlServerStandIn;
 
-enum CT { Int, Bit, Float, DateTime, Date, Dec, Guid, Str, Bin }
+enum ColType { Int, Bit, Float, DateTime, Date, Dec, Guid, Str, Bin }
 
 /// <summary>A result column (or output value) and the TDS type it is sent as.</summary>
 sealed class Col
 {
-    public string Name; public CT Type; public byte Len; public byte Scale;
+    public string Name; public ColType Type; public byte Len; public byte Scale;
 
     public static Col For(string name, string pgType, Type t) => new()
     {
         Name = name,
-        Type = pgType == "date" || t == typeof(DateOnly) ? CT.Date : t == typeof(int) || t == typeof(long) || t == typeof(short) ? CT.Int
-             : t == typeof(bool) ? CT.Bit : t == typeof(double) || t == typeof(float) ? CT.Float
-             : t == typeof(DateTime) ? CT.DateTime : t == typeof(decimal) ? CT.Dec : t == typeof(Guid) ? CT.Guid
-             : t == typeof(byte[]) ? CT.Bin : CT.Str,
+        Type = pgType == "date" || t == typeof(DateOnly) ? ColType.Date : t == typeof(int) || t == typeof(long) || t == typeof(short) ? ColType.Int
+             : t == typeof(bool) ? ColType.Bit : t == typeof(double) || t == typeof(float) ? ColType.Float
+             : t == typeof(DateTime) ? ColType.DateTime : t == typeof(decimal) ? ColType.Dec : t == typeof(Guid) ? ColType.Guid
+             : t == typeof(byte[]) ? ColType.Bin : ColType.Str,
         Len = (byte)(t == typeof(long) || t == typeof(double) ? 8 : t == typeof(short) ? 2 : 4),
     };
 }
@@ -93,50 +93,50 @@ sealed class TdsWriter
     {
         switch (c.Type)
         {
-            case CT.Int: B(0x26); B(c.Len); break;
-            case CT.Bit: B(0x68); B(1); break;
-            case CT.Float: B(0x6D); B(c.Len); break;
-            case CT.DateTime: B(0x6F); B(8); break;
-            case CT.Date: B(0x28); break;
-            case CT.Dec: B(0x6A); B(17); B(38); B(c.Scale); break;
-            case CT.Guid: B(0x24); B(16); break;
-            case CT.Str: B(0xE7); U16(0xFFFF); Bytes(Collation); break;
-            case CT.Bin: B(0xA5); U16(0xFFFF); break;
+            case ColType.Int: B(0x26); B(c.Len); break;
+            case ColType.Bit: B(0x68); B(1); break;
+            case ColType.Float: B(0x6D); B(c.Len); break;
+            case ColType.DateTime: B(0x6F); B(8); break;
+            case ColType.Date: B(0x28); break;
+            case ColType.Dec: B(0x6A); B(17); B(38); B(c.Scale); break;
+            case ColType.Guid: B(0x24); B(16); break;
+            case ColType.Str: B(0xE7); U16(0xFFFF); Bytes(Collation); break;
+            case ColType.Bin: B(0xA5); U16(0xFFFF); break;
         }
     }
 
     void Value(Col c, object v)
     {
-        if (v is null or DBNull) { if (c.Type is CT.Str or CT.Bin) I64(-1); else B(0); return; }
+        if (v is null or DBNull) { if (c.Type is ColType.Str or ColType.Bin) I64(-1); else B(0); return; }
         switch (c.Type)
         {
-            case CT.Int:
+            case ColType.Int:
                 B(c.Len); long n = Convert.ToInt64(v);
                 if (c.Len == 8) I64(n); else if (c.Len == 4) I32((int)n); else U16((int)n);
                 break;
-            case CT.Bit: B(1); B(Convert.ToBoolean(v) ? (byte)1 : (byte)0); break;
-            case CT.Float:
+            case ColType.Bit: B(1); B(Convert.ToBoolean(v) ? (byte)1 : (byte)0); break;
+            case ColType.Float:
                 B(c.Len);
                 if (c.Len == 8) I64(BitConverter.DoubleToInt64Bits(Convert.ToDouble(v))); else I32(BitConverter.SingleToInt32Bits(Convert.ToSingle(v)));
                 break;
-            case CT.DateTime:
+            case ColType.DateTime:
                 var d = (DateTime)v;
                 long t300 = (long)Math.Round(d.TimeOfDay.Ticks * 300.0 / TimeSpan.TicksPerSecond);
                 int days = (d.Date - Epoch1900).Days;
                 if (t300 >= 300L * 86400) { days++; t300 = 0; }
                 B(8); I32(days); I32((int)t300);
                 break;
-            case CT.Date:
+            case ColType.Date:
                 int dd = v is DateOnly o ? o.DayNumber : ((DateTime)v).Date.Subtract(DateTime.MinValue).Days;
                 B(3); B((byte)dd); B((byte)(dd >> 8)); B((byte)(dd >> 16));
                 break;
-            case CT.Dec:
+            case ColType.Dec:
                 var m = Mantissa((decimal)v, c.Scale);
                 B(17); B(m.Sign < 0 ? (byte)0 : (byte)1);
                 var mb = new byte[16]; BigInteger.Abs(m).TryWriteBytes(mb, out _, isUnsigned: true); Bytes(mb);
                 break;
-            case CT.Guid: B(16); Bytes(((Guid)v).ToByteArray()); break;
-            case CT.Str or CT.Bin:
+            case ColType.Guid: B(16); Bytes(((Guid)v).ToByteArray()); break;
+            case ColType.Str or ColType.Bin:
                 byte[] data = v as byte[] ?? Encoding.Unicode.GetBytes(v as string ?? Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture));
                 I64(data.Length);
                 if (data.Length > 0) { I32(data.Length); Bytes(data); }
