@@ -450,9 +450,7 @@ namespace DaltaVia.contentPages.Member
 
         public string GetConnectionString()
         {
-            string connectionString = $@"Server={Server};Uid={UserId};Pwd={Password};Database={Database};Persist Security Info={Trusted};Connection Timeout={Timeout}";
-
-            return connectionString;
+            return $@"Server={Server};Uid={UserId};Pwd={Password};Database={Database};Persist Security Info={Trusted};Connection Timeout={Timeout}";
         }
     }
 }
