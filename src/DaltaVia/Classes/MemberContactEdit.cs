@@ -65,10 +65,10 @@ namespace DaltaVia.Classes
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.CommandText = "GetMemberContactEdit";
                     cmd.Parameters.AddWithValue("@MemberContactId", memberContactId);
-                    SqlDataAdapter SqlData = new SqlDataAdapter(cmd);
+                    SqlDataAdapter adapter = new SqlDataAdapter(cmd);
                     DataSet ds = new DataSet();
 
-                    SqlData.Fill(ds);
+                    adapter.Fill(ds);
                     return ds;
 
                 }
@@ -139,37 +139,37 @@ namespace DaltaVia.Classes
         public int Update()
         {
             SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
-            SqlCommand SQLDB = new SqlCommand("UpdateMemberContact", conn);
-            SQLDB.CommandType = CommandType.StoredProcedure;
+            SqlCommand cmd = new SqlCommand("UpdateMemberContact", conn);
+            cmd.CommandType = CommandType.StoredProcedure;
 
-            SQLDB.Parameters.AddWithValue("@MemberContactId", _memberContactId);
-            SQLDB.Parameters.AddWithValue("@Type", _type);
-            SQLDB.Parameters.AddWithValue("@Industry", _industry);
-            SQLDB.Parameters.AddWithValue("@Salutation", _salutation);
-            SQLDB.Parameters.AddWithValue("@FirstName", _firstName);
-            SQLDB.Parameters.AddWithValue("@LastName", _lastName);
-            SQLDB.Parameters.AddWithValue("@Title", _title);
-            SQLDB.Parameters.AddWithValue("@MailingAddress1", _mailingAddress1);
-            SQLDB.Parameters.AddWithValue("@MailingAddress2", _mailingAddress2);
-            SQLDB.Parameters.AddWithValue("@MailingCity", _mailingCity);
-            SQLDB.Parameters.AddWithValue("@MailingState", _mailingState);
-            SQLDB.Parameters.AddWithValue("@MailingZip", _mailingZip);
-            SQLDB.Parameters.AddWithValue("@MailingCountry", _mailingCountry);
-            SQLDB.Parameters.AddWithValue("@Phone", _phone);
-            SQLDB.Parameters.AddWithValue("@Mobile", _mobile);
-            SQLDB.Parameters.AddWithValue("@Fax", _fax);
-            SQLDB.Parameters.AddWithValue("@Email", _email);
-            SQLDB.Parameters.AddWithValue("@ExpirationDate", _expirationDate);
-            SQLDB.Parameters.AddWithValue("@DateCreated", _dateCreated);
-            SQLDB.Parameters.AddWithValue("@LansaraCookie", _lansaraCookie);
+            cmd.Parameters.AddWithValue("@MemberContactId", _memberContactId);
+            cmd.Parameters.AddWithValue("@Type", _type);
+            cmd.Parameters.AddWithValue("@Industry", _industry);
+            cmd.Parameters.AddWithValue("@Salutation", _salutation);
+            cmd.Parameters.AddWithValue("@FirstName", _firstName);
+            cmd.Parameters.AddWithValue("@LastName", _lastName);
+            cmd.Parameters.AddWithValue("@Title", _title);
+            cmd.Parameters.AddWithValue("@MailingAddress1", _mailingAddress1);
+            cmd.Parameters.AddWithValue("@MailingAddress2", _mailingAddress2);
+            cmd.Parameters.AddWithValue("@MailingCity", _mailingCity);
+            cmd.Parameters.AddWithValue("@MailingState", _mailingState);
+            cmd.Parameters.AddWithValue("@MailingZip", _mailingZip);
+            cmd.Parameters.AddWithValue("@MailingCountry", _mailingCountry);
+            cmd.Parameters.AddWithValue("@Phone", _phone);
+            cmd.Parameters.AddWithValue("@Mobile", _mobile);
+            cmd.Parameters.AddWithValue("@Fax", _fax);
+            cmd.Parameters.AddWithValue("@Email", _email);
+            cmd.Parameters.AddWithValue("@ExpirationDate", _expirationDate);
+            cmd.Parameters.AddWithValue("@DateCreated", _dateCreated);
+            cmd.Parameters.AddWithValue("@LansaraCookie", _lansaraCookie);
             // Booleans are sent as 1 or 0.
-            SQLDB.Parameters.AddWithValue("@DelFlag", _delFlag ? 1 : 0);
-            SQLDB.Parameters.AddWithValue("@ENewsSubscription", _eNewsSubscription ? 1 : 0);
+            cmd.Parameters.AddWithValue("@DelFlag", _delFlag ? 1 : 0);
+            cmd.Parameters.AddWithValue("@ENewsSubscription", _eNewsSubscription ? 1 : 0);
 
             conn.Open();
             // Rows affected as reported by the procedure: 0 when nothing matched, or -1 when the
             // procedure turns row counts off.
-            int rows = SQLDB.ExecuteNonQuery();
+            int rows = cmd.ExecuteNonQuery();
             conn.Close();
 
             return rows;

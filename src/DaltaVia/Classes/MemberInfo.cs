@@ -349,17 +349,17 @@ namespace DaltaVia.Classes
 
         public static string PasswordHash(string salt, string password)
         {
-            SHA512Managed sha256 = new SHA512Managed();
+            SHA512Managed sha512 = new SHA512Managed();
 
-            string usernameHash = Convert.ToBase64String(sha256.ComputeHash(StrToByteArray(salt)));
-            string passwordHash = Convert.ToBase64String(sha256.ComputeHash(StrToByteArray(password + salt)));
+            string usernameHash = Convert.ToBase64String(sha512.ComputeHash(StrToByteArray(salt)));
+            string passwordHash = Convert.ToBase64String(sha512.ComputeHash(StrToByteArray(password + salt)));
 
             byte[] hash = StrToByteArray(usernameHash + password + passwordHash);
 
             int round = salt.Length + password.Length;
             for (int i = 0; i < round; i++)
             {
-                hash = sha256.ComputeHash(hash);
+                hash = sha512.ComputeHash(hash);
             }
 
             return Convert.ToBase64String(hash);

@@ -35,14 +35,14 @@ namespace DaltaVia.contentPages
             return prefixes.Any(p => text.StartsWith(p, StringComparison.Ordinal));
         }
 
-        private bool Login(string txtUser, string txtPass)
+        private bool Login(string userName, string password)
         {
-            if (!string.IsNullOrWhiteSpace(txtPass))
-                txtPass = txtPass.Replace(" ", "+");
+            if (!string.IsNullOrWhiteSpace(password))
+                password = password.Replace(" ", "+");
 
             // Staff sign in as the member with its stored password hash.
             var member = new MemberInfo();
-            member.MemberLogin(txtUser, txtPass);
+            member.MemberLogin(userName, password);
             if (member.MemberId > 0)
             {
                 //save the variables into our cookie variable

@@ -36,9 +36,9 @@ namespace DaltaVia.contentPages
             ClientScript.RegisterClientScriptBlock(GetType(), name, script);
         }
 
-        private bool Login(string txtUser, string txtPass)
+        private bool Login(string userName, string password)
         {
-            var member = new MemberInfo(txtUser, txtPass);
+            var member = new MemberInfo(userName, password);
             if (member.MemberId > 0)
             {
                 //save the variables into our cookie variable

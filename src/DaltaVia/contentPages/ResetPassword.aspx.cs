@@ -7,15 +7,15 @@ namespace DaltaVia.contentPages
     public partial class ResetPassword : Page
     {
         private string _userName = "";
-        private string _password = "";
+        private string _resetToken = "";
 
         protected void Page_Load(object sender, EventArgs e)
         {
             _userName = Request.QueryString["un"];
-            _password = Request.QueryString["pw"] ?? (string)Session["Hash"];
-            if (!string.IsNullOrWhiteSpace(_password)) _password = _password.Replace(" ", "+");
+            _resetToken = Request.QueryString["pw"] ?? (string)Session["Hash"];
+            if (!string.IsNullOrWhiteSpace(_resetToken)) _resetToken = _resetToken.Replace(" ", "+");
 
-            if (string.IsNullOrWhiteSpace(_userName) || string.IsNullOrWhiteSpace(_password))
+            if (string.IsNullOrWhiteSpace(_userName) || string.IsNullOrWhiteSpace(_resetToken))
                 Response.Redirect("MemberLogin.aspx");
 
             lblEmail.Text = _userName;
@@ -24,7 +24,7 @@ namespace DaltaVia.contentPages
         protected void btnSubmit_Click(object sender, EventArgs e)
         {
             var memberInfo = new MemberInfo();
-            if (memberInfo.ResetRequest(_userName, _password, txtPasswordOne.Text.Trim()))
+            if (memberInfo.ResetRequest(_userName, _resetToken, txtPasswordOne.Text.Trim()))
             {
                 var member = new MemberInfo(_userName, txtPasswordTwo.Text.Trim());
                 if (member.MemberId > 0)
