@@ -652,11 +652,11 @@ namespace DaltaVia.contentPages.Member
             var tip = string.Empty;
             if (tipList.Contains(ch))
             {
-                var tip2 = tipList.Split(';');
-                for (var j = 0; j + 1 < tip2.Length; j += 2)
+                var tips = tipList.Split(';');
+                for (var j = 0; j + 1 < tips.Length; j += 2)
                 {
-                    if (tip2[j] != ch) continue;
-                    tip = tip2[j + 1];
+                    if (tips[j] != ch) continue;
+                    tip = tips[j + 1];
                     break;
                 }
             }
@@ -683,10 +683,10 @@ namespace DaltaVia.contentPages.Member
             // utility ID. Any other keyword is read through the client list members.
             if (report.Keyword.Contains("*"))
             {
-                List<TagObject> ololist = null;
+                List<TagObject> tagList = null;
                 try
                 {
-                    ololist = GetTagList(client, report);
+                    tagList = GetTagList(client, report);
                 }
                 catch (Exception ex)
                 {
@@ -701,20 +701,20 @@ namespace DaltaVia.contentPages.Member
                     }
                     ReportMessage.Text = message;
                 }
-                if (ololist != null)
+                if (tagList != null)
                 {
-                    foreach (var olo in ololist)
+                    foreach (var tagObject in tagList)
                     {
                         // "0001" means all utilities. For any other utility, only tags containing
                         // its ID are kept, and this is a substring match.
-                        if (report.UtilityID != "0001" && !olo.Tag.Contains(report.UtilityID))
+                        if (report.UtilityID != "0001" && !tagObject.Tag.Contains(report.UtilityID))
                             continue;
-                        if (report.UseSearchPhone && !olo.CellNumber.Contains(report.SearchPhone))
+                        if (report.UseSearchPhone && !tagObject.CellNumber.Contains(report.SearchPhone))
                             continue;
                         var dr = returnTable.NewRow();
-                        dr["Utility ID"] = olo.Tag;
-                        dr["Opted Phone"] = olo.CellNumber;
-                        dr["Actual Opt-in Date"] = olo.AddDate;
+                        dr["Utility ID"] = tagObject.Tag;
+                        dr["Opted Phone"] = tagObject.CellNumber;
+                        dr["Actual Opt-in Date"] = tagObject.AddDate;
                         returnTable.Rows.Add(dr);
                     }
                 }
@@ -1123,10 +1123,10 @@ namespace DaltaVia.contentPages.Member
             {
                 if (report.Keyword.Contains("*"))
                 {
-                    var ololist = GetTagList(client, report);
-                    foreach (var olo in ololist)
+                    var tagList = GetTagList(client, report);
+                    foreach (var tagObject in tagList)
                     {
-                        optinList.Add(new TextingPhone() { Phone = olo.CellNumber });
+                        optinList.Add(new TextingPhone() { Phone = tagObject.CellNumber });
                     }
                 }
                 else
@@ -1530,10 +1530,10 @@ namespace DaltaVia.contentPages.Member
                 {
                     break;
                 }
-                var parms2 = parms.Split(',');
+                var groupParms = parms.Split(',');
                 var parmsOk = true;
                 var error = string.Empty;
-                foreach (var parm in parms2)
+                foreach (var parm in groupParms)
                 {
                     error += error.Length == 0 ? "" : " and ";
                     switch (parm.Trim())
