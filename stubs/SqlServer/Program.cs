@@ -44,7 +44,7 @@ static void Serve(TcpClient client, string pgConn)
 {
     client.NoDelay = true;
     NpgsqlConnection pg = null;
-    Executor ex = null;
+    Executor executor = null;
     int packetSize = 4096;
     try
     {
@@ -53,7 +53,7 @@ static void Serve(TcpClient client, string pgConn)
         {
             var w = new TdsWriter();
             var r = new TdsReader(msg, 0);
-            if (ex != null && (status & 0x18) != 0) ex.Reset();
+            if (executor != null && (status & 0x18) != 0) executor.Reset();
             switch (type)
             {
                 case 0x12: w.Prelogin(); break;
@@ -64,12 +64,12 @@ static void Serve(TcpClient client, string pgConn)
                     pg = new NpgsqlConnection(pgConn);
                     try { pg.Open(); }
                     catch (Exception e) { w.Error("Cannot open the PostgreSQL database: " + e.Message, 4060, null); w.Done(0xFD, 2, 0, 0); break; }
-                    ex = new Executor(pg);
+                    executor = new Executor(pg);
                     w.Login(db.Length > 0 ? db : "master", packetSize);
                     break;
-                case 0x01: r.SkipHeaders(); ex.Batch(r.UStr((msg.Length - r.Pos) / 2), w); break;
-                case 0x03: ex.Rpc(r, w); break;
-                case 0x0E: ex.TransMgr(r, w); break;
+                case 0x01: r.SkipHeaders(); executor.Batch(r.UStr((msg.Length - r.Pos) / 2), w); break;
+                case 0x03: executor.Rpc(r, w); break;
+                case 0x0E: executor.TransMgr(r, w); break;
                 case 0x06: w.Done(0xFD, 0x20, 0, 0); break;
                 default: continue;
             }

@@ -120,13 +120,13 @@ sealed class Rewriter
     public List<Stmt> Statements()
     {
         int i = 0; var list = new List<Stmt>();
-        while (Skip(ref i)) list.Add(One(ref i));
+        while (Skip(ref i)) list.Add(Statement(ref i));
         return list;
     }
 
     bool Skip(ref int i) { while (i < T.Count && T[i].Kind == TokKind.Semi) i++; return i < T.Count; }
 
-    Stmt One(ref int i)
+    Stmt Statement(ref int i)
     {
         if (T[i].Is("if"))
         {
@@ -155,9 +155,9 @@ sealed class Rewriter
     List<Stmt> Body(ref int i)
     {
         if (!Skip(ref i)) return new();
-        if (!T[i].Is("begin")) return new() { One(ref i) };
+        if (!T[i].Is("begin")) return new() { Statement(ref i) };
         var list = new List<Stmt>();
-        for (i++; Skip(ref i) && !T[i].Is("end");) list.Add(One(ref i));
+        for (i++; Skip(ref i) && !T[i].Is("end");) list.Add(Statement(ref i));
         i++;
         return list;
     }
@@ -284,7 +284,7 @@ sealed class Rewriter
         return last;
     }
 
-    static string Part(string p) => p.ToLowerInvariant() switch
+    static string DatePart(string p) => p.ToLowerInvariant() switch
     {
         "yy" or "yyyy" or "year" => "YEAR", "qq" or "q" or "quarter" => "QUARTER", "mm" or "m" or "month" => "MONTH",
         "dy" or "y" or "dayofyear" => "DOY", "dd" or "d" or "day" => "DAY", "wk" or "ww" or "week" => "WEEK",
@@ -331,17 +331,17 @@ sealed class Rewriter
             case "LEN": return $"length(rtrim(CAST({A(0)} AS text)))";
             case "COUNT": return $"CAST(count({Emit(lp + 1, end)}) AS int)";
             case "DATEPART":
-                string part = Part(Raw(0));
+                string part = DatePart(Raw(0));
                 return part == "DOW" ? $"(CAST(EXTRACT(DOW FROM CAST({A(1)} AS timestamp)) AS int) + 1)" : $"CAST(EXTRACT({part} FROM CAST({A(1)} AS timestamp)) AS int)";
             case "DATENAME":
-                return Part(Raw(0)) switch
+                return DatePart(Raw(0)) switch
                 {
                     "MONTH" => $"to_char(CAST({A(1)} AS timestamp), 'FMMonth')",
                     "DOW" => $"to_char(CAST({A(1)} AS timestamp), 'FMDay')",
                     var p => $"CAST(CAST(EXTRACT({p} FROM CAST({A(1)} AS timestamp)) AS int) AS varchar)",
                 };
             case "DATEADD":
-                string unit = Part(Raw(0)) switch { "DOY" or "DOW" => "DAY", "MILLISECONDS" => "MILLISECOND", var p => p };
+                string unit = DatePart(Raw(0)) switch { "DOY" or "DOW" => "DAY", "MILLISECONDS" => "MILLISECOND", var p => p };
                 string from = Raw(2) == "0" ? "TIMESTAMP '1900-01-01'" : $"CAST({A(2)} AS timestamp)";
                 return $"({from} + ({A(1)}) * INTERVAL '1 {unit}')";
             case "CONVERT":
