@@ -52,9 +52,9 @@ namespace DaltaVia.contentPages.Member.MemberReports
             if (utilityId == "9900") { utilityId = "0493"; }
 
 
-            DataTable notCalledCounts;
+            DataTable statusCounts;
             DataTable cbCalls;
-            DataTable notCalled;
+            DataTable outages;
             int overstatedPNSCount;
 
             using (var db = new DataAccess("CRCLinkSQL"))
@@ -106,7 +106,7 @@ namespace DaltaVia.contentPages.Member.MemberReports
 
                     // Gives one row per Status with its count. The totals below read the Status
                     // and Count columns as int.
-                    notCalledCounts = db.runSqlCommand(command);
+                    statusCounts = db.runSqlCommand(command);
 
                     //Get all outages in this date range. LocalCallTime is by customer.
                     command.CommandText = @"SELECT ServiceRepUserName, Source, LocalCallTime
@@ -115,7 +115,7 @@ namespace DaltaVia.contentPages.Member.MemberReports
 		                                  AND ontime >= @StartTime 
 		                                  AND ontime <= @EndTime";
 
-                    notCalled = db.runSqlCommand(command);
+                    outages = db.runSqlCommand(command);
 
                     //Get all "not called" calls in this date range.
                     command.CommandText = @"SELECT DISTINCT
@@ -167,26 +167,26 @@ namespace DaltaVia.contentPages.Member.MemberReports
             var report = new CallbackReport();
 
             //Total outages that took place in the date range
-            var notCalledData = notCalled.AsEnumerable();
-            var notCalledCountsData = notCalledCounts.AsEnumerable();
+            var outagesData = outages.AsEnumerable();
+            var statusCountsData = statusCounts.AsEnumerable();
 
             // Rows with a null ServiceRepUserName are counted, because null is not equal to "IVR".
-            report.TotalOutages = notCalledData.Count(dr => dr.Field<string>("ServiceRepUserName") != "IVR");
+            report.TotalOutages = outagesData.Count(dr => dr.Field<string>("ServiceRepUserName") != "IVR");
             // Status 4 is the completed status, the same code CallbackReportRow shows as "Called".
             // When no status 4 row exists, FirstOrDefault gives 0.
-            report.TotalCompletedCalls = notCalledCountsData.Where(dr => dr.Field<int>("Status") == 4)
+            report.TotalCompletedCalls = statusCountsData.Where(dr => dr.Field<int>("Status") == 4)
                                                             .Select(dr => dr.Field<int>("Count"))
                                                             .FirstOrDefault();
             // Sums the counts over every status, and gives 0 when the query returned no rows.
-            report.TotalSubmittedCalls = notCalledCountsData.Select(dr => dr.Field<int>("Count"))
+            report.TotalSubmittedCalls = statusCountsData.Select(dr => dr.Field<int>("Count"))
                                                             .Aggregate(0, (current, next) => current + next);
 
-            report.TotalRequests = notCalledData.Count(dr => dr.Field<string>("Source").StartsWith("CB"));
+            report.TotalRequests = outagesData.Count(dr => dr.Field<string>("Source").StartsWith("CB"));
             var yesterday = startTime.AddDays(-1);
             // Counts only "CBK" sources called strictly after one day before startTime. With a
             // start at midnight, a call at midnight the day before is excluded, and any later call
             // is counted.
-            report.TotalNonSubmittedCalls = notCalledData.Count(dr => (dr.Field<DateTime>("LocalCallTime") > yesterday
+            report.TotalNonSubmittedCalls = outagesData.Count(dr => (dr.Field<DateTime>("LocalCallTime") > yesterday
                                                                        && dr.Field<string>("Source").StartsWith("CBK")));
 
             //Overstated PNS Count, as obtained/calculated from the above SQL query for overstatedPNSCount
