@@ -43,9 +43,7 @@ namespace LanvoTix.Tests
             using (var da = new DataAccess("LanvoTixSQL"))
             {
                 var command = new SqlCommand("SELECT TOP 2 [txtAccountName] + '-' + txtAccountNo 'Label' FROM dbo.DeleteRequest WITH (NOLOCK) WHERE txtAccountNo LIKE @Account ORDER BY RequestID");
-                command.Parameters.AddWithValue("@Account", "SQLRULES-%");
-                for (int i = 0; i < 3; i++) da.runNonQuery(DeleteRequest("InsertDeleteRequestForm", "SQLRULES-" + i)).ToString();
-                command.Parameters.Clear();
+                for (int i = 0; i < 3; i++) da.runNonQuery(DeleteRequest("InsertDeleteRequestForm", "SQLRULES-" + i));
                 command.Parameters.AddWithValue("@ACCOUNT", "SQLRULES-%");
                 var table = da.runSqlCommand(command);
                 Assert.Equal("Label", table.Columns[0].ColumnName);
