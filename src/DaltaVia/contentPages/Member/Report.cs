@@ -314,14 +314,14 @@ namespace DaltaVia.contentPages.Member
 
         internal void SetOptinFields(string optinCheckValue)
         {
-            var temp = optinCheckValue.Split(':');   // ie temp[]= PhoneNumber, Optin Value
-            if (temp.Length > 1)
+            var fields = optinCheckValue.Split(':');   // ie fields[]= PhoneNumber, Optin Value
+            if (fields.Length > 1)
             {
-                OptinPhoneField = temp[0].Trim();
-                OptinStatusField = temp[1].Trim();
+                OptinPhoneField = fields[0].Trim();
+                OptinStatusField = fields[1].Trim();
                 UseOptinCheck = (!string.IsNullOrWhiteSpace(OptinPhoneField) && !string.IsNullOrWhiteSpace(OptinStatusField)) ? true : false;
                 // Without an audit column the name is empty: a null column name cannot be looked up.
-                OptinAuditField = temp.Length > 2 ? temp[2].Trim() : string.Empty;
+                OptinAuditField = fields.Length > 2 ? fields[2].Trim() : string.Empty;
             }
         }
         internal void SetOptinFields(Report report)
