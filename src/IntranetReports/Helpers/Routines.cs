@@ -304,7 +304,7 @@ namespace DaltaVia.contentPages.Member.MemberReport.WebReporting
             return SendMailToExchange(msg);
         }
 
-        private static string SendMailToExchange(MailMessage mM)
+        private static string SendMailToExchange(MailMessage msg)
         {
             try
             {
@@ -312,15 +312,15 @@ namespace DaltaVia.contentPages.Member.MemberReport.WebReporting
                                                             GetSectionGroup("system.net/mailSettings");
 
 
-                mM.IsBodyHtml = true;
-                mM.Priority = MailPriority.Normal;
-                using (SmtpClient smptClient = new SmtpClient(mailSettings.Smtp.Network.Host)
+                msg.IsBodyHtml = true;
+                msg.Priority = MailPriority.Normal;
+                using (SmtpClient smtpClient = new SmtpClient(mailSettings.Smtp.Network.Host)
                 {
                     Port = mailSettings.Smtp.Network.Port,
                     Credentials = new NetworkCredential(mailSettings.Smtp.Network.UserName, mailSettings.Smtp.Network.Password)
                 })
                 {
-                    smptClient.Send(mM);
+                    smtpClient.Send(msg);
                 }
                 return "Success";
             }
