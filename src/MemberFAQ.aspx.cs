@@ -140,12 +140,12 @@ public partial class contentPages_Member_MemberFAQ : System.Web.UI.Page
 
             foreach (FaqItem item in faq.Items)
             {
-                AjaxControlToolkit.AccordionPane panepane = new AjaxControlToolkit.AccordionPane { ID = item.ID };
-                panepane.HeaderContainer.Controls.Add(new System.Web.UI.LiteralControl(item.Question));
+                AjaxControlToolkit.AccordionPane itemPane = new AjaxControlToolkit.AccordionPane { ID = item.ID };
+                itemPane.HeaderContainer.Controls.Add(new System.Web.UI.LiteralControl(item.Question));
                 // Answer text goes into the markup unencoded, so any HTML stored in FAQAnswer
                 // renders as HTML.
-                panepane.ContentContainer.Controls.Add(new System.Web.UI.LiteralControl("<div class=\"col-md-10 col-md-push-1\">" + item.Answer + "</div>"));
-                accordion.Panes.Add(panepane);
+                itemPane.ContentContainer.Controls.Add(new System.Web.UI.LiteralControl("<div class=\"col-md-10 col-md-push-1\">" + item.Answer + "</div>"));
+                accordion.Panes.Add(itemPane);
             }
 
             pane.ContentContainer.Controls.Add(accordion);

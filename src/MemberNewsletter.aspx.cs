@@ -15,9 +15,9 @@ public class contentPages_MemberNewsletter : System.Web.UI.Page
             " FROM [LanvoTix].[dbo].[Newsletters] " +
             " where Type = 'Member' " +
             " order by NewsDate desc ";
-        SqlConnection myConnection2 = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
-        SqlDataAdapter myCommand2 = new SqlDataAdapter(new SqlCommand(Sqlstr, myConnection2));
-        myCommand2.Fill(ds, "MemberNewsletter");
+        SqlConnection myConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
+        SqlDataAdapter myAdapter = new SqlDataAdapter(new SqlCommand(Sqlstr, myConnection));
+        myAdapter.Fill(ds, "MemberNewsletter");
 
         Response.Redirect(ds.Tables["MemberNewsletter"].Rows[0]["Link"].ToString());
     }

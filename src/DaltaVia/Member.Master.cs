@@ -65,9 +65,9 @@ namespace DaltaVia
             }
             else
             {
-                var linkButton = new HtmlGenericControl("a") { InnerText = dataItem.Title };
-                linkButton.Attributes.Add("href", dataItem.Url);
-                listItem.Controls.Add(linkButton);
+                var link = new HtmlGenericControl("a") { InnerText = dataItem.Title };
+                link.Attributes.Add("href", dataItem.Url);
+                listItem.Controls.Add(link);
             }
             listItem.Attributes.Add("class", string.Join(" ", cssClass));
 
@@ -108,7 +108,7 @@ namespace DaltaVia
         /// <param name="nested">If true the node is the second item in a nested structure, make the HTML slightly different to match.</param>
         private List<Control> GetDropdownItem(SiteMapNode dataItem, bool nested = false)
         {
-            var hyperLink = new List<Control>();
+            var dropdownControls = new List<Control>();
 
             var link = new HtmlGenericControl("a") { InnerHtml = dataItem.Title + (!nested ? "<b class='caret'></b>" : string.Empty) };
             link.Attributes.Add("href", dataItem.Url);
@@ -142,10 +142,10 @@ namespace DaltaVia
                 list.Controls.Add(dropdownItem);
             }
 
-            hyperLink.Add(link);
-            hyperLink.Add(list);
+            dropdownControls.Add(link);
+            dropdownControls.Add(list);
 
-            return hyperLink;
+            return dropdownControls;
         }
 
         /// <summary>

@@ -23,43 +23,43 @@ namespace DaltaVia.contentPages.Member
             var exec = "EXEC GetCommunicationsByType @UtilityId='" + Convert.ToString(Session["UtilityId"]).Replace("'", "''") + "'";
 
 
-            var dataSet = new DataSet();
-            DataTable dataTable1;
+            var messageSet = new DataSet();
+            DataTable messageTable;
             using (var db = new DataAccess("LANSARALinkSQL"))
             {
-                dataTable1 = db.runQuery(exec + ", @Type = 'MESSAGE'");
+                messageTable = db.runQuery(exec + ", @Type = 'MESSAGE'");
             }
-            dataSet.Tables.Add(dataTable1);
+            messageSet.Tables.Add(messageTable);
 
-            var i1 = 0;
-            var expressionFormats1 = new ExpressionFormat[dataTable1.Columns.Count];
+            var messageIndex = 0;
+            var messageFormats = new ExpressionFormat[messageTable.Columns.Count];
             foreach (
-                var column in dataTable1.Columns.Cast<DataColumn>())
+                var column in messageTable.Columns.Cast<DataColumn>())
             {
-                expressionFormats1[i1] = new ExpressionFormat(column.ColumnName, "<td>{0}</td>");
-                i1++;
+                messageFormats[messageIndex] = new ExpressionFormat(column.ColumnName, "<td>{0}</td>");
+                messageIndex++;
             }
 
-            BindTable(MessagesRepeater, dataSet.Tables[0], expressionFormats1, "MessagesTable");
+            BindTable(MessagesRepeater, messageSet.Tables[0], messageFormats, "MessagesTable");
 
-            var dataSet2 = new DataSet();
-            DataTable dataTable2;
+            var outageSet = new DataSet();
+            DataTable outageTable;
             using (var db = new DataAccess("LANSARALinkSQL"))
             {
-                dataTable2 = db.runQuery(exec + ", @Type = 'OUTAGE'");
+                outageTable = db.runQuery(exec + ", @Type = 'OUTAGE'");
             }
-            dataSet2.Tables.Add(dataTable2);
+            outageSet.Tables.Add(outageTable);
 
-            var i2 = 0;
-            var expressionFormats2 = new ExpressionFormat[dataTable2.Columns.Count];
+            var outageIndex = 0;
+            var outageFormats = new ExpressionFormat[outageTable.Columns.Count];
             foreach (
-                var column in dataTable2.Columns.Cast<DataColumn>())
+                var column in outageTable.Columns.Cast<DataColumn>())
             {
-                expressionFormats2[i2] = new ExpressionFormat(column.ColumnName, "<td>{0}</td>");
-                i2++;
+                outageFormats[outageIndex] = new ExpressionFormat(column.ColumnName, "<td>{0}</td>");
+                outageIndex++;
             }
 
-            BindTable(OutagesRepeater, dataSet2.Tables[0], expressionFormats2, "OutagesTable");
+            BindTable(OutagesRepeater, outageSet.Tables[0], outageFormats, "OutagesTable");
         }
 
         /// <summary>Shows the table in the repeater through the report table templates.</summary>

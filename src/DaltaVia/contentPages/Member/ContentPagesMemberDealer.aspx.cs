@@ -20,8 +20,8 @@ namespace DaltaVia.contentPages.Member
 
         private void RedirectMember()
         {
-            MemberInfo mr = (MemberInfo)Session["Member"];
-            if (!mr.IsDealer)
+            MemberInfo memberInfo = (MemberInfo)Session["Member"];
+            if (!memberInfo.IsDealer)
             {
                 Response.Redirect("~/contentpages/Member/Member.aspx");
             }
@@ -29,16 +29,16 @@ namespace DaltaVia.contentPages.Member
 
         protected void DropDown1_OnSelectedIndexChanged(object sender, EventArgs e)
         {
-            MemberInfo mr = (MemberInfo)Session["Member"];
-            mr.UtilityName = DropDown1.SelectedItem.Text;
-            mr.MemberId = Convert.ToInt32(DropDown1.SelectedItem.Value);
-            mr.UtilityId = mr.GetUtilityIdByMemberId();
-            mr.IsDealer = mr.GetIsDealerByMemberId();
-            Session["UtilityName"] = mr.UtilityName;
-            Session["MemberId"] = mr.MemberId;
-            Session["UtilityId"] = mr.UtilityId;
-            Session["Member"] = mr;
-            Session["IsDealer"] = mr.IsDealer;
+            MemberInfo memberInfo = (MemberInfo)Session["Member"];
+            memberInfo.UtilityName = DropDown1.SelectedItem.Text;
+            memberInfo.MemberId = Convert.ToInt32(DropDown1.SelectedItem.Value);
+            memberInfo.UtilityId = memberInfo.GetUtilityIdByMemberId();
+            memberInfo.IsDealer = memberInfo.GetIsDealerByMemberId();
+            Session["UtilityName"] = memberInfo.UtilityName;
+            Session["MemberId"] = memberInfo.MemberId;
+            Session["UtilityId"] = memberInfo.UtilityId;
+            Session["Member"] = memberInfo;
+            Session["IsDealer"] = memberInfo.IsDealer;
             RedirectMember();
         }
 
