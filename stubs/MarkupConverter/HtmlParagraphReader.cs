@@ -53,7 +53,7 @@ namespace MarkupConverter
                 foreach (Match a in Attribute.Matches(m.Groups[3].Value.TrimEnd('/')))
                 {
                     var attributeName = a.Groups[1].Value.ToLowerInvariant();
-                    if (XmlName(attributeName) && element.Attribute(attributeName) == null)
+                    if (IsXmlName(attributeName) && element.Attribute(attributeName) == null)
                         element.SetAttributeValue(attributeName, WebUtility.HtmlDecode(a.Groups[2].Value + a.Groups[3].Value + a.Groups[4].Value));
                 }
                 open.Add(element);
@@ -63,7 +63,7 @@ namespace MarkupConverter
             return root;
         }
 
-        private static bool XmlName(string name)
+        private static bool IsXmlName(string name)
         {
             return Regex.IsMatch(name, @"^[a-z_][\w.-]*$");
         }
