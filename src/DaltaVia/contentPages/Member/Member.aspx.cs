@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using DaltaVia.Classes;
-using System.Configuration;
 
 namespace DaltaVia.contentPages.Member
 {
