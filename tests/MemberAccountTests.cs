@@ -12,7 +12,7 @@ namespace LanvoTix.Tests
         private const string MemberHome = "DaltaVia/contentPages/Member/Member.aspx";
         private const string Login = "/DaltaVia/contentPages/MemberLogin.aspx";
 
-        private static string Select(string html)
+        private static string SelectedValue(string html)
         {
             return Regex.Match(html, "<option selected=\"selected\" value=\"(\\d+)\"").Groups[1].Value;
         }
@@ -151,10 +151,10 @@ namespace LanvoTix.Tests
             Db.Execute("INSERT INTO Members_MembersContacts (MemberID, MC_ID) VALUES (@p0, @p1)", dealer.MemberId, member.ContactId);
 
             string html = browser.Get(MemberHome);
-            Assert.Equal(member.MemberId.ToString(), Select(html));
+            Assert.Equal(member.MemberId.ToString(), SelectedValue(html));
             html = browser.Click(html, "DropDown1", new Dictionary<string, string> { ["$DropDown1"] = dealer.MemberId.ToString() });
             Assert.EndsWith("/DaltaVia/contentPages/Member/Dealer.aspx", browser.LastUrl);
-            Assert.Equal(dealer.MemberId.ToString(), Select(html));
+            Assert.Equal(dealer.MemberId.ToString(), SelectedValue(html));
             Assert.Contains("Request Forms", html);
         }
 
@@ -170,7 +170,7 @@ namespace LanvoTix.Tests
             Assert.Contains("Request Forms", html);
             html = browser.Click(html, "DropDown1", new Dictionary<string, string> { ["$DropDown1"] = utility.MemberId.ToString() });
             Assert.EndsWith("/" + MemberHome, browser.LastUrl);
-            Assert.Equal(utility.MemberId.ToString(), Select(html));
+            Assert.Equal(utility.MemberId.ToString(), SelectedValue(html));
         }
 
         [Fact]
