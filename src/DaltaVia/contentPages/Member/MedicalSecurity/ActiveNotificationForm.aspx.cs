@@ -164,12 +164,12 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
 
             SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
 
-            SqlCommand getappData = new SqlCommand("GetActiveNotificationForm", conn);
-            getappData.CommandType = CommandType.StoredProcedure;
-            getappData.Parameters.AddWithValue("@RequestID", b.CommandArgument);
+            SqlCommand getitemCmd = new SqlCommand("GetActiveNotificationForm", conn);
+            getitemCmd.CommandType = CommandType.StoredProcedure;
+            getitemCmd.Parameters.AddWithValue("@RequestID", b.CommandArgument);
 
-            SqlDataAdapter appData = new SqlDataAdapter(getappData);
-            appData.Fill(activenotificationform, "ActiveNotification");
+            SqlDataAdapter itemAdapter = new SqlDataAdapter(getitemCmd);
+            itemAdapter.Fill(activenotificationform, "ActiveNotification");
 
             txtAccountName.Text = activenotificationform.Tables["ActiveNotification"].Rows[0]["txtAccountName"].ToString();
             txtAccountNo.Text = activenotificationform.Tables["ActiveNotification"].Rows[0]["txtAccountNo"].ToString();
@@ -225,34 +225,34 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
         {
             SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
 
-            SqlCommand inserttopCmd = new SqlCommand("InsertActiveNotificationForm", conn);
-            inserttopCmd.CommandType = CommandType.StoredProcedure;
+            SqlCommand insertitemCmd = new SqlCommand("InsertActiveNotificationForm", conn);
+            insertitemCmd.CommandType = CommandType.StoredProcedure;
 
-            inserttopCmd.Parameters.AddWithValue("@txtAccountName", txtAccountName.Text);
-            inserttopCmd.Parameters.AddWithValue("@txtAccountNo", txtAccountNo.Text);
-            inserttopCmd.Parameters.AddWithValue("@txtContact", txtContact.Text);
-            inserttopCmd.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
-            inserttopCmd.Parameters.AddWithValue("@txtEmail", txtEmail.Text);
+            insertitemCmd.Parameters.AddWithValue("@txtAccountName", txtAccountName.Text);
+            insertitemCmd.Parameters.AddWithValue("@txtAccountNo", txtAccountNo.Text);
+            insertitemCmd.Parameters.AddWithValue("@txtContact", txtContact.Text);
+            insertitemCmd.Parameters.AddWithValue("@txtSubmittedBy", txtSubmittedBy.Text);
+            insertitemCmd.Parameters.AddWithValue("@txtEmail", txtEmail.Text);
 
-            inserttopCmd.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
-            inserttopCmd.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
-            inserttopCmd.Parameters.AddWithValue("@CreatedDate", txtCreatedDate.Text);
-            inserttopCmd.Parameters.AddWithValue("@txtEffectiveDate", txtEffectiveDate.Text);
-            inserttopCmd.Parameters.AddWithValue("@txtComments", txtComments.Text);
+            insertitemCmd.Parameters.AddWithValue("@txtDealerID", txtDealerID.Text);
+            insertitemCmd.Parameters.AddWithValue("@IP", Request.ServerVariables["REMOTE_ADDR"]);
+            insertitemCmd.Parameters.AddWithValue("@CreatedDate", txtCreatedDate.Text);
+            insertitemCmd.Parameters.AddWithValue("@txtEffectiveDate", txtEffectiveDate.Text);
+            insertitemCmd.Parameters.AddWithValue("@txtComments", txtComments.Text);
 
-            inserttopCmd.Parameters.AddWithValue("@ReadByRep", "0");
+            insertitemCmd.Parameters.AddWithValue("@ReadByRep", "0");
 
-            inserttopCmd.Parameters.Add("@RequestID", SqlDbType.Int);
-            inserttopCmd.Parameters["@RequestID"].Direction = ParameterDirection.Output;
+            insertitemCmd.Parameters.Add("@RequestID", SqlDbType.Int);
+            insertitemCmd.Parameters["@RequestID"].Direction = ParameterDirection.Output;
 
             int result;
             using (conn)
             {
                 conn.Open();
-                result = inserttopCmd.ExecuteNonQuery();
+                result = insertitemCmd.ExecuteNonQuery();
             }
 
-            txtRequestID.Text = ((int)inserttopCmd.Parameters["@RequestID"].Value).ToString(CultureInfo.InvariantCulture);
+            txtRequestID.Text = ((int)insertitemCmd.Parameters["@RequestID"].Value).ToString(CultureInfo.InvariantCulture);
 
             return result;
         }

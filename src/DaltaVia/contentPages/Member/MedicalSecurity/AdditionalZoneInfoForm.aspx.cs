@@ -115,7 +115,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
         protected void Modify(object s, System.EventArgs e)
         {
             Button BtnModify = (Button)s;
-            DataSet dsAccountHolds = new DataSet();
+            DataSet dsZoneInfo = new DataSet();
             SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
             SqlCommand cmd;
 
@@ -123,17 +123,17 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@RequestID", BtnModify.CommandArgument);
 
-            SqlDataAdapter oda = new SqlDataAdapter(cmd);
-            oda.Fill(dsAccountHolds, "AdditionalZoneInfo");
+            SqlDataAdapter adapter = new SqlDataAdapter(cmd);
+            adapter.Fill(dsZoneInfo, "AdditionalZoneInfo");
 
-            txtAccountName.Text = dsAccountHolds.Tables["AdditionalZoneInfo"].Rows[0]["txtAccountName"].ToString();
-            txtAccountNo.Text = dsAccountHolds.Tables["AdditionalZoneInfo"].Rows[0]["txtAccountNo"].ToString();
-            txtComments.Text = dsAccountHolds.Tables["AdditionalZoneInfo"].Rows[0]["txtComments"].ToString();
-            txtDealerID.Text = dsAccountHolds.Tables["AdditionalZoneInfo"].Rows[0]["txtDealerID"].ToString();
-            txtCreatedDate.Text = dsAccountHolds.Tables["AdditionalZoneInfo"].Rows[0]["CreatedDate"].ToString();
-            txtEmail.Text = dsAccountHolds.Tables["AdditionalZoneInfo"].Rows[0]["txtEmail"].ToString();
-            txtSubmittedBy.Text = dsAccountHolds.Tables["AdditionalZoneInfo"].Rows[0]["txtSubmittedBy"].ToString();
-            txtRequestID.Text = dsAccountHolds.Tables["AdditionalZoneInfo"].Rows[0]["RequestID"].ToString();
+            txtAccountName.Text = dsZoneInfo.Tables["AdditionalZoneInfo"].Rows[0]["txtAccountName"].ToString();
+            txtAccountNo.Text = dsZoneInfo.Tables["AdditionalZoneInfo"].Rows[0]["txtAccountNo"].ToString();
+            txtComments.Text = dsZoneInfo.Tables["AdditionalZoneInfo"].Rows[0]["txtComments"].ToString();
+            txtDealerID.Text = dsZoneInfo.Tables["AdditionalZoneInfo"].Rows[0]["txtDealerID"].ToString();
+            txtCreatedDate.Text = dsZoneInfo.Tables["AdditionalZoneInfo"].Rows[0]["CreatedDate"].ToString();
+            txtEmail.Text = dsZoneInfo.Tables["AdditionalZoneInfo"].Rows[0]["txtEmail"].ToString();
+            txtSubmittedBy.Text = dsZoneInfo.Tables["AdditionalZoneInfo"].Rows[0]["txtSubmittedBy"].ToString();
+            txtRequestID.Text = dsZoneInfo.Tables["AdditionalZoneInfo"].Rows[0]["RequestID"].ToString();
             txtReadByRep.Text = "0";
 
             LoadZoneData();
@@ -368,7 +368,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
 
         private void LoadZoneData()
         {
-            DataSet dsAccountHolds = new DataSet();
+            DataSet dsZones = new DataSet();
             SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
             SqlCommand cmd;
 
@@ -376,10 +376,10 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             cmd.CommandType = CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@RequestID", txtRequestID.Text);
 
-            SqlDataAdapter oda = new SqlDataAdapter(cmd);
-            oda.Fill(dsAccountHolds, "AdditionalZoneInfoZones");
+            SqlDataAdapter adapter = new SqlDataAdapter(cmd);
+            adapter.Fill(dsZones, "AdditionalZoneInfoZones");
 
-            int rowsCount = dsAccountHolds.Tables["AdditionalZoneInfoZones"].Rows.Count;
+            int rowsCount = dsZones.Tables["AdditionalZoneInfoZones"].Rows.Count;
             for (var i = 0; i < rowsCount; i++)
             {
 
@@ -391,7 +391,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                     ID = "txtZoneID" + i,
                     EnableViewState = true,
                     Visible = false,
-                    Text = dsAccountHolds.Tables["AdditionalZoneInfoZones"].Rows[i]["ZoneID"].ToString()
+                    Text = dsZones.Tables["AdditionalZoneInfoZones"].Rows[i]["ZoneID"].ToString()
                 };
                 td.Controls.Add(txtZoneID);
                 tr.Cells.Add(td);
@@ -408,7 +408,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 
 
 
-                optDispatch.SelectedValue = dsAccountHolds.Tables["AdditionalZoneInfoZones"].Rows[i]["optDispatch"].ToString();
+                optDispatch.SelectedValue = dsZones.Tables["AdditionalZoneInfoZones"].Rows[i]["optDispatch"].ToString();
                 td.Controls.Add(optDispatch);
                 tr.Cells.Add(td);
 
@@ -419,7 +419,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                     ID = "txtZone" + i,
                     EnableViewState = true,
                     MaxLength = 10,
-                    Text = dsAccountHolds.Tables["AdditionalZoneInfoZones"].Rows[i]["txtZone"].ToString()
+                    Text = dsZones.Tables["AdditionalZoneInfoZones"].Rows[i]["txtZone"].ToString()
                 };
 
 
@@ -433,7 +433,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                     EnableViewState = true,
                     Width = Unit.Pixel(225),
                     MaxLength = 50,
-                    Text = dsAccountHolds.Tables["AdditionalZoneInfoZones"].Rows[i]["txtZoneDescription"].ToString()
+                    Text = dsZones.Tables["AdditionalZoneInfoZones"].Rows[i]["txtZoneDescription"].ToString()
                 };
 
 
@@ -445,7 +445,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 {
                     ID = "chkAudible" + i,
                     EnableViewState = true,
-                    Checked = (bool) dsAccountHolds.Tables["AdditionalZoneInfoZones"].Rows[i]["chkAudible"]
+                    Checked = (bool) dsZones.Tables["AdditionalZoneInfoZones"].Rows[i]["chkAudible"]
                 };
 
                 td.Controls.Add(chkAudible);
@@ -456,7 +456,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 {
                     ID = "chkVerify" + i,
                     EnableViewState = true,
-                    Checked = (bool) dsAccountHolds.Tables["AdditionalZoneInfoZones"].Rows[i]["chkVerify"]
+                    Checked = (bool) dsZones.Tables["AdditionalZoneInfoZones"].Rows[i]["chkVerify"]
                 };
 
                 td.Controls.Add(chkVerify);

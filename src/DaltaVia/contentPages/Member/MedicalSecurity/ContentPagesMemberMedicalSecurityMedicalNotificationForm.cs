@@ -342,19 +342,19 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             sqlarm.Parameters.AddWithValue("@optLTTService", optLTTService.SelectedValue);
 
             //open connection
-            int a;
+            int rowsAffected;
             using (conn)
             {
                 conn.Open();
 
                 //execute command
-                a = sqlarm.ExecuteNonQuery();
+                rowsAffected = sqlarm.ExecuteNonQuery();
             }
 
             // The child rows change with a request of the member's own.
-            if (a > 0)
+            if (rowsAffected > 0)
                 UpdateResponders();
-            return a;
+            return rowsAffected;
         }
 
         // Insert Medical Notification Form
@@ -421,12 +421,12 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
 
 
             //open connection
-            int a;
+            int rowsAffected;
             using (conn)
             {
                 conn.Open();
                 //execute command
-                a = sqlarm.ExecuteNonQuery();
+                rowsAffected = sqlarm.ExecuteNonQuery();
             }
 
 
@@ -434,7 +434,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             txtRequestID.Text = ((int)sqlarm.Parameters["@RequestID"].Value).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             UpdateResponders();
-            return a;
+            return rowsAffected;
         }
 
 

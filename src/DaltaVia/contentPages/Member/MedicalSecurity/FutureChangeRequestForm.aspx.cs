@@ -246,11 +246,11 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
 
         protected void EmailNotification()
         {
-            string eParam = txtRequestID.Text;
-            string sSubject = "Future Change Request #" + eParam;
+            string sRequestID = txtRequestID.Text;
+            string sSubject = "Future Change Request #" + sRequestID;
             string sBody = "<font face='TAHOMA' size='2'>" + System.Environment.NewLine + System.Environment.NewLine;
             sBody = sBody + "<b>Future Change Request Info</b> was submitted via <b>Future Change Request Form</b><br/><br/>";
-            sBody = sBody + "To view details click here:  <a href='https://webadmin.company.example/contentpages/MedicalSecurity/FutureChangeRequestForm.aspx' target='_blank'>" + "Future Change Request Info #" + eParam + "</a></b> ";
+            sBody = sBody + "To view details click here:  <a href='https://webadmin.company.example/contentpages/MedicalSecurity/FutureChangeRequestForm.aspx' target='_blank'>" + "Future Change Request Info #" + sRequestID + "</a></b> ";
             sBody = sBody + "<b><br/><br/><b>LANSARA IT</b><br/><br/>";
             Routines.SendEmail("notifications@company.example", txtEmail.Text, sSubject, sBody);
         }

@@ -203,11 +203,11 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
 
         protected void EmailNotification()
         {
-            string eParam = txtRequestID.Text;
-            string sSubject = "Inactive Notification #" + eParam;
+            string sRequestID = txtRequestID.Text;
+            string sSubject = "Inactive Notification #" + sRequestID;
             string sBody = "<font face='TAHOMA' size='2'>" + System.Environment.NewLine + System.Environment.NewLine;
             sBody = sBody + "<b>Inactive Notification Info</b> was submitted via <b>Inactive Notification Form</b><br/><br/>";
-            sBody = sBody + "To view details click here:  <a href='https://webadmin.company.example/contentpages/MedicalSecurity/InactiveNotificationForm.aspx' target='_blank'>" + "Inactive Notification Info #" + eParam + "</a></b> ";
+            sBody = sBody + "To view details click here:  <a href='https://webadmin.company.example/contentpages/MedicalSecurity/InactiveNotificationForm.aspx' target='_blank'>" + "Inactive Notification Info #" + sRequestID + "</a></b> ";
             sBody = sBody + "<b><br/><br/><b>LANSARA IT</b><br/><br/>";
             Routines.SendEmail("notifications@company.example", txtEmail.Text, sSubject, sBody);
         }

@@ -538,7 +538,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
 
             for (int i = 0; i < zoneCount; i++)
             {
-                if (FindControlRecursive(Master, "txtZoneNum" + i.ToString()) is System.Web.UI.WebControls.Label responderNumber)
+                if (FindControlRecursive(Master, "txtZoneNum" + i.ToString()) is System.Web.UI.WebControls.Label zoneNumber)
                 {
                     cmd = new SqlCommand("InsertSecurityNotificationZone", conn) { CommandType = System.Data.CommandType.StoredProcedure };
 
@@ -795,7 +795,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
 
         private void LoadResponderData()
         {
-            var dsResponsdersData = new DataSet();
+            var dsRespondersData = new DataSet();
 
             var conn = new SqlConnection(ConfigurationManager.ConnectionStrings["LanvoTixSQL"].ToString());
             var cmd = new SqlCommand("GetSecurityNotificationResponder", conn)
@@ -805,9 +805,9 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
 
             cmd.Parameters.AddWithValue("@RequestID", txtRequestID.Text);
             var adt = new SqlDataAdapter(cmd);
-            adt.Fill(dsResponsdersData, "SecurityNotificationResponder");
+            adt.Fill(dsRespondersData, "SecurityNotificationResponder");
 
-            int responderCount = dsResponsdersData.Tables["SecurityNotificationResponder"].Rows.Count;
+            int responderCount = dsRespondersData.Tables["SecurityNotificationResponder"].Rows.Count;
 
             for (int i = 0; i < responderCount; i++)
             {
@@ -818,7 +818,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 {
                     ID = "txtRespNum" + i.ToString(),
                     EnableViewState = true,
-                    Text = dsResponsdersData.Tables["SecurityNotificationResponder"].Rows[i]["txtRespNum"].ToString(),
+                    Text = dsRespondersData.Tables["SecurityNotificationResponder"].Rows[i]["txtRespNum"].ToString(),
                     Width = System.Web.UI.WebControls.Unit.Pixel(50)
                 };
 
@@ -830,7 +830,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 {
                     ID = "txtRespName" + i.ToString(),
                     EnableViewState = true,
-                    Text = dsResponsdersData.Tables["SecurityNotificationResponder"].Rows[i]["txtRespName"].ToString(),
+                    Text = dsRespondersData.Tables["SecurityNotificationResponder"].Rows[i]["txtRespName"].ToString(),
                     Width = System.Web.UI.WebControls.Unit.Pixel(150),
                     MaxLength = 30
                 };
@@ -843,7 +843,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 {
                     ID = "chkKeys" + i.ToString(),
                     EnableViewState = true,
-                    Checked = (bool)dsResponsdersData.Tables["SecurityNotificationResponder"].Rows[i]["chkKeys"]
+                    Checked = (bool)dsRespondersData.Tables["SecurityNotificationResponder"].Rows[i]["chkKeys"]
                 };
 
                 chkKeysCell.Controls.Add(chkKeys);
@@ -854,7 +854,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 {
                     ID = "txtRespPass" + i.ToString(),
                     EnableViewState = true,
-                    Text = dsResponsdersData.Tables["SecurityNotificationResponder"].Rows[i]["txtRespPass"].ToString(),
+                    Text = dsRespondersData.Tables["SecurityNotificationResponder"].Rows[i]["txtRespPass"].ToString(),
                     Width = System.Web.UI.WebControls.Unit.Pixel(100),
                     MaxLength = 12
                 };
@@ -867,7 +867,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 {
                     ID = "txtHomeNum" + i.ToString(),
                     EnableViewState = true,
-                    Text = dsResponsdersData.Tables["SecurityNotificationResponder"].Rows[i]["txtHomeNum"].ToString(),
+                    Text = dsRespondersData.Tables["SecurityNotificationResponder"].Rows[i]["txtHomeNum"].ToString(),
                     Width = System.Web.UI.WebControls.Unit.Pixel(100),
                     MaxLength = 15
                 };
@@ -881,7 +881,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 {
                     ID = "txtCellNum" + i.ToString(),
                     EnableViewState = true,
-                    Text = dsResponsdersData.Tables["SecurityNotificationResponder"].Rows[i]["txtCellNum"].ToString(),
+                    Text = dsRespondersData.Tables["SecurityNotificationResponder"].Rows[i]["txtCellNum"].ToString(),
                     Width = System.Web.UI.WebControls.Unit.Pixel(100),
                     MaxLength = 15
                 };
@@ -894,7 +894,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 {
                     ID = "txtBusNum" + i.ToString(),
                     EnableViewState = true,
-                    Text = dsResponsdersData.Tables["SecurityNotificationResponder"].Rows[i]["txtBusNum"].ToString(),
+                    Text = dsRespondersData.Tables["SecurityNotificationResponder"].Rows[i]["txtBusNum"].ToString(),
                     Width = System.Web.UI.WebControls.Unit.Pixel(100),
                     MaxLength = 15
                 };
@@ -1160,8 +1160,8 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
         protected void EmailNotification()
         {
             var sRequestID = txtRequestID.Text;
-            var toAddress = txtEmail.Text;
-            var fromAddress = "centralstation@notifications.example";
+            var fromAddress = txtEmail.Text;
+            var toAddress = "centralstation@notifications.example";
 
             var strSubject = "Security Notification Request #" + sRequestID;
             var strBody = "<font face='TAHOMA' size='2'>" +
@@ -1170,7 +1170,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                       " <a href='https://webadmin.notifications.example/contentpages/MedicalSecurity/SecurityNotificationForm.aspx' target='_blank'>Security Notification #" +
                       sRequestID + "</a></b> <b><br/><br/><b>LANSARA IT</b><br/><br/>";
           
-            Classes.Routines.SendEmail(fromAddress, toAddress, strSubject, strBody);
+            Classes.Routines.SendEmail(toAddress, fromAddress, strSubject, strBody);
         }
 
         public static System.Web.UI.Control FindControlRecursive(System.Web.UI.Control root, string id)
