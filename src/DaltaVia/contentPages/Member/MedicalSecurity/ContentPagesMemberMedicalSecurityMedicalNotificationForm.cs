@@ -594,7 +594,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 row.Cells.Add(tcETA);
 
                 // Add the row to the table.
-                ResponderTable.Rows.Add((TableRow)row);
+                ResponderTable.Rows.Add(row);
 
             }
 
@@ -725,7 +725,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
                 row.Cells.Add(tcETA);
 
                 // Add the row to the table.
-                ResponderTable.Rows.Add((TableRow)row);
+                ResponderTable.Rows.Add(row);
 
             }
 

@@ -91,7 +91,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
             var member = (Classes.MemberInfo)Session["Member"];
 
             DataSource.SelectParameters.Clear();
-            DataSource.SelectParameters.Add("DealerID", Convert.ToString(member.UtilityId));
+            DataSource.SelectParameters.Add("DealerID", member.UtilityId);
             DataSource.SelectCommand = " exec GetStandardAutoClientList @DealerID = @DealerID ";
 
             txtRequestID.Text = "0";
@@ -302,7 +302,7 @@ namespace DaltaVia.contentPages.Member.MedicalSecurity
 
             for (var i = 0; i < rowsCount; i++)
             {
-                if ((Label)(FindControlRecursive(Master, "txtNumber" + i)) != null)
+                if (FindControlRecursive(Master, "txtNumber" + i) != null)
                 {
                     var myCommand2 = new SqlCommand("InsertStandardAutoClientClient", myConnection)
                                      { CommandType = CommandType.StoredProcedure };
