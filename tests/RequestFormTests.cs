@@ -8,7 +8,7 @@ namespace LanvoTix.Tests
 {
     public class RequestFormTests
     {
-        private const string P = "ctl00$ContentBody$";
+        private const string Prefix = "ctl00$ContentBody$";
         private const string Forms = "DaltaVia/contentPages/Member/MedicalSecurity/";
 
         /// <summary>
@@ -17,19 +17,19 @@ namespace LanvoTix.Tests
         /// </summary>
         private static string Click(Browser browser, string html, string button, IDictionary<string, string> fields = null)
         {
-            var values = (fields ?? new Dictionary<string, string>()).ToDictionary(f => P + f.Key, f => f.Value);
+            var values = (fields ?? new Dictionary<string, string>()).ToDictionary(f => Prefix + f.Key, f => f.Value);
             if (button.StartsWith("__"))
             {
-                values[P + button.Substring(2)] = "on";
-                values["__EVENTTARGET"] = P + button.Substring(2);
+                values[Prefix + button.Substring(2)] = "on";
+                values["__EVENTTARGET"] = Prefix + button.Substring(2);
             }
-            else values[P + button] = "x";
+            else values[Prefix + button] = "x";
             return browser.Post(html, values);
         }
 
         private static string ModifyButton(string list, string text)
         {
-            return Regex.Match(list, "name=\"" + Regex.Escape(P) + "([^\"]+btnModify)\"(?:(?!</tr>).)*" + Regex.Escape(text), RegexOptions.Singleline).Groups[1].Value;
+            return Regex.Match(list, "name=\"" + Regex.Escape(Prefix) + "([^\"]+btnModify)\"(?:(?!</tr>).)*" + Regex.Escape(text), RegexOptions.Singleline).Groups[1].Value;
         }
 
         private static Dictionary<string, string> Fields(params string[] pairs)
